@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MothQueenHealthScript : MonoBehaviour
+{
+
+	void Start ()
+	{
+
+	}
+
+	void Update ()
+	{
+
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AppearOnFloorTrigger : MonoBehaviour {
+
+	void OnTriggerEnter(Collider Detektor)
+	{
+		if(Detektor.gameObject.tag == "Player")
+		{
+			PlayerPrefs.SetInt("TakenByGhost",1);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GuiXYoffsets {
+	public string Objecto;
+	public float OffsetX, OffsetY;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ParticleWanerScr : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class StringsBuilder{
+
+	public string Title;
+	public string Text;
+	
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuizzNameGetterScr : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		GetComponent<UnityEngine.UI.Text>().text = PlayerPrefs.GetString("FileName" + PlayerPrefs.GetInt("CurrentFilePref"));
+	}
+}

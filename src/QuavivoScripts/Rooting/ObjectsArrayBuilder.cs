@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable()]
+public class ObjectsArrayBuilder
+{
+    
+	public string Name;
+	public GameObject[] Objects;
+       
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class XCorrecterOnSpriteFlip : MonoBehaviour
+{
+		void Start ()
+		{
+
+		}
+
+		void Update ()
+		{
+
+		}
+}

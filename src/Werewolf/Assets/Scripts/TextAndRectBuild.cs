@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TextAndRectBuilder 
+{
+	public string ParamName;
+	public string ParamText;
+	public GUIStyle TextStyle;
+	public Rect DrawRect;
+}
