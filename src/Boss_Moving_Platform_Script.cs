@@ -14,7 +14,7 @@ public class BossPlatformManagerScript : MonoBehaviour {
 	public float UpSpeed;
 	
 	private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
-	private PortalsTrapDorrsManager Commander = new PortalsTrapDorrsManager();
+	private PlayerTrackingFunctions Commander = new PlayerTrackingFunctions();
 	
 	private GameObject PlayerS;
 	
@@ -160,7 +160,7 @@ public class BossPlatformManagerScript : MonoBehaviour {
 		if (collider.enabled){
 			collider.enabled = false;
 		}
-		if (PlayerHere && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Idling){
+		if (PlayerHere && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 			switch (PlayerExplorer.CurrentInput){
 				
 				case Explore_Movement.InputType.MouseAndKey:

@@ -89,7 +89,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
     private void PoladroidFriendlyM()
     {
         Explore_Movement Expo_Move = Player.GetComponent<Explore_Movement>();
-        if (Expo_Move.Fight_States != Explore_Movement.Fighting_States.Starting && Expo_Move.Fight_States != Explore_Movement.Fighting_States.None &&
+        if (Expo_Move.Fight_States != Explore_Movement.Fighting_States.Starting && Expo_Move.Fight_States != Explore_Movement.Fighting_States.Selecting &&
             Expo_Move.Fight_States != Explore_Movement.Fighting_States.Healing)
         {
             CanTalk = false;

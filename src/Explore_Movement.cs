@@ -3,9 +3,6 @@ using UnityEngine;
 
 public partial class Explore_Movement : MonoBehaviour
 {
-	//The attack select enumerator basically checked which weapon is the player using.
-	public enum Attack_HUD_Objects{Hammer, Sword, Slingshot};
-
 	/// <summary>
 	/// This is for the Gran Greg Pieces. 
 	/// Each thing has a distinct animation for the damage, so i defined one local method so i would be able to work with it more smootlhy.

@@ -540,7 +540,7 @@ public class GranGregLance : MonoBehaviour {
 		}
 		else
 		{
-			if (Explorer.IsAttacking && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.attack_States.unequipped )
+			if (Explorer.IsAttacking && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot )
 			{
 				MakeDamageM();
 			}

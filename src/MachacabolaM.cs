@@ -39,7 +39,7 @@ public class MachacabolaScr : MonoBehaviour
 				switch(Direction){
 				case Directions.Downer:
 					if(ObjectPosition.x <= MachacabollaPos.x+RightDustPos.x && ObjectPosition.x >= MachacabollaPos.x+LeftDustPos.x && ObjectPosition.y <= (MachacabollaPos.y+RightDustPos.y/2)){
-						if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+						if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 							Pitfaller.UsePitfallScr();
 						}
 						else
@@ -51,7 +51,7 @@ public class MachacabolaScr : MonoBehaviour
 					break;
 				case Directions.Upper:
 					if(ObjectPosition.x <= MachacabollaPos.x+RightDustPos.x && ObjectPosition.x >= MachacabollaPos.x+LeftDustPos.x && ObjectPosition.y >= (MachacabollaPos.y+RightDustPos.y/2)){
-						if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+						if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 							Pitfaller.UsePitfallScr();
 						}
 						else
@@ -63,7 +63,7 @@ public class MachacabolaScr : MonoBehaviour
 					break;
 				case Directions.Righter:
 					if(ObjectPosition.y <= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y >= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x >= (MachacabollaPos.x+RightDustPos.x/2)){
-						if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+						if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 							Pitfaller.UsePitfallScr();
 						}
 						else
@@ -74,7 +74,7 @@ public class MachacabolaScr : MonoBehaviour
 					}
 					break;
 				case Directions.Lefter:
-					if(ObjectPosition.y >= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y <= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x <= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+					if(ObjectPosition.y >= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y <= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x <= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 						Pitfaller.UsePitfallScr();
 					}
 					else
@@ -97,7 +97,7 @@ public class MachacabolaScr : MonoBehaviour
 			switch(Direction){
 			case Directions.Downer:
 				if(ObjectPosition.x <= MachacabollaPos.x+RightDustPos.x && ObjectPosition.x >= MachacabollaPos.x+LeftDustPos.x && ObjectPosition.y <= (MachacabollaPos.y+RightDustPos.y/2)){
-					if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+					if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 						Pitfaller.UsePitfallScr();
 					}
 					else
@@ -109,7 +109,7 @@ public class MachacabolaScr : MonoBehaviour
 				break;
 			case Directions.Upper:
 				if(ObjectPosition.x <= MachacabollaPos.x+RightDustPos.x && ObjectPosition.x >= MachacabollaPos.x+LeftDustPos.x && ObjectPosition.y >= (MachacabollaPos.y+RightDustPos.y/2)){
-					if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+					if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 						Pitfaller.UsePitfallScr();
 					}
 					else
@@ -121,7 +121,7 @@ public class MachacabolaScr : MonoBehaviour
 				break;
 			case Directions.Righter:
 				if(ObjectPosition.y <= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y >= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x >= (MachacabollaPos.x+RightDustPos.x/2)){
-					if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+					if(PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 						Pitfaller.UsePitfallScr();
 					}
 					else
@@ -132,7 +132,7 @@ public class MachacabolaScr : MonoBehaviour
 				}
 				break;
 			case Directions.Lefter:
-				if(ObjectPosition.y >= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y <= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x <= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Safe){
+				if(ObjectPosition.y >= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y <= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x <= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 					Pitfaller.UsePitfallScr();
 				}
 				else

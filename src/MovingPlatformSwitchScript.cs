@@ -1,5 +1,4 @@
 using UnityEngine;
-using XInputDotNetPure;
 using System.Collections.Generic;
 
 public class MovingPlatformsSwitchScr : MonoBehaviour {
@@ -39,7 +38,7 @@ public class MovingPlatformsSwitchScr : MonoBehaviour {
 			if (Detektor.collider.bounds.min.y + Detektor.collider.GetComponent<CapsuleCollider>().height / 9f > collider.bounds.max.y) {
 				if (Detektor.contacts[0].point.y >= collider.bounds.max.y) {
 					if (playerMove.Over_State == Explore_Movement.Player_States.Exploring) {
-						if ((playerMove.Exp_State == Explore_Movement.Exploring_States.Airborne && playerMove.Falling) || playerMove.Exp_State == Explore_Movement.Exploring_States.Ground) {
+						if ((playerMove.Exp_State == Explore_Movement.Exploring_States.Airborne && playerMove.Falling) || playerMove.Exp_State == Explore_Movement.Exploring_States.Grounded) {
                             UsingM();
 						}
 					}
@@ -60,7 +59,7 @@ public class MovingPlatformsSwitchScr : MonoBehaviour {
 			if (Detektor.collider.bounds.min.y + Detektor.collider.GetComponent<CapsuleCollider>().height / 9f > collider.bounds.max.y) {
 				if (Detektor.contacts[0].point.y >= collider.bounds.max.y) {
 					if (playerMove.Over_State == Explore_Movement.Player_States.Exploring) {
-						if ((playerMove.Exp_State == Explore_Movement.Exploring_States.Airborne && playerMove.Falling) || ((playerMove.Exp_State == Explore_Movement.Exploring_States.Ground) || playerMove.GetComponent<tk2dSpriteAnimator>().IsPlaying(playerMove.Anims[0].Text) || playerMove.GetComponent<tk2dSpriteAnimator>().IsPlaying(playerMove.Anims[1].Text))) {
+						if ((playerMove.Exp_State == Explore_Movement.Exploring_States.Airborne && playerMove.Falling) || ((playerMove.Exp_State == Explore_Movement.Exploring_States.Grounded) || playerMove.GetComponent<tk2dSpriteAnimator>().IsPlaying(playerMove.Anims[0].Text) || playerMove.GetComponent<tk2dSpriteAnimator>().IsPlaying(playerMove.Anims[1].Text))) {
 							UsingM();
 						}
 					}

@@ -6,7 +6,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 
 	void ZomposRecoveringM()
 	{
-		if(PreCombatState == CombatStates.Off)
+		if(PreCombatState == CombatStates.Friendly)
 		{
 			MakeCombatZompoPrepM(true);
 		}
@@ -41,7 +41,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 	}
 	void BattyRecoveryM()
 	{
-		if(PreCombatState == CombatStates.Off)
+		if(PreCombatState == CombatStates.Friendly)
 		{
 			MakeCombatBattyPrepM(true);
 		}
@@ -64,7 +64,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			break;
 
 		case TypesOfEnemies.Mothys:
-			if(CurrCombatState == CombatStates.Off)
+			if(CurrCombatState == CombatStates.Friendly)
 			{
 				MothyAttackDetectingM();
 				MakeItHurtM();
@@ -77,7 +77,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			break;
 
 		case TypesOfEnemies.AntRovers:
-			if(CurrCombatState == CombatStates.Off)
+			if(CurrCombatState == CombatStates.Friendly)
 			{
 				AntRoverFriendlyM();
 				MakeItHurtM();
@@ -116,7 +116,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			break;
 
 		case TypesOfEnemies.PvtSalty:
-			if(CurrCombatState == CombatStates.Off)
+			if(CurrCombatState == CombatStates.Friendly)
 			{
 				MakeItHurtM();
 			}
@@ -130,7 +130,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			}
 			break;
 		case TypesOfEnemies.PartyGhost:
-			if(CurrCombatState == CombatStates.Off)
+			if(CurrCombatState == CombatStates.Friendly)
 			{
 				MakeItHurtM();
 			}
@@ -158,7 +158,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			
 			
 		case TypesOfEnemies.Battys:
-			if(CurrCombatState == CombatStates.Off)
+			if(CurrCombatState == CombatStates.Friendly)
 			{
 				MakeItHurtM();
 			}
@@ -168,7 +168,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			}
 			break;
 		case TypesOfEnemies.Zompos:
-			if(CurrCombatState == CombatStates.Off)
+			if(CurrCombatState == CombatStates.Friendly)
 			{
 				if(CurrHideState == HideStates.Outside)
 				{
@@ -192,7 +192,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			}
 			break;
 		case TypesOfEnemies.ItzySpider:
-			if(CurrCombatState == CombatStates.Off
+			if(CurrCombatState == CombatStates.Friendly
 			   || CurrCombatState == CombatStates.Prepping
 			   || CurrCombatState == CombatStates.Hinting)
 			{
@@ -215,7 +215,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			break;
 
 		case TypesOfEnemies.Monkan:
-			if(CurrCombatState == CombatStates.Off
+			if(CurrCombatState == CombatStates.Friendly
 			   || CurrCombatState == CombatStates.Prepping
 			   || CurrCombatState == CombatStates.SecondaryIdle)
 			{
@@ -229,7 +229,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			  || CurrCombatState == CombatStates.SecondaryIdle
 			  || CurrCombatState == CombatStates.Responding
 			  || CurrCombatState == CombatStates.Tired
-			  || CurrCombatState == CombatStates.Off)
+			  || CurrCombatState == CombatStates.Friendly)
 			{
 				VolcarillaMakeHurtM();
 			}
@@ -877,7 +877,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 	public void MakeAminoPrepM()
 	//This makes the response if in combat, else it makes the combat queue!
 	{
-		if(CurrCombatState != CombatStates.Off)
+		if(CurrCombatState != CombatStates.Friendly)
 		{
 			if(AttackLimiter < 1)
 			{
@@ -918,7 +918,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 		
 		if(Player.GetComponent<Explore_Movement>().IsAttacking)
 		{
-			if(CurrCombatState != CombatStates.Off)
+			if(CurrCombatState != CombatStates.Friendly)
 			{
 				if(AttackLimiter < 1)
 				{
@@ -968,7 +968,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 		{
 			switch(Attacks[AttackNumber].TypeOfAttack)
 			{
-			case EnemyAttacksBuilder.TypesOfAttack.Shield:
+			case EnemyAttacksBuilder.TypesOfAttack.NormalAttack:
 				if(Hurter.Countering)
 				{
 					ShieldCounterPartsM(Attacks[AttackNumber].StaminaRegenOnMiss);

@@ -614,7 +614,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 		AttackLimiter = 0;
 		Explore_Movement Tired = Player.GetComponent<Explore_Movement>();
 		
-		if (Tired.IsAttacking == true && Tired.Attack_HUD_Select == Explore_Movement.AttackHUDSelection.SpiritAttack){
+		if (Tired.IsAttacking == true && Tired.Attack_HUD_Select == Explore_Movement.Attack_HUD_Objects.Sword){
 			MakeCombatMonkanPrepM(true);
 		}
 		else if (PlayerLeft == true){
@@ -773,7 +773,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 		if (AttackLimiter == 0 && EnemyAnimator.CurrentFrame > Attacks[0].AnimDamageFrame){
 			Explore_Movement ZombiePlayer = Player.GetComponent<Explore_Movement>();
 
-			if (ZombiePlayer.CurrBattleState == Explore_Movement.PlayerBattleStates.IsBlocking || ZombiePlayer.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking){
+			if (ZombiePlayer.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded || ZombiePlayer.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking){
 				PlayerHeatlhScript KillMePlz = Player.GetComponent<PlayerHeatlhScript>();
 				KillMePlz.CurrentHealth -= Attacks[AttackNumber].Damage;
 				ZombiePlayer.MakeBloodSuckM();

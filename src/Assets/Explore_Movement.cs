@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using XInputDotNetPure;
 
 public partial class Explore_Movement : MonoBehaviour
 {
@@ -131,91 +130,18 @@ public tk2dSprite Spritter;
 public tk2dSpriteAnimator Animatrix;
 public GameObject Exploring_HUD;
 Character_Follow CameraMan;
-public enum Player_States
-	{
-		Interacting,
-		Exploring,
-		Fighting,
-		LavaBoarding,
-		LavaBoardingErupting,
-		Erupted,
-		LavaBoardingDamage,
-		LooseLess
-}
 public Player_States Over_State;
-public enum Exploring_States
-	{
-	Grounded, 
-	Airborne,
-	Swinming,
-	   }
 public Exploring_States PreExpState;
 public Exploring_States Exp_State;
-public enum ClimbingSides
-{
-	Left,
-	Right
-}
 public ClimbingSides ClimbSide;
-public enum ClimbingStates
-{
-	Climbing,
-	Releasing
-}
 public ClimbingStates ClimbState;
-public enum InteractingStates
-	{
-	Pressed,
-	Released
-	}
 public InteractingStates InteractState;
 private InteractingStates PreInterState;
-public enum Fighting_States
-	{
-	Starting,
-	Selecting,
-	Attacking,
-	Running,
-	Counter,
-	Recovering,
-	Defending,
-	LostLess,
-	WonItAll
-	}
 public Fighting_States Fight_States;
-public enum PlayerBattleStates
-	{
-	BattleNone,
-	BattleAttack,
-	Defending,
-	Bursting,
-	Slinging,
-	Bribing,
-	Chatting
-	}
 public PlayerBattleStates CurrBattleState;
 private PlayerBattleStates PreBatttleState;
-public enum OtherCombatStates
-	{
-	OtherCombatNone,
-	OtherCombatBackJump,
-	CombatLocked
-	}
 public OtherCombatStates CurrOtherCombatState;
-public enum SkatingDirections
-	{
-	Left,
-	Right
-	}
 public SkatingDirections SkateDirection;
-public enum InputType
-	{
-	Keyboard,
-	JoyStick,
-	XBox,
-	PC,
-	PS4
-	}
 public InputType CurrentInput;
 private bool XinputIndexSet;
 public bool VibrationOn;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XInputDotNetPure;
 
 public class FinaleSceneManagerScr : MonoBehaviour {
 	public enum Staters{FadingOut,	//	When the scene is played, the Gui filter fades out

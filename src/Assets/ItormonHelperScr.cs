@@ -132,7 +132,7 @@ public class ItormonHelperScr : MonoBehaviour
 	}
     private void BrokenTalkM()
     {
-        if (Explorer.Over_State == Explore_Movement.Player_States.Playing)
+        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring)
         {
             PlayerHere = false;
             CurrOverState = OverStaters.BrokenIdle;

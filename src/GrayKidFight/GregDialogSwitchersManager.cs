@@ -24,7 +24,7 @@ public class GregDialogSwitchersManager : MonoBehaviour {
 	}
 	void FightDiagsManager()
 	{
-		if (GregManagerScr.CurrFightState == VonGregFightManager.FightStates.Pre)
+		if (GregManagerScr.CurrFightState == VonGregFightManager.FightStates.Waiting)
 		{
 			PreFight.SetActive(true);
 			ZombiePhase.SetActive(false);

@@ -133,7 +133,7 @@ public class BroBlowieNpcScr : MonoBehaviour {
 		Trackingtong.ActionIconEnabler(TalkIcon, PlayerHere);
 		
 		//Check for Talking possibilities
-		if (PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Stopped) {
+		if (PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded) {
 			switch (Explorer.CurrentInput) {
 			case Explore_Movement.InputType.MouseAndKey : if (Input.GetKeyDown(KeyCode.Return) && PlayerHere) TalkPressM(); break;
 			case Explore_Movement.InputType.PcController : if (Input.GetButtonDown("joystick button 2") && PlayerHere) TalkPressM(); break;

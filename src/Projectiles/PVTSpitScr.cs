@@ -26,7 +26,7 @@ public class PvtSaltySpitProjectileScr : MonoBehaviour {
 		if(Detektor.gameObject == PlayerS)
 		{
 			if(Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking ||
-				Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.normal)
+				Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded)
 			{
 				Explorer.MakeSpitStuckM();
 				Trackingtong.PlayOneShotOnSecondary(ImpactSound);
@@ -36,7 +36,7 @@ public class PvtSaltySpitProjectileScr : MonoBehaviour {
 		else if(Detektor.gameObject == Explorer.PlayerShield)
 		{
 			if(Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking ||
-				Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.normal)
+				Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded)
 			{
 				Explorer.MakeSpitStuckM();
 				Trackingtong.PlayOneShotOnSecondary(ImpactSound);

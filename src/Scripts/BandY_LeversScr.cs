@@ -114,7 +114,7 @@ public class BandY_LeversScr : MonoBehaviour
 
     void IdleM()
     {
-        if (PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Explore_States.Moving)
+        if (PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
         {
             switch (Explorer.CurrentInput)
             {

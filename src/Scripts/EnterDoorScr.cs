@@ -197,7 +197,7 @@ public class SalserisimoEnterDoorScr : MonoBehaviour {
 			
 			if(PlayerHere == true 
 				&& Inputter.Over_State == Explore_Movement.Player_States.Exploring
-				&& Inputter.Exp_State == Explore_Movement.Explore_States.Normal
+				&& Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded
 				){
 				
 				if(PlayerS.rigidbody.velocity.x == 0){

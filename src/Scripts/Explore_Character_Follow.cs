@@ -518,7 +518,7 @@ public partial class Character_Follow : MonoBehaviour
 						{
 							TempHeigh = Heigh_for_Explore;
 						}
-						if(StaticPlayer == true && Time.time > MaxTime && Deeper.Exp_State == Explore_Movement.Exploring_States.Ranging) //works if the player keeps on pressing a direction, but will not work if the player has changed direction, and AAsssuming that he's not walking
+						if(StaticPlayer == true && Time.time > MaxTime && Deeper.Exp_State == Explore_Movement.Exploring_States.Grounded) //works if the player keeps on pressing a direction, but will not work if the player has changed direction, and AAsssuming that he's not walking
 						{
 							if((Input.GetKey(KeyCode.DownArrow) == true) && (Input.GetKey(KeyCode.UpArrow) == false) && (Explore_Distance < 1.3f)) //You're pressing down
 							{
@@ -561,7 +561,7 @@ public partial class Character_Follow : MonoBehaviour
 						{
 							TempHeigh = Heigh_for_Explore;
 						}
-						if(StaticPlayer == true && Time.time > MaxTime && Deeper.Exp_State == Explore_Movement.Exploring_States.Ranging) //works if the player keeps on pressing a direction, but will not work if the player has changed direction, and AAsssuming that he's not walking
+						if(StaticPlayer == true && Time.time > MaxTime && Deeper.Exp_State == Explore_Movement.Exploring_States.Grounded) //works if the player keeps on pressing a direction, but will not work if the player has changed direction, and AAsssuming that he's not walking
 						{
 							if((Input.GetAxis("Y axis") < -0.5f) && (Explore_Distance < 1.3f)) //You're pressing down
 							{
@@ -827,7 +827,7 @@ public partial class Character_Follow : MonoBehaviour
 						SpecialShake = false;
 					}
 				}
-				else if(Deeper.InteractState != Explore_Movement.Interacting_States.Examining)
+				else if(Deeper.InteractState != Explore_Movement.InteractingStates.TalkingToLiza)
 				{
 					GoToFollowposM(Character_Pos.transform.position);
 				}
@@ -850,7 +850,7 @@ public partial class Character_Follow : MonoBehaviour
 					SpecialShake = false;
 				}
 			}
-			else if(Deeper.InteractState != Explore_Movement.Interacting_States.Examining)
+			else if(Deeper.InteractState != Explore_Movement.InteractingStates.TalkingToLiza)
 			{
 				GoToFollowposM(Character_Pos.transform.position);
 			}
@@ -1084,7 +1084,7 @@ public partial class Character_Follow : MonoBehaviour
 	
 	private Vector3 InBettweenMakerM(GameObject Enemier)
 	{
-		if((Deeper.CurrBattleState == Explore_Movement.PlayerBattleStates.Gripping) || (Deeper.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking) || (Deeper.CurrBattleState == Explore_Movement.PlayerBattleStates.Bursting))
+		if((Deeper.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded) || (Deeper.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking) || (Deeper.CurrBattleState == Explore_Movement.PlayerBattleStates.Bursting))
 		{
 			CombatPlayerPos = Character_Pos.transform.position;
 		}

@@ -377,7 +377,7 @@ public class FourthTutorialManagerScr : MonoBehaviour
 
 	void ShieldAppearingM ()
 	{
-		if(LimitersManager.CurrState == CombatLimitersManagerScr.CombatLimiterStates.ShieldAble)
+		if(LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle)
 		{
 			Trackingtong.PlayOneShotOnSecondary (Explorer.CharacterSounds [4].Clip);
 
@@ -411,7 +411,7 @@ public class FourthTutorialManagerScr : MonoBehaviour
 		KeepEnemyStateM (EnemyHealthPointsScript.CombatStates.ManualCOntrol);
 		EnemMinator.Play(EnemScr.Anims[1].Text);  
 
-		if (Explorer.Fight_States == Explore_Movement.Fighting_States.Fighting)
+		if (Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting)
 		{
 			Explorer.CastHitM (Vector3.left);
 

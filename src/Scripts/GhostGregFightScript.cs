@@ -950,7 +950,7 @@ public class GhostGregFightScript : MonoBehaviour
 
 		if (Explorer.IsAttacking)
 		{
-			if (TempCAnim == Anims [6].Text && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.AttackString.NoSelect)
+			if (TempCAnim == Anims [6].Text && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
 			{
 				DamageMaker ();
 			}
@@ -1385,7 +1385,7 @@ public class GhostGregFightScript : MonoBehaviour
 					{
 						if (PlayerS.transform.position.y < PlatformObject.collider.bounds.min.y)
 						{
-							if (Explorer.Exp_State == Explore_Movement.ExpState.Exploring)
+							if (Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
 							{
 								PlatformObject.collider.enabled = true;
 

@@ -26,7 +26,7 @@ public class LittleNickyAnchorScr : MonoBehaviour {
 			CurrRotter = RottStaters.AntiCockwise;
 		}
 
-		if(Manager.CurrDamageLevel != TBurFightManager.DamageLevels.InActive && Manager.CurrDamageLevel != TBurFightManager.DamageLevels.FirstPhase2) {
+		if(Manager.CurrDamageLevel != TBurFightManager.DamageLevels.FirstPhase1 && Manager.CurrDamageLevel != TBurFightManager.DamageLevels.FirstPhase2) {
 			Turns = true;
 		} else {
 			Turns = false;

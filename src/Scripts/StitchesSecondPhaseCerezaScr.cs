@@ -301,7 +301,7 @@ public class StitchesSecondPhaseCerezaScr : MonoBehaviour
         {
             MakeRisingM();
         }
-        else if(ShadowManager.StalkMode != MrShadowManagerScr.Stalkers.Off)
+        else if(ShadowManager.StalkMode != MrShadowManagerScr.StalkingModes.BackIdling)
         {
             ShadowManager.StalkResetM();
         }

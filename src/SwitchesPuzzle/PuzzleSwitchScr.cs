@@ -36,7 +36,7 @@ public class PuzzleSwitchScr : MonoBehaviour {
 					
 					if(Detektor.gameObject.transform.position.y > collider.bounds.max.y)
 					{
-						if(Detektor.contacts[0].point.y >= collider.bounds.max.y && Mover.Over_State == Explore_Movement.OverStates.normal)
+						if(Detektor.contacts[0].point.y >= collider.bounds.max.y && Mover.Over_State == Explore_Movement.Player_States.Exploring)
 						{
 							if((Mover.Exp_State == Explore_Movement.Exploring_States.Airborne && Mover.Falling) ||
 								(Mover.Exp_State == Explore_Movement.Exploring_States.Grounded || (Mover.Exp_State == Explore_Movement.Exploring_States.Swinming && Mover.WaterDescend) ||
@@ -65,7 +65,7 @@ public class PuzzleSwitchScr : MonoBehaviour {
 					
 					if(Detektor.gameObject.transform.position.y > collider.bounds.max.y)
 					{
-						if(Detektor.contacts[0].point.y >= collider.bounds.max.y && Mover.Over_State == Explore_Movement.OverStates.normal)
+						if(Detektor.contacts[0].point.y >= collider.bounds.max.y && Mover.Over_State == Explore_Movement.Player_States.Exploring)
 						{
 							if((Mover.Exp_State == Explore_Movement.Exploring_States.Airborne && Mover.Falling) ||
 								(Mover.Exp_State == Explore_Movement.Exploring_States.Grounded || (Mover.Exp_State == Explore_Movement.Exploring_States.Swinming && Mover.WaterDescend) ||
@@ -84,6 +84,7 @@ public class PuzzleSwitchScr : MonoBehaviour {
 	void Start () {
 		//Making Connections
 		Spritter = GetComponent<tk2dSprite>();
+		Manager = GetComponentInParent<SwitchesPuzzleManagerScr>();
 		
 		//Moving Object for Activation
 		transform.position = new Vector3(transform.position.x, transform.position.y, -0.091f);

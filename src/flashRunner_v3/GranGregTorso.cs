@@ -279,7 +279,7 @@ public class GranGregTorso : MonoBehaviour {
       GrandGreg.CollsManagerMethod(TiredBox, false, false);
 
       if(Explorer.IsAttacking == true && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking
-        && Explorer.Attack_HUD_Select != Explore_Movement.Attacks.None)
+        && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
       { MakeDamageM(); }
     
       Amminator.AnimationCompleted = DamageDelgator;

@@ -480,7 +480,7 @@ public class SecondIntroManager : MonoBehaviour
 	void IdlePressM()
 	{
 		if(HeroExplore.Over_State==Explore_Movement.Player_States.Exploring
-			&&HeroExplore.Exp_State==Explore_Movement.Exploring_States.idle_state)
+			&&HeroExplore.Exp_State==Explore_Movement.Exploring_States.Grounded)
 		{
 			HeroExplore.Over_State = Explore_Movement.Player_States.Other;
 			

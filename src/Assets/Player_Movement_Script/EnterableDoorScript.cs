@@ -124,7 +124,7 @@ public class EnterableDoorScript : MonoBehaviour {
 		}
 	}
 	private void TypePressAndEnterDoorMethod(){
-		if(PlayerHere == true && Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_Player_States.Idling){
+		if(PlayerHere == true && Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded){
 			switch(Inputter.CurrentInput){
 			case Explore_Movement.InputType.MouseAndKey:
 				if(Input.GetKeyDown (KeyCode.Return)){
@@ -140,7 +140,7 @@ public class EnterableDoorScript : MonoBehaviour {
 		}
 	}
 	private void TypeNeedsKeyDoorMethod(){
-		if(PlayerHere == true && Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_Player_States.Idling){
+		if(PlayerHere == true && Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded){
 			switch(Inputter.CurrentInput){
 			case Explore_Movement.InputType.MouseAndKey:
 				if(Input.GetKeyDown (KeyCode.Return)){
@@ -156,7 +156,7 @@ public class EnterableDoorScript : MonoBehaviour {
 		}
 	}
 	private void TypeLockedPressM(){
-		if(PlayerHere == true && Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_Player_States.Idling){
+		if(PlayerHere == true && Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded){
 			switch(Inputter.CurrentInput){
 			case Explore_Movement.InputType.MouseAndKey:
 				if(Input.GetKeyDown (KeyCode.Return)){

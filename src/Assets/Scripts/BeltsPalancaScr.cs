@@ -121,7 +121,7 @@ public class BeltsPalancaScr : MonoBehaviour
 	void IdleM()
 	{
 		
-		if (PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Player_Exploring_States.Exploring) {
+		if (PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded) {
 			
 			switch (Explorer.CurrentInput) {
 				

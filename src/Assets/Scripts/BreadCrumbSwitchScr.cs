@@ -22,7 +22,7 @@ public class BreadCrumbSwitchScr : MonoBehaviour {
 				if(Detektor.gameObject.transform.position.y > this.collider.bounds.max.y){
 					if(Detektor.contacts[0].point.y >= this.collider.bounds.max.y){
 						if(Pressured.Over_State == Explore_Movement.Player_States.Exploring){
-							if(((Pressured.Exp_State == Explore_Movement.Exploring_States.Airborne && Pressured.Falling == true)) ||(Pressured.Exp_State == Explore_Movement.Exploring_States.Running) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Swinming && Pressured.WaterDescend == true) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Running && Pressured.WaterBottom == true)){
+							if(((Pressured.Exp_State == Explore_Movement.Exploring_States.Airborne && Pressured.Falling == true)) ||(Pressured.Exp_State == Explore_Movement.Exploring_States.Grounded) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Swinming && Pressured.WaterDescend == true) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Grounded && Pressured.WaterBottom == true)){
 								PressM();
 								Used = true;
 							}
@@ -41,7 +41,7 @@ public class BreadCrumbSwitchScr : MonoBehaviour {
 				if(Detektor.gameObject.transform.position.y > this.collider.bounds.max.y){
 					if(Detektor.contacts[0].point.y >= this.collider.bounds.max.y){
 						if(Pressured.Over_State == Explore_Movement.Player_States.Exploring){
-							if(((Pressured.Exp_State == Explore_Movement.Exploring_States.Airborne && Pressured.Falling == true)) ||(Pressured.Exp_State == Explore_Movement.Exploring_States.Running) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Swinming && Pressured.WaterDescend == true) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Running && Pressured.WaterBottom == true)){
+							if(((Pressured.Exp_State == Explore_Movement.Exploring_States.Airborne && Pressured.Falling == true)) ||(Pressured.Exp_State == Explore_Movement.Exploring_States.Grounded) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Swinming && Pressured.WaterDescend == true) || (Pressured.Exp_State == Explore_Movement.Exploring_States.Grounded && Pressured.WaterBottom == true)){
 								Used = false;
 							}
 						}

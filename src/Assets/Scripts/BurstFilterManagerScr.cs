@@ -66,7 +66,7 @@ public class BurstFilterManagerScr : MonoBehaviour
 				}
 				else
 				{
-					if(Explorer.Fight_States == Explore_Movement.Player_Battle_States.Turn && CurrState != Staters.FadingIn && CurrState != Staters.Holding)
+					if(Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting && CurrState != Staters.FadingIn && CurrState != Staters.Holding)
 					{
 						InitializerM();
 					}

@@ -147,7 +147,7 @@ public class ChilliNpcScr : MonoBehaviour
     }
     void TalkPressM()
     {
-        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring &&   Explorer.Exp_State  == Explore_Movement.ExploringStates.Movement)
+        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring &&   Explorer.Exp_State  == Explore_Movement.Exploring_States.Grounded)
         {
             if (PlayerPrefs.GetInt(FirstTalkPref.PrefName) != FirstTalkPref.PrefValue)
             {

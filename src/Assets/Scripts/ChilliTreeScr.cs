@@ -149,7 +149,7 @@ public class ChilliTreeScr : MonoBehaviour
 
             if (PlayerHere)
             {
-                if ((Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("joystick button 2")) && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.ExploringStates.Movement)
+                if ((Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("joystick button 2")) && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
                 {
                     Explorer.Over_State = Explore_Movement.Player_States.Other;
                     Explorer.MovementVector = Vector3.zero;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XInputDotNetPure;
 
 public partial class EnemyHealthPointsScript : MonoBehaviour
 {
@@ -332,7 +331,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 		{
 			BlowieSuckingHelperScr BSHS = this.GetComponent<BlowieSuckingHelperScr>();
 			
-			if(BSHS.CurrState != BlowieSuckingHelperScr.Staters.Offline)
+			if(BSHS.CurrState != BlowieSuckingHelperScr.Staters.Filled)
 			{
 				BSHS.CurrState = BlowieSuckingHelperScr.Staters.Idle;
 			}
@@ -357,7 +356,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 			{
 				BlowieSuckingHelperScr BSHS = this.GetComponent<BlowieSuckingHelperScr>();
 				
-				if(BSHS.CurrState != BlowieSuckingHelperScr.Staters.Offline)
+				if(BSHS.CurrState != BlowieSuckingHelperScr.Staters.Filled)
 				{
 					BSHS.CurrState = BlowieSuckingHelperScr.Staters.Idle;
 				}
@@ -388,7 +387,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 				
 				if(Player.GetComponent<Explore_Movement>().CurrStamina <= 0)
 				{					
-					if(BSHS.CurrState != BlowieSuckingHelperScr.Staters.Offline)
+					if(BSHS.CurrState != BlowieSuckingHelperScr.Staters.Filled)
 					{
 						BSHS.CurrState = BlowieSuckingHelperScr.Staters.Idle;
 					}
@@ -511,7 +510,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 				}
 			}
 			
-			if(Player.GetComponent<Explore_Movement>().Fight_States == Explore_Movement.Fighting_States.Idle && AttackLimiter != 0)
+			if(Player.GetComponent<Explore_Movement>().Fight_States == Explore_Movement.Fighting_States.Selecting && AttackLimiter != 0)
 			{
 				AttackLimiter = 0;
 			}
@@ -983,7 +982,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 		Explore_Movement BHG_Explorer = Player.GetComponent<Explore_Movement>();
 		
 		if(BHG_Explorer.IsAttacking && BHG_Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking 
-		   && BHG_Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Arms)
+		   && BHG_Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
 		{
 			NewDecoyExplosionDoer();
 			MakeHiddenZompoM();

@@ -1,9 +1,7 @@
 using System;
-using XInputDotNetPure;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public partial class Explore_Movement : MonoBehaviour {
 
@@ -17,7 +15,7 @@ public partial class Explore_Movement : MonoBehaviour {
 			if (TouchedEnemy.GetComponent<BossHealthPointsScript>()) {
 				BossHealthPointsScript.TypesOfBosses typerinos = TouchedEnemy.GetComponent<BossHealthPointsScript>().Boss;
 				switch (typerinos) {
-				case BossHealthPointsScript.TypesOfBosses.Michael:
+				case BossHealthPointsScript.TypesOfBosses.GrayKid:
 					CanStunner = true;
 					break;
 				}
@@ -648,7 +646,7 @@ public partial class Explore_Movement : MonoBehaviour {
 
 	void CombatOtherObjtsManagerM () { //deals with sling anim ammos
 		if (Fight_States == Fighting_States.OtherFigthing) {
-			if (CurrOtherCombatState == OtherCombatStates.Nothing || CurrOtherCombatState == OtherCombatStates.BloodSucked || CurrOtherCombatState == OtherCombatStates.WebStuck || CurrOtherCombatState == OtherCombatStates.Fallen) {
+			if (CurrOtherCombatState == OtherCombatStates.SpitStuck || CurrOtherCombatState == OtherCombatStates.BloodSucked || CurrOtherCombatState == OtherCombatStates.WebStuck || CurrOtherCombatState == OtherCombatStates.Fallen) {
 				if (SlingObjts.activeInHierarchy) {
 					SlingObjts.SetActive (false);
 				}

@@ -28,11 +28,11 @@ public class FactoryFluidSwitchScr : MonoBehaviour
 					(
 						(PlayerScr.Exp_State == Explore_Movement.Exploring_States.Airborne && PlayerScr.Falling)//IS peforming some type of fall attack
 						||
-						PlayerScr.Exp_State == Explore_Movement.Exploring_States.Standard
+						PlayerScr.Exp_State == Explore_Movement.Exploring_States.Grounded
 						||
 						(PlayerScr.Exp_State == Explore_Movement.Exploring_States.Swinming && PlayerScr.WaterDescend)
 						||
-						(PlayerScr.Exp_State == Explore_Movement.Exploring_States.Standard && PlayerScr.WaterBottom)
+						(PlayerScr.Exp_State == Explore_Movement.Exploring_States.Grounded && PlayerScr.WaterBottom)
 					)
 					{
 						if(!Used)

@@ -137,10 +137,10 @@ public class FinalFightGregScr : MonoBehaviour {
 			}
 		}
 		
-		if(LeftArmScr.CurrState == FinalGregPieceScr.Staters.Idling &&
-			RightArmScr.CurrState == FinalGregPieceScr.Staters.Idling &&
-			LeftLegScr.CurrState == FinalGregPieceScr.Staters.Idling && 
-			RightLegScr.CurrState == FinalGregPieceScr.Staters.Idling){
+		if(LeftArmScr.CurrState == FinalGregPieceScr.Staters.Idle &&
+			RightArmScr.CurrState == FinalGregPieceScr.Staters.Idle &&
+			LeftLegScr.CurrState == FinalGregPieceScr.Staters.Idle && 
+			RightLegScr.CurrState == FinalGregPieceScr.Staters.Idle){
 			TheLance.GetComponent<FinalGregLanceScr>().MrStitches = MrStitches;
 			TheLance.SetActive(true);
 			CurrState = Staters.LancePushing;

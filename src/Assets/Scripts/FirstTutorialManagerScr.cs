@@ -194,7 +194,7 @@ public class FirstTutorialManagerScr : MonoBehaviour {
     }
 
     private void DuckAppearingM() {
-        if (LimitersManager.CurrState == CombatLimitersManagerScr.States.Readying) {
+        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle) {
             Explorer.CanSwordUse = false;
             Explorer.CanJumpUse = false;
             Dialogger.Dialogs = Dialogs[5].Dialogs;
@@ -285,7 +285,7 @@ public class FirstTutorialManagerScr : MonoBehaviour {
     }
 
     private void JumpAppearingM() {
-        if (LimitersManager.CurrState == CombatLimitersManagerScr.States.Readying) {
+        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle) {
             Dialogger.Dialogs = Dialogs[3].Dialogs;
             Dialogger.enabled = true;
             Trackingtong.TutArrowPointAtM(LimitersManager.JumpAbler.TargetObjt, ArrowPosOffsets[2]);
@@ -374,7 +374,7 @@ public class FirstTutorialManagerScr : MonoBehaviour {
     }
 
     private void SwordAppearingM() {
-        if (LimitersManager.CurrState == CombatLimitersManagerScr.States.Readying) {
+        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle) {
             DialogObjt.transform.position = PlayerS.transform.position;
             Dialogger.Dialogs = Dialogs[1].Dialogs;
             Dialogger.enabled = true;

@@ -59,8 +59,8 @@ public class GateEvilLock : MonoBehaviour {
     {
     if (Input.GetKeyDown (KeyCode.Return) || Input.GetButtonDown("joystick button 2"))
     {
-    if (PlayerP.GetComponent<Explore_Movement>().Over_State == Explore_Movement.Player_States.Normal
-        && PlayerP.GetComponent<Explore_Movement>().Exp_State == Explore_Movement.Explore_States.Stop && Useable)
+    if (PlayerP.GetComponent<Explore_Movement>().Over_State == Explore_Movement.Player_States.Exploring
+        && PlayerP.GetComponent<Explore_Movement>().Exp_State == Explore_Movement.Exploring_States.Grounded && Useable)
     {
     if(PlayerP.GetComponent<PlayerInventory>().Inventory.Count > 0)
     {

@@ -181,7 +181,7 @@ public class GranGregHead : MonoBehaviour
 		}
 		else // If player is detected
 		{
-			if(Explorer.IsAttacking == true && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.BlissCharacters.Null)
+			if(Explorer.IsAttacking == true && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
 				// Sets it off in case the player attacks it
 			{
 				MakeDamageM();

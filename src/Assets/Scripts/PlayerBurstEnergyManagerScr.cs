@@ -1,5 +1,4 @@
 using UnityEngine;
-using XInputDotNetPure;
 using System.Collections.Generic;
 
 public class PlayerBurstEnergyManagerScr : MonoBehaviour {

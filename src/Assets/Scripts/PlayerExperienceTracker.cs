@@ -131,7 +131,7 @@ public class PlayerExperienceTracker : MonoBehaviour {
 
     private void FullAndReadyM() {
         GameObject MainCam = GameObject.FindWithTag("MainCamera");
-        if (Attacker.Over_State == Explore_Movement.Player_States.Exploring && Attacker.Exp_State == Explore_Movement.Explore_States.Walking ||
+        if (Attacker.Over_State == Explore_Movement.Player_States.Exploring && Attacker.Exp_State == Explore_Movement.Exploring_States.Grounded ||
             Attacker.Over_State == Explore_Movement.Player_States.Interacting && Attacker.GroundBelow) {
             if (!MainCam.GetComponent<CombatEnderEffectScr>().enabled) {
                 if (!Attacker.TouchedPlatform || !Attacker.TouchedPlatform.GetComponent<MovingPlatformScript>()) {

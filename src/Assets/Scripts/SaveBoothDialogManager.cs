@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.XPath;
-using XInputDotNetPure;
 public class SaveBoothDialogManager : MonoBehaviour
 {
     public enum BoothStates

@@ -127,7 +127,7 @@ public class SceneItemPickUp : MonoBehaviour
                     {
                         if (Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown ("joystick button 2"))
                         {
-                            if (ExplorerP.Over_State == Explore_Movement.Player_States.Exploring && ExplorerP.Exp_State == Explore_Movement.Explore_States.Movement)
+                            if (ExplorerP.Over_State == Explore_Movement.Player_States.Exploring && ExplorerP.Exp_State == Explore_Movement.Exploring_States.Grounded)
                             {
                                 PickUpMethod();
                             }
@@ -140,7 +140,7 @@ public class SceneItemPickUp : MonoBehaviour
                     {
                         if (Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown ("joystick button 2"))
                         {
-                            if (ExplorerP.Over_State == Explore_Movement.Player_States.Exploring && ExplorerP.Exp_State == Explore_Movement.Explore_States.Movement)
+                            if (ExplorerP.Over_State == Explore_Movement.Player_States.Exploring && ExplorerP.Exp_State == Explore_Movement.Exploring_States.Grounded)
                             {
                                 ExplorerP.Over_State = Explore_Movement.Player_States.Interacting;
 

@@ -458,7 +458,7 @@ public class SecondTutorialManagerScr : MonoBehaviour
 		KeepAnchorAtMidM();
 		KeepEnemyStateM(EnemyHealthPointsScript.CombatStates.ManualCOntrol);
 		EnemMinator.Play(EnemScr.Anims[1].Text);
-		if (Explorer.Fight_States == Explore_Movement.Fighting_States.Dodging)
+		if (Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting)
 		{
 			Explorer.CastHitM(Vector3.right);
 			KeepPlayerStateM(Explore_Movement.PlayerBattleStates.ManualControl);

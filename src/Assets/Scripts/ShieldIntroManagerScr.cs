@@ -205,7 +205,7 @@ public class ShieldIntroManagerScr : MonoBehaviour
     }
     private void DuckAppearingM()
     {
-        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Hiding)
+        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle)
         {
             Explorer.CanSwordUse = false;
             Explorer.CanJumpUse = false;
@@ -301,7 +301,7 @@ public class ShieldIntroManagerScr : MonoBehaviour
     }
     private void JumpAppearingM()
     {
-        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Hiding)
+        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle)
         {
             Dialogger.Dialogs = Dialogs[3].Dialogs;
             Dialogger.enabled = true;
@@ -400,7 +400,7 @@ public class ShieldIntroManagerScr : MonoBehaviour
     }
     private void SwordAppearingM()
     {
-        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Hiding)
+        if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle)
         {
             DialogObjt.transform.position = PlayerS.transform.position;
             Dialogger.Dialogs = Dialogs[1].Dialogs;

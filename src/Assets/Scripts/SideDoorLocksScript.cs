@@ -123,8 +123,8 @@ public class SideDoorLockScr : MonoBehaviour
 		ActionIcon.SetActive (PlayerHere);
 		if (PlayerHere)
 		{
-			if(Explorer.Over_State==Explore_Movement.OverWorldStates.Grounded &&
-			    Explorer.Exp_State==Explore_Movement.ExploreStates.Controllable)
+			if(Explorer.Over_State==Explore_Movement.Player_States.Exploring &&
+			    Explorer.Exp_State==Explore_Movement.Exploring_States.Grounded)
 			{
 				switch(Explorer.CurrentInput)
 				{

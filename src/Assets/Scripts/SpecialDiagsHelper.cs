@@ -2,14 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-[Serializable]
-public class DiagsHelpBuilder
-{
-	public string TargetName;
-	public AudioClip[] LetterSounds;
-	public Rect HelpIconRect;
-}
-
 public class SpecialDiagsHelper : MonoBehaviour
 {
 	//--Armables--

@@ -341,7 +341,7 @@ public class TBurFightManager : MonoBehaviour
 		{
 				if (!Dialogger.enabled) {
 						Explorer.Over_State = Explore_Movement.Player_States.Interacting;
-						Elizabeth.GetComponent<TBurElizabethScr2> ().CurrState = TBurElizabethScr2.Staters.Moving;
+						Elizabeth.GetComponent<TBurElizabethScr> ().CurrState = TBurElizabethScr.Staters.Moving;
 						CurrState = Staters.WaitingElizabeth;
 				}
 		}
@@ -628,7 +628,7 @@ public class TBurFightManager : MonoBehaviour
 		void MakeHideM (TburSwitchesAnchorScr[] ToHide)
 		{
 				for (int i = 0; i < ToHide.Length; i++) {
-						if (ToHide [i].CurrState != TburSwitchesAnchorScr.Staters.Inactive && ToHide [i].CurrState != TburSwitchesAnchorScr.Staters.Hidding) {
+						if (ToHide [i].CurrState != TburSwitchesAnchorScr.Staters.Hidden && ToHide [i].CurrState != TburSwitchesAnchorScr.Staters.Hidding) {
 								ToHide [i].CurrState = TburSwitchesAnchorScr.Staters.Hidding;
 						}
 				}

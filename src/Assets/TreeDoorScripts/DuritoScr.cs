@@ -72,7 +72,7 @@ public class DuritoScr : MonoBehaviour {
             {
                 case LaunchedPooser.ToLow: 
                     {
-                        if (Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.DuckingIdle || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Bursting || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Damaged)
+                        if (Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Bursting || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Damaged)
                         {
                             if (Detektor.gameObject.tag == "Player")
                             {
@@ -85,7 +85,7 @@ public class DuritoScr : MonoBehaviour {
 
                 case LaunchedPooser.ToMid:
                     {
-                        if (Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.DuckingIdle || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Bursting || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Damaged)
+                        if (Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Bursting || Explorer.CurrBattleState == Explore_Movement.PlayerBattleStates.Damaged)
                         {
                             if (Detektor.gameObject.tag == "Player")
                             {
@@ -244,7 +244,7 @@ public class DuritoScr : MonoBehaviour {
 
 		if(Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking)//Durito is hurt while the player is attacking with his weapon.
         {
-			if(Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Selector.Left && Explorer.IsAttacking == true)
+			if(Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot && Explorer.IsAttacking == true)
 			{
 				if(Reduced == false)
 				{
@@ -259,7 +259,7 @@ public class DuritoScr : MonoBehaviour {
 			}
 		}
 
-        else if (Explorer.Fight_States == Explore_Movement.Fighting_States.Idle)//This is for the main state methods.
+        else if (Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting)//This is for the main state methods.
         {
             #region Switch
             if (Explorer.CurrBattleState != PrevPlayerState)

@@ -300,7 +300,7 @@ public class PortraitManagerScript : MonoBehaviour {
 			CurrMode = Modes.Fading;
 		}else{
 			Trackingtong.ActionIconEnabler(InteractingIcon, PlayerHere);
-			if(PlayerHere && Explorert.Exp_State == Explore_Movement.Player_States.Exploring) {
+			if(PlayerHere && Explorert.Over_State == Explore_Movement.Player_States.Exploring) {
 				if(Input.GetButtonDown("joystick button 2") || Input.GetKeyDown(KeyCode.Return)) {
 					if(!UsedOnce) {
 						bool Hadone = false;

@@ -301,7 +301,7 @@ public class ThirdTutorialManagerScr : MonoBehaviour
 
 	void SlingAppearingM()
 	{
-		if (LimitersManager.CurrState == CombatLimitersManagerScr.AktivStates.FadingOut)
+		if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle)
 		{
 			Trackingtong.TutArrowPointAtM(LimitersManager.SlingAbler.TargetObjt, ArrowPosOffset);
 

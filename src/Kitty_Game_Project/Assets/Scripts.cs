@@ -149,7 +149,7 @@ public class GranGregArm : MonoBehaviour
 			GrandGreg.CollsManagerMethod (TackleCaps,true,false);
 			GrandGreg.CollsManagerMethod (TiredCaps,false,true);GrandGreg.CollsManagerMethod (TiredBox,false,false);
 			if (Explorer.IsAttacking == true && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking 
-			    && Explorer.Attack_HUD_Select != Explore_Movement.Attack_MenuReferencing.None)
+			    && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
 			{
 				MakeDamageM();
 			}

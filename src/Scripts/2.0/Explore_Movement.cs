@@ -1,5 +1,4 @@
 using UnityEngine;
-using Battlehub.Utils;
 
 public partial class Explore_Movement : MonoBehaviour {
 
@@ -677,7 +676,7 @@ public partial class Explore_Movement : MonoBehaviour {
 	{
 		if(GetComponent<PlayerPurseScript>().PlayerMoney>0)
 		{
-			if(TouchedEnemy.GetComponent<EnemyHealthPointsScript>().CurrCombatState != EnemyHealthPointsScript.CombatState.Bribed && !(Incorruptible))
+			if(TouchedEnemy.GetComponent<EnemyHealthPointsScript>().CurrCombatState != EnemyHealthPointsScript.CombatStates.Friendly && !(Incorruptible))
 			{			
 				if(EnemyLeft)
 				{

@@ -48,9 +48,9 @@ public class QuizzStallScr : MonoBehaviour
 							if (PlayerS.transform.position.x < Coll.bounds.max.x )
 							{ 
 
-								if (Explorer.Over_State == Explore_Movement.Player_States.None)
+								if (Explorer.Over_State == Explore_Movement.Player_States.Exploring)
 								{
-									if (Explorer.Exp_State == Explore_Movement.Exploring_States.Airborne && Explorer.Falling || Explorer.Exp_State == Explore_Movement.Exploring_States.None || Explorer.Exp_State == Explore_Movement.Exploring_States.Swinming && Explorer.WaterDescend || Explorer.Exp_State == Explore_Movement.Exploring_States.None && Explorer.WaterBottom)
+									if (Explorer.Exp_State == Explore_Movement.Exploring_States.Airborne && Explorer.Falling || Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded || Explorer.Exp_State == Explore_Movement.Exploring_States.Swinming && Explorer.WaterDescend || Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded && Explorer.WaterBottom)
 									{
 										PressM();
 									}

@@ -117,7 +117,7 @@ public class RaceSlidersDrawerScr : MonoBehaviour
 
     void FadedM()
     {
-        if (Explorer.Over_State == Explore_Movement.Player_States.None || Explorer.Over_State == Explore_Movement.Player_States.FacePlanting || Explorer.Over_State == Explore_Movement.Player_States.Tossed)
+        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring || Explorer.Over_State == Explore_Movement.Player_States.FacePlanting || Explorer.Over_State == Explore_Movement.Player_States.Tossed)
         {
             CurrState = Staters.FadingIn;
         }
@@ -126,7 +126,7 @@ public class RaceSlidersDrawerScr : MonoBehaviour
     void FadingInM()
     {
 
-         if (Explorer.Over_State != Explore_Movement.Player_States.None && Explorer.Over_State != Explore_Movement.Player_States.FacePlanting && Explorer.Over_State != Explore_Movement.Player_States.Tossed)
+         if (Explorer.Over_State != Explore_Movement.Player_States.Exploring && Explorer.Over_State != Explore_Movement.Player_States.FacePlanting && Explorer.Over_State != Explore_Movement.Player_States.Tossed)
         {
             CurrState = Staters.FadingOut;
         }
@@ -145,7 +145,7 @@ public class RaceSlidersDrawerScr : MonoBehaviour
 
     void FadingOutM()
     {
-       if (Explorer.Over_State == Explore_Movement.Player_States.None || Explorer.Over_State == Explore_Movement.Player_States.FacePlanting || Explorer.Over_State == Explore_Movement.Player_States.Tossed)
+       if (Explorer.Over_State == Explore_Movement.Player_States.Exploring || Explorer.Over_State == Explore_Movement.Player_States.FacePlanting || Explorer.Over_State == Explore_Movement.Player_States.Tossed)
         {
             CurrState = Staters.FadingIn;
         }
@@ -162,7 +162,7 @@ public class RaceSlidersDrawerScr : MonoBehaviour
 
     void ActiveM()
     {
-        if (Explorer.Over_State != Explore_Movement.Player_States.None && Explorer.Over_State != Explore_Movement.Player_States.FacePlanting && Explorer.Over_State != Explore_Movement.Player_States.Tossed)
+        if (Explorer.Over_State != Explore_Movement.Player_States.Exploring && Explorer.Over_State != Explore_Movement.Player_States.FacePlanting && Explorer.Over_State != Explore_Movement.Player_States.Tossed)
         {
             CurrState = Staters.FadingOut;
 

@@ -150,7 +150,7 @@ public class PlayerShieldScr : MonoBehaviour
 				{
 					CoverSprite.FlipX = GetComponent<tk2dSprite>().FlipX;
 					
-					if (Explorer.CurrOtherCombatState == Explore_Movement.OtherCombatStates.EyeWand) 
+					if (Explorer.CurrOtherCombatState == Explore_Movement.OtherCombatStates.SpitStuck) 
 					{
 						CoverAblerM(true);
 						CoverSpriteMakerM(0);

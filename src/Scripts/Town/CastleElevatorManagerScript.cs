@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using XInputDotNetPure;
 using System.Collections.Generic;
 
 public class CastleElevatorManagerScript : MonoBehaviour {
@@ -273,7 +272,7 @@ public class CastleElevatorManagerScript : MonoBehaviour {
 
 		private void	EnterVator()
 		{
-		if(Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.StandingStill)
+		if(Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded)
 			{
 			LimitedAccept = true;
 			Inputter.Over_State = Explore_Movement.Player_States.Other;

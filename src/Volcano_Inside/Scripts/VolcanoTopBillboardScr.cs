@@ -78,7 +78,7 @@ public class VolcanoTopBillboardScr : MonoBehaviour {
 			
 			if(PlayerHere == true)
 			{
-				if(Explorer.Over_State == Explore_Movement.Player_States.Normal)
+				if(Explorer.Over_State == Explore_Movement.Player_States.Exploring)
 				{
 					if(Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
 					{

@@ -91,7 +91,7 @@ public class ShieldRaceManagerScr : MonoBehaviour {
     }
     void InCombatM() { 
         if(CombatAntObt == null) { if(LosTerryblesPeleadores != null) {LosTerryblesPeleadores.SetActive(false);}
-            if(PlayerS.GetComponent<PlayerExperienceTracker>().CurrState == PlayerExperienceTracker.Staters.Waiting) {
+            if(PlayerS.GetComponent<PlayerExperienceTracker>().CurrState == PlayerExperienceTracker.Staters.Idle) {
                 this.Explorer.Over_State = Explore_Movement.Player_States.Interacting;
                 this.DialogObjt.transform.position = PlayerS.transform.position;     this.Dialogger.Dialogs = Dialogs[4].Dialogs; this.Dialogger.enabled = true;
                 this.CurrState = Staters.AfterFightTalking;

@@ -223,7 +223,7 @@ public partial class Explore_Movement : MonoBehaviour {
 			case Player_States.Exploring:
 				switch(CurrentInput){
 				case InputType.MouseAndKey:
-					if(Input.GetKeyDown(KeyCode.I) && !PressedInventory && Exp_State==Exploring_States.Running && (Application.loadedLevelName != "Castle Intro Hallway" && Application.loadedLevelName != "Castle Intro Main Room")){
+					if(Input.GetKeyDown(KeyCode.I) && !PressedInventory && Exp_State==Exploring_States.Grounded && (Application.loadedLevelName != "Castle Intro Hallway" && Application.loadedLevelName != "Castle Intro Main Room")){
 						PressedInventory = true;
 						Over_State = Player_States.Paused;
 						if(Pause!=null){
@@ -235,7 +235,7 @@ public partial class Explore_Movement : MonoBehaviour {
 					}
 					break;
 				case InputType.PcController:
-					if(Input.GetButtonDown("joystick button 6") && !PressedInventory && Exp_State==Exploring_States.Running && (Application.loadedLevelName != "Castle Intro Hallway" && Application.loadedLevelName != "Castle Intro Main Room") && Trackingtong.CheckIfVictoryEffectDoneM()){
+					if(Input.GetButtonDown("joystick button 6") && !PressedInventory && Exp_State==Exploring_States.Grounded && (Application.loadedLevelName != "Castle Intro Hallway" && Application.loadedLevelName != "Castle Intro Main Room") && Trackingtong.CheckIfVictoryEffectDoneM()){
 						PressedInventory = true;
 						Over_State = Player_States.Paused;
 						if(Pause!=null){
@@ -313,7 +313,7 @@ public partial class Explore_Movement : MonoBehaviour {
 		case InputType.MouseAndKey:
 			if(rigidbody.velocity.x == 0){
 				if(rigidbody.velocity.z == 0){
-					if(Over_State == Player_States.Exploring && Exp_State == Exploring_States.Running){
+					if(Over_State == Player_States.Exploring && Exp_State == Exploring_States.Grounded){
 						TopLeft = false;
 						TopLeft = false;
 						if(Input.GetKey(KeyCode.UpArrow)){
@@ -339,7 +339,7 @@ public partial class Explore_Movement : MonoBehaviour {
 		case InputType.PcController:
 			if(rigidbody.velocity.x == 0){
 				if(rigidbody.velocity.z == 0){
-					if(Over_State == Player_States.Exploring && Exp_State == Exploring_States.Running){
+					if(Over_State == Player_States.Exploring && Exp_State == Exploring_States.Grounded){
 						TopLeft = false;
 						TopLeft = false;
 						if(CheckSimpleForBelowY()){

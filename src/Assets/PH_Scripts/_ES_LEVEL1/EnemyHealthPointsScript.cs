@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XInputDotNetPure;
 using UnityEngine.UI;
 
 public partial class EnemyHealthPointsScript : MonoBehaviour {

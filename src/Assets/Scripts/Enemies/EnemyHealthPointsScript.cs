@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XInputDotNetPure;
 
 public partial class EnemyHealthPointsScript : MonoBehaviour
 {
@@ -557,7 +556,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 				}
 			}
 			else
-			if(BurstHp != HP && Player.GetComponent<Explore_Movement>().Fight_States == Explore_Movement.Fight_States_Enum.Resting)
+			if(BurstHp != HP && Player.GetComponent<Explore_Movement>().Fight_States == Explore_Movement.Fighting_States.Selecting)
 			{
 				BurstHp = HP;
 			}
@@ -574,7 +573,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 		}
 		else
 		//The reset checks if you're resting and abides by those rules.
-		if(BurstHp != HP && Player.GetComponent<Explore_Movement>().Fight_States == Explore_Movement.Fight_States_Enum.Resting)
+		if(BurstHp != HP && Player.GetComponent<Explore_Movement>().Fight_States == Explore_Movement.Fighting_States.Selecting)
 		{
 			BurstHp = HP;
 		}

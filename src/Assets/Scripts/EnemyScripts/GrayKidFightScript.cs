@@ -861,14 +861,14 @@ public class GrayKidFightScript : MonoBehaviour {
 		SheldKey.ShieldDuability -= Damager;
 	}
 	void CombatHintingM(){
-		if (Explorer.IsAttacking && !LimitedAnim && (Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking) && (Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD.None) && 
+		if (Explorer.IsAttacking && !LimitedAnim && (Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking) && (Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot) && 
 		    !Amminator.IsPlaying(Anims[1].Text) && !Amminator.IsPlaying(Anims[2].Text) && !Amminator.IsPlaying(Anims[3].Text) && !Amminator.IsPlaying(Anims[4].Text)) {
 			LimitedAnim = true;
 			int Randomize = Random.Range(1,4);
 			Amminator.Play (Anims[Randomize].Text);
 			EffectsParticlesMethod();
 		} 
-		else if (!Explorer.IsAttacking && (Explorer.Fight_States == Explore_Movement.Fighting_States.Def)) {
+		else if (!Explorer.IsAttacking && (Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting)) {
 			LimitedAnim = false;
 		}
 		AcceleratorMethod();
@@ -932,7 +932,7 @@ public class GrayKidFightScript : MonoBehaviour {
 		else {
 			PreAnim = Anims[13].Text;
 			if (!Amminator.IsPlaying(Anims[5].Text)) {
-				if (Explorer.IsAttacking && !LimitedAnim && (Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking) && (Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD.None)) {
+				if (Explorer.IsAttacking && !LimitedAnim && (Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking) && (Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)) {
 					LimitedAnim = true;
 					Amminator.Play (Anims[5].Text);
 				}
@@ -962,7 +962,7 @@ public class GrayKidFightScript : MonoBehaviour {
 			Trackingtong.AuSourceStopper(GetComponent<AudioSource>());
 			PreAnim = Anims[0].Text;
 			if (!Amminator.IsPlaying(Anims[1].Text) && !Amminator.IsPlaying(Anims[2].Text) && !Amminator.IsPlaying(Anims[3].Text) && !Amminator.IsPlaying(Anims[4].Text)) {
-				if (Explorer.IsAttacking && !LimitedAnim && (Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking) && (Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD.None)) {
+				if (Explorer.IsAttacking && !LimitedAnim && (Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking) && (Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)) {
 					DoBlockingAnimsM();
 				}
 				if (Explorer.Fight_States != Explore_Movement.Fighting_States.Attacking) {
@@ -1029,7 +1029,7 @@ public class GrayKidFightScript : MonoBehaviour {
 					Amminator.Play (Anims[Randomize].Text);
 					EffectsParticlesMethod();
 				} 
-				else if (!Explorer.IsAttacking && (Explorer.Fight_States == Explore_Movement.Fighting_States.Def)) {
+				else if (!Explorer.IsAttacking && (Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting)) {
 					LimitedAnim = false;
 				}
 			} 
@@ -1040,7 +1040,7 @@ public class GrayKidFightScript : MonoBehaviour {
 					LimitedAnim = true;
 					Amminator.Play (Anims[5].Text);
 				} 
-				else if (!Explorer.IsAttacking && (Explorer.Fight_States == Explore_Movement.Fighting_States.Def)) {
+				else if (!Explorer.IsAttacking && (Explorer.Fight_States == Explore_Movement.Fighting_States.Selecting)) {
 					LimitedAnim = false;
 				}
 			}

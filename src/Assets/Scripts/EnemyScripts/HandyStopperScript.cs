@@ -169,7 +169,7 @@ public class HandyStopperScript : MonoBehaviour
 				Explore_Movement PlayerMove = PlayerS.GetComponent<Explore_Movement>();
 				if(Input.GetKeyDown (KeyCode.Return) || Input.GetButtonDown ("joystick button 2"))
 				{
-					if(PlayerMove.Over_State==Explore_Movement.Player_States.Exploring && PlayerMove.Exp_State ==Explore_Movement.Exploration_States.Walking)
+					if(PlayerMove.Over_State==Explore_Movement.Player_States.Exploring && PlayerMove.Exp_State ==Explore_Movement.Exploring_States.Grounded)
 					{
 						//give control
 						PlayerMove.Over_State= Explore_Movement.Player_States.Interacting;

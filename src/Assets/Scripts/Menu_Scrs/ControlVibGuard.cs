@@ -1,5 +1,4 @@
 using UnityEngine;
-using XInputDotNetPure;
 
 public class ControlVibGuard : MonoBehaviour {
     Explore_Movement Explorer;

@@ -63,7 +63,7 @@ public class VolcanoElevSwitch : MonoBehaviour
 		Trackingtong.ActionIconEnabler (ActionIcon, PlayerHere);
 		if(Explorer != null)
 		{
-			if(PlayerHere == true && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Idling)
+			if(PlayerHere == true && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
 			{
 				if(Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("joystick button 2"))
 				{

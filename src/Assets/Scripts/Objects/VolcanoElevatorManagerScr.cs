@@ -275,7 +275,7 @@ public class VolcanoElevatorManagerScr : MonoBehaviour
 	}
 	void EnterVator()
 	{
-		if(Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Idling)
+		if(Inputter.Over_State == Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded)
 		{
 			
 			LimitedAccept = true;

@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.UI;
 
-using XInputDotNetPure;
 
 public partial class Explore_Movement : MonoBehaviour
 {
@@ -1081,6 +1080,15 @@ public partial class Explore_Movement : MonoBehaviour
 
     #region Enums
 
+    public enum Animations
+    {
+        Player_Idle_Right = 1,
+        Player_FallDown_Ground_Right = 37,
+        Player_Attack_Sword_Prep_Right = 53,
+        Player_Attack_Sword_Prep_Loop_Right = 54,
+        Player_Attack_Sword_Right = 55,
+    }
+
     public enum Attack_HUD_Objects
     {
         Slingshot = 0,
@@ -1141,6 +1149,18 @@ public partial class Explore_Movement : MonoBehaviour
         TakingFailsafe = 0,
         StartedFailSafe = 1,
         StoppedFailSafe = 2,
+    }
+
+    public enum Floats
+    {
+        SwordPowerStaminaDrain = 20,
+        JumpPower = 68,
+    }
+
+    public enum Sounds
+    {
+        SwordSlash = 16,
+        JumpRegular = 31,
     }
 
     #endregion

@@ -406,7 +406,7 @@ public class ZombGregFightScript : MonoBehaviour
   void CombatMethod() 
   {
     MovingVector.x = 0;
-    if (Explorer.IsAttacking == true && TempCAnim == Anims[6].Text && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.HUD_Attack.Inactive)
+    if (Explorer.IsAttacking == true && TempCAnim == Anims[6].Text && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
     {
       DamageMaker();
     }

@@ -504,9 +504,9 @@ public class NeddleRoOmIntroManager : MonoBehaviour {
             {
                 case Explore_Movement.InputType.MouseAndKey:
                     if (Input.GetKeyDown(KeyCode.Return)){
-                        if (Explorer.Over_State == Explore_Movement.Player_States.Normal)
+                        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring)
                         {
-                            if (Explorer.Exp_State == Explore_Movement.ExploreStates.State_Normal)
+                            if (Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
                             {
                                 StartPressM();
 
@@ -517,9 +517,9 @@ public class NeddleRoOmIntroManager : MonoBehaviour {
                 case Explore_Movement.InputType.PcController:
                     if (Input.GetButtonDown("joystick button 2"))
                     {
-                        if (Explorer.Over_State == Explore_Movement.Player_States.Normal)
+                        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring)
                         {
-                            if (Explorer.Exp_State == Explore_Movement.ExploreStates.State_Normal)
+                            if (Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
                             {
                                 StartPressM();
 
@@ -575,9 +575,9 @@ public class NeddleRoOmIntroManager : MonoBehaviour {
                 case Explore_Movement.InputType.MouseAndKey:
                     if (Input.GetKeyDown(KeyCode.Return))
                     {
-                        if (Explorer.Over_State == Explore_Movement.Player_States.Normal)
+                        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring)
                         {
-                            if (Explorer.Exp_State == Explore_Movement.ExploreStates.State_Normal)
+                            if (Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
                             {
                                 IdlePressM();
 
@@ -588,9 +588,9 @@ public class NeddleRoOmIntroManager : MonoBehaviour {
                 case Explore_Movement.InputType.PcController:
                     if (Input.GetButtonDown("joystick button 2"))
                     {
-                        if (Explorer.Over_State == Explore_Movement.Player_States.Normal)
+                        if (Explorer.Over_State == Explore_Movement.Player_States.Exploring)
                         {
-                            if (Explorer.Exp_State == Explore_Movement.ExploreStates.State_Normal)
+                            if (Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
                             {
                                 IdlePressM();
 

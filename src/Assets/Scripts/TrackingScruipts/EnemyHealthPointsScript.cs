@@ -117,7 +117,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 		}
 		if(SettedPlayerStartPos){
 			Explore_Movement ExploreRef = Player.GetComponent<Explore_Movement>();
-			if(ExploreRef.IsAttacking && ExploreRef.Attack_HUD_Select == Explore_Movement.AttackSelection.Upper){
+			if(ExploreRef.IsAttacking && ExploreRef.Attack_HUD_Select == Explore_Movement.Attack_HUD_Objects.Sword){
 				Values[1].ParamValue = Time.time;
 				Values[0].ParamValue = Values[1].ParamValue + Random.Range(Values[3].ParamValue, Values[4].ParamValue);//default 3, 4
 				CurrCombatState = CombatStates.Prepping;
@@ -467,7 +467,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 				AttackLimiter = 1;//Determinater
 				PlayerHeatlhScript PlayerHealthRef = Player.GetComponent<PlayerHeatlhScript>();
 				PlayerHealthRef.CurrentHealth -= Attacks[AttackNumber].Damage;
-				if(Attacks[AttackNumber].AttackType != PlayerHeatlhScript.StatusStates.Normal && Random.Range(0, 100) <= Attacks[AttackNumber].StatusChance){
+				if(Attacks[AttackNumber].AttackType != PlayerHeatlhScript.Statuses.Normal && Random.Range(0, 100) <= Attacks[AttackNumber].StatusChance){
 					PlayerHealthRef.CurrStatus = Attacks[AttackNumber].AttackType;
 				}
 				

@@ -451,7 +451,7 @@ public class PlayerTrackingFunctions{
 
 	}
 
-	public int RandomizerMethod( int Possibilities, int Min, int Max, int Returner ){
+	public int RandomizerMethod( int Possibilities, int Min, int Max, int Returner = 0 ){
 
 		int SelectNum = Random.Range( Min, Max );
 		int Spaces = Max / Possibilities;
@@ -681,7 +681,7 @@ public class PlayerTrackingFunctions{
 		tk2dSpriteAnimator Anim = Explorer.gameObject.GetComponent<tk2dSpriteAnimator>();
 		
 		if ( Input.GetButtonDown("joystick button 2") == true || Input.GetKeyDown( KeyCode.Return ) ){
-			if ( Explorer.Over_State == Explore_Movement.Player_States.Normal ){	
+			if ( Explorer.Over_State == Explore_Movement.Player_States.Exploring ){	
 				if ( Anim.IsPlaying( Explorer.Anims[0].Text ) == true || Anim.IsPlaying( Explorer.Anims[1].Text ) == true || Anim.IsPlaying( Explorer.Anims[96].Text ) == true || Anim.IsPlaying( Explorer.Anims[97].Text ) == true ){
 					CanInteract = true;
 				}
@@ -695,7 +695,7 @@ public class PlayerTrackingFunctions{
 	public void MakeCombatSpasmM(){
 		if ( GameObject.Find("Time Manager") ){
 			TimeManagerObjtScr TimeMan = GameObject.Find("Time Manager").GetComponent<TimeManagerObjtScr>();
-			if ( TimeMan.CurrState == TimeManagerObjtScr.CurrentStates.BaseState ){
+			if ( TimeMan.CurrState == TimeManagerObjtScr.Staters.Idle ){
 				TimeMan.StartCombatSpasm();
 			}
 		}
@@ -706,7 +706,7 @@ public class PlayerTrackingFunctions{
 		
 		if ( GameObject.Find("Time Manager") ){
 			TimeManagerObjtScr TimeMan = GameObject.Find("Time Manager").GetComponent<TimeManagerObjtScr>();
-			if ( TimeMan.CurrState == TimeManagerObjtScr.CurrentStates.BaseState ){
+			if ( TimeMan.CurrState == TimeManagerObjtScr.Staters.Idle ){
 				CanGo = true;
 			}
 		}

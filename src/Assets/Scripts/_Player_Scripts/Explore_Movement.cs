@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XInputDotNetPure;
 
 public partial class Explore_Movement : MonoBehaviour
 {
@@ -164,8 +163,6 @@ public partial class Explore_Movement : MonoBehaviour
                         MissShowingM();
                     
                         NoteSoundsResetter();
-                        break;
-                    case EnemyHealthPointsScript.EnemyStates.MenuItem:
                         break;
                     default:
                         break;
@@ -445,8 +442,6 @@ public partial class Explore_Movement : MonoBehaviour
                         MissShowingM();
                         NoteSoundsResetter();
                         break;
-                    case EnemyHealthPointsScript.EnemyStates.MenuItem:
-                        break;
                     default:
                         break;
                 }
@@ -666,7 +661,7 @@ public partial class Explore_Movement : MonoBehaviour
                             Boss.CurrentHp -= Damert;
                         }
 
-                        else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                        else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                         {
 
                             Boss.CurrentHp -= Damert;
@@ -689,7 +684,7 @@ public partial class Explore_Movement : MonoBehaviour
                             Boss.CurrentHp -= UnityEngine.Random.Range(AttackRounderM(Damert + 1), AttackRounderM(Damert + 2));
                         }
 
-                        else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                        else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                         {
                             Boss.CurrentHp -= AttackRounderM(Damert);
                             Boss.GetComponent<ZombGregFightScript>().DamageMaker();
@@ -714,7 +709,7 @@ public partial class Explore_Movement : MonoBehaviour
                         Boss.CurrentHp -= Damert;
                     }
 
-                    else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                    else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                     {
 
                         Boss.CurrentHp -= Damert;
@@ -747,7 +742,7 @@ public partial class Explore_Movement : MonoBehaviour
                             Boss.CurrentHp -= Damert;
                         }
 
-                        else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                        else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                         {
 
                             Boss.CurrentHp -= Damert;
@@ -770,7 +765,7 @@ public partial class Explore_Movement : MonoBehaviour
                             Boss.CurrentHp -= UnityEngine.Random.Range(AttackRounderM(Damert + 1), AttackRounderM(Damert + 2));
                         }
 
-                        else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                        else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                         {
                             Boss.CurrentHp -= AttackRounderM(Damert);
                             Boss.GetComponent<GhostGregFightScript>().DamageMaker();
@@ -795,7 +790,7 @@ public partial class Explore_Movement : MonoBehaviour
                         Boss.CurrentHp -= Damert;
                     }
 
-                    else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                    else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                     {
 
                         Boss.CurrentHp -= Damert;
@@ -831,7 +826,7 @@ public partial class Explore_Movement : MonoBehaviour
                                 Boss.CurrentHp -= Damert;
                             }
 
-                            else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                            else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                             {
 
                                 Boss.CurrentHp -= Damert;
@@ -854,7 +849,7 @@ public partial class Explore_Movement : MonoBehaviour
                                 Boss.CurrentHp -= UnityEngine.Random.Range(AttackRounderM(Damert + 1), AttackRounderM(Damert + 2));
                             }
 
-                            else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                            else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                             {
                                 Boss.CurrentHp -= AttackRounderM(Damert);
                                 GregPieceDamageAnim(Boss.gameObject);
@@ -879,7 +874,7 @@ public partial class Explore_Movement : MonoBehaviour
                             Boss.CurrentHp -= Damert;
                         }
 
-                        else if (Attack_HUD_Select == Attack_HUD_Objects.Throw)
+                        else if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
                         {
 
                             Boss.CurrentHp -= Damert;

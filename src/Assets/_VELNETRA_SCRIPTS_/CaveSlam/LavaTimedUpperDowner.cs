@@ -59,7 +59,7 @@ public class LavaTimedUpperDowner : MonoBehaviour {
 			}
 			break;
 		case Staters.Moving:
-			if( Manager.CurrSalsaState == LocalLavaManager.SalsaStates.Stationary) {
+			if( Manager.CurrSalsaState == LocalLavaManager.SalsaStates.Idle) {
 				TargetTime = Time.time + WaitTime;
 				CurrState = Staters.Choosing;
 			}

@@ -280,7 +280,7 @@ public class PoladroidBombFabScr : MonoBehaviour
 	void RottMeIfAttackM()
 	{
 		if(Explorer.Fight_States == 
-			Explore_Movement.Fighting_States.Idle)
+			Explore_Movement.Fighting_States.Selecting)
 		{
 			CanRott = true;
 		}
@@ -288,7 +288,7 @@ public class PoladroidBombFabScr : MonoBehaviour
 		else if(Explorer.Fight_States == 
 			Explore_Movement.Fighting_States.Attacking 
 				&& Explorer.Attack_HUD_Select != 
-					Explore_Movement.Attack_HUD_Objects.Null
+					Explore_Movement.Attack_HUD_Objects.Slingshot
 					&& Explorer.IsAttacking == true)
 		{
 			if(Explorer.Attack_HUD_Select == 

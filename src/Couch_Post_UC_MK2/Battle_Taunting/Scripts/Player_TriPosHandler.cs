@@ -1,5 +1,4 @@
 using UnityEngine;
-using XInputDotNetPure;
 
 public class PlayerTriPosHandler : MonoBehaviour 
 {
@@ -334,7 +333,7 @@ public class PlayerTriPosHandler : MonoBehaviour
 	{
 		bool The_Statement = false;
 
-		if(Explorer.Over_State == Explore_Movement.Overworld_States.Exploring)
+		if(Explorer.Over_State == Explore_Movement.Player_States.Exploring)
 		{
 			The_Statement = true;
 		}

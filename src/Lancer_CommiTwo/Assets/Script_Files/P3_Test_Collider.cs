@@ -123,7 +123,7 @@ public class SameSceneDoorScript : MonoBehaviour {
 			case TeleporterStates.Idling:
 				if(PlayerHere==true)
 				{
-					if(Inputter.Over_State==Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Movedgod){
+					if(Inputter.Over_State==Explore_Movement.Player_States.Exploring && Inputter.Exp_State == Explore_Movement.Exploring_States.Grounded){
 						if(PlayerS.rigidbody.velocity.x==0)
 						{
 							if(Input.GetButtonDown("joystick button 2")||Input.GetKeyDown(KeyCode.Return)||Input.GetKeyDown(KeyCode.UpArrow))

@@ -103,7 +103,7 @@ private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
 
 		} else {
 
-			if (Explorer.Over_State == Explore_Movement.Player_States.Standing) {
+			if (Explorer.Over_State == Explore_Movement.Player_States.Exploring) {
 
 				Explorer.Over_State = Explore_Movement.Player_States.Interacting;
 				DialogObjt.transform.position = PlayerS.transform.position;

@@ -300,7 +300,7 @@ public class FactorySecondConsoleScr : MonoBehaviour
 	
 	private void IdleM ()
 	{
-		if(PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Standard)
+		if(PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
 		{
 			switch(Explorer.CurrentInput)
 			{

@@ -1,5 +1,4 @@
 using System.Xml.Schema;
-using XInputDotNetPure;
 using UnityEngine;
 
 public class StitchesZigZagArmScr : MonoBehaviour

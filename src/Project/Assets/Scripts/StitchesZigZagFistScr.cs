@@ -1,4 +1,3 @@
-using XInputDotNetPure;
 using UnityEngine;
 
 public class StitchesZigZagFistScr : MonoBehaviour

@@ -299,7 +299,7 @@ public class TreeElevatorUseScript : MonoBehaviour {
 	void IdleElevatorFunction()
 	{
 		//To be certified that the player is next to the socket and state could be used to prevent bugs with teh elevator.
-		if(PlayerHere && PlayerState.Over_State == Explore_Movement.Player_States.Exploring && PlayerState.Exp_State == Explore_Movement.Exploring_States.Walking)
+		if(PlayerHere && PlayerState.Over_State == Explore_Movement.Player_States.Exploring && PlayerState.Exp_State == Explore_Movement.Exploring_States.Grounded)
 		{
 			if(Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("joystick button 2"))
 			{

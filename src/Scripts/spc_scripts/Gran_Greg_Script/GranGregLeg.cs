@@ -384,7 +384,7 @@ public class GranGregLeg : MonoBehaviour
 		} else
 		{
 			GrandGreg.CollsManagerMethod(TiredBox, false, true);
-			if (Explorer.IsAttacking && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.Attack_State.Throwing)
+			if (Explorer.IsAttacking && Explorer.Fight_States == Explore_Movement.Fighting_States.Attacking && Explorer.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
 			{
 				MakeDamageM();
 			}

@@ -167,7 +167,7 @@ public partial class Explore_Movement : MonoBehaviour {
 				
 				if(TouchedEnemy.GetComponent<EnemyHealthPointsScript>()){
 					
-					if(TouchedEnemy.GetComponent<EnemyHealthPointsScript>().CurrCombatState == EnemyHealthPointsScript.CombatStates.Messing || 
+					if(TouchedEnemy.GetComponent<EnemyHealthPointsScript>().CurrCombatState == EnemyHealthPointsScript.CombatStates.Friendly || 
 					   TouchedEnemy.GetComponent<EnemyHealthPointsScript>().CurrCombatState == EnemyHealthPointsScript.CombatStates.ManualCOntrol){
 						
 						if(TouchedEnemy.GetComponent<EnemyHealthPointsScript>().CanTalk == false){

@@ -12,7 +12,7 @@ public partial class Explore_Movement : MonoBehaviour
 		switch (Boss.Boss)
 		{
 			case BossHealthPointsScript.TypesOfBosses.MothQueen:
-				if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+				if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 				{
 					MissShowingM();
 					NoteSoundsResetter();
@@ -72,7 +72,7 @@ public partial class Explore_Movement : MonoBehaviour
 				StaminaConsumeOnTypeM();
 				break;
 			case BossHealthPointsScript.TypesOfBosses.GrayKid:
-				if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+				if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 				{
 					MissShowingM();
 					NoteSoundsResetter();
@@ -153,7 +153,7 @@ public partial class Explore_Movement : MonoBehaviour
 				StaminaConsumeOnTypeM();
 				break;
 			case BossHealthPointsScript.TypesOfBosses.ZombieKnight:
-				if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+				if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 				{
 					MissShowingM();
 					NoteSoundsResetter();
@@ -219,7 +219,7 @@ public partial class Explore_Movement : MonoBehaviour
 				}
 				else
 				{
-					if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+					if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 					{
 						MissShowingM();
 						NoteSoundsResetter();
@@ -279,7 +279,7 @@ public partial class Explore_Movement : MonoBehaviour
 				StaminaConsumeOnTypeM();
 				break;
 			case BossHealthPointsScript.TypesOfBosses.KnightPiece:
-				if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+				if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 				{
 					MissShowingM();
 					NoteSoundsResetter();
@@ -338,7 +338,7 @@ public partial class Explore_Movement : MonoBehaviour
 				StaminaConsumeOnTypeM();
 				break;
 			case BossHealthPointsScript.TypesOfBosses.ElFuegoDragon:
-				if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+				if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 				{
 					MissShowingM();
 					NoteSoundsResetter();
@@ -466,7 +466,7 @@ public partial class Explore_Movement : MonoBehaviour
 				StaminaConsumeOnTypeM();
 				break;
 			case BossHealthPointsScript.TypesOfBosses.TheEndsMan:
-				if (Attack_HUD_Select == Attack_HUD_Objects.Empty)
+				if (Attack_HUD_Select == Attack_HUD_Objects.Slingshot)
 				{
 					MissShowingM();
 					NoteSoundsResetter();

@@ -28,7 +28,7 @@ public partial class EnemyHealthPointsScript:MonoBehaviour
 			Explore_Movement PlayingKey = Player.GetComponent<Explore_Movement>();
 			if (PlayingKey.IsAttacking && PlayingKey.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Hammer)
 			{
-				if (PlayingKey.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Lance)
+				if (PlayingKey.Attack_HUD_Select != Explore_Movement.Attack_HUD_Objects.Slingshot)
 				{
 					MakeCombatZompoPrepM(true);
 				}
@@ -83,7 +83,7 @@ public partial class EnemyHealthPointsScript:MonoBehaviour
 			if (indexKey >= Mathf.RoundToInt(Values[6].ParamValue) && indexKey <= Mathf.RoundToInt(Values[7].ParamValue))
 			{
 				Explore_Movement PlayingKey = Player.GetComponent<Explore_Movement>();
-				if (PlayingKey.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || PlayingKey.CurrBattleState == Explore_Movement.PlayerBattleStates.NotAttackin)
+				if (PlayingKey.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || PlayingKey.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded)
 				{
 					PlayerHeatlhScript PlayingKey2 = Player.GetComponent<PlayerHeatlhScript>();
 					PlayingKey2.CurrentHealth -= Mathf.RoundToInt(Values[8].ParamValue);
@@ -153,7 +153,7 @@ public partial class EnemyHealthPointsScript:MonoBehaviour
 			Explore_Movement PlayingKey = Player.GetComponent<Explore_Movement>();
 			if (PlayingKey.IsAttacking)
 			{
-				if (PlayingKey.Attack_HUD_Select == Explore_Movement.Attack_HUD_Objects.Lance)
+				if (PlayingKey.Attack_HUD_Select == Explore_Movement.Attack_HUD_Objects.Slingshot)
 				{
 					EnemyAnimator.Play(Anims[8].Text);
 					CurrCombatState = CombatStates.Hinting;
@@ -217,7 +217,7 @@ public partial class EnemyHealthPointsScript:MonoBehaviour
 			break;
 		case HideStates.Outside:
 			Explore_Movement PlayingKey = Player.GetComponent<Explore_Movement>();
-			if (PlayingKey.IsAttacking && (PlayingKey.Attack_HUD_Select == Explore_Movement.Attack_HUD_Objects.Lance))
+			if (PlayingKey.IsAttacking && (PlayingKey.Attack_HUD_Select == Explore_Movement.Attack_HUD_Objects.Slingshot))
 			{
 				EnemyAnimator.Play(Anims[8].Text);
 				CurrCombatState = CombatStates.Hinting;

@@ -504,7 +504,7 @@ public class CastleSideDoorScr : MonoBehaviour {
 		
 		Trackingtong.ActionIconEnabler(ActionIcon, PlayerHere);
 		
-		if(PlayerS != null && PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploration_States.Normal){
+		if(PlayerS != null && PlayerHere && Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 			if(PlayerS.rigidbody.velocity.x == 0){
 				if(Input.GetButtonDown("joystick button 2") || Input.GetKeyDown(KeyCode.Return)){
 					

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XInputDotNetPure;
 //enemy script, used in differents types of enemies that cover several actions
 public partial class EnemyHealthPointsScript : MonoBehaviour {
 
@@ -231,7 +230,7 @@ CurrCombatState = CombatStates.Prepping;
 }
 private void OtherKillM()
 {
-if(EnemyHealthPointsScript.TypesOfEnemies.PvtSalty == TypeOfEnemy || TypesOfEnemies.DekuBloober == TypeOfEnemy)
+if(EnemyHealthPointsScript.TypesOfEnemies.PvtSalty == TypeOfEnemy || TypesOfEnemies.Aminowanas == TypeOfEnemy)
 {
 StopAllCoroutines();
 Charging = false;
@@ -816,7 +815,7 @@ Trackington.MakeAnimPlay(EnemyAnimator, Anims[12].Text);
  {
  if(Time.time > Values[0].ParamValue)
  {
- if(PreCombatState == CombatStates.Idling)
+ if(PreCombatState == CombatStates.Friendly)
  {
  MakePartyGhostPrepM(true);
  }
@@ -848,7 +847,7 @@ Trackington.MakeAnimPlay(EnemyAnimator, Anims[12].Text);
  {
  if(Time.time > Values[0].ParamValue)
  {
- if(PreCombatState == CombatStates.Idling)
+ if(PreCombatState == CombatStates.Friendly)
  {
  MakeCombatBlowiePrepM(true);
  }
@@ -874,7 +873,7 @@ private void VolcanoidStunnedM()
 {
  if(Time.time > Values[0].ParamValue)
  {
- if(PreCombatState == CombatStates.Idling || PreCombatState == CombatStates.Prepping || PreCombatState == CombatStates.Hinting || PreCombatState == CombatStates.Attacking)
+ if(PreCombatState == CombatStates.Friendly || PreCombatState == CombatStates.Prepping || PreCombatState == CombatStates.Hinting || PreCombatState == CombatStates.Attacking)
  {
  MakeCombatVolcanoidPrepM(true);
  }
@@ -886,7 +885,7 @@ private void VolcanoidStunnedM()
  else
  {
 
-if(PreCombatState == CombatStates.Idling || PreCombatState == CombatStates.Prepping || PreCombatState == CombatStates.Hinting || PreCombatState == CombatStates.Attacking)
+if(PreCombatState == CombatStates.Friendly || PreCombatState == CombatStates.Prepping || PreCombatState == CombatStates.Hinting || PreCombatState == CombatStates.Attacking)
  {
    if(PlayerRight == true)
  {

@@ -29,12 +29,12 @@ public class MirrorRoomGatesSwitchScr : MonoBehaviour
 
 					if(Contacto.point.y >= this.collider.bounds.max.y)
 					{		
-						if(PlayerStor.Over_State == Explore_Movement.Ext_States.Available)
+						if(PlayerStor.Over_State == Explore_Movement.Player_States.Exploring)
 						{								
 							if((PlayerStor.Exp_State == Explore_Movement.Exploring_States.Airborne && PlayerStor.Falling) || 
-							   PlayerStor.Exp_State == Explore_Movement.Exploring_States.Landed ||
+							   PlayerStor.Exp_State == Explore_Movement.Exploring_States.Grounded ||
 							   (PlayerStor.Exp_State == Explore_Movement.Exploring_States.Swinming && PlayerStor.WaterDescend) ||
-							   (PlayerStor.Exp_State == Explore_Movement.Exploring_States.Landed) && PlayerStor.WaterBottom)
+							   (PlayerStor.Exp_State == Explore_Movement.Exploring_States.Grounded) && PlayerStor.WaterBottom)
 							{
 								GateScr.MakeRiseM();
 							}													
@@ -81,7 +81,7 @@ public class MirrorRoomGatesSwitchScr : MonoBehaviour
 	//Behavior Methods
 	private void DetectionM()
 	{
-		if(GateScr.CurrState == MirrorRoomGatesScr.Staters.Raising)
+		if(GateScr.CurrState == MirrorRoomGatesScr.Staters.Rising)
 		{
 			if(CurrState != Staters.Active)
 			{

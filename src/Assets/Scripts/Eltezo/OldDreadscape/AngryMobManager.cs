@@ -201,7 +201,7 @@ public class AngryMobManager : MonoBehaviour
         if (Explorer.Over_State == Explore_Movement.Player_States.Exploring || Explorer.Over_State == Explore_Movement.Player_States.Other)
         {
             Explorer.Movement_Speed = 0;
-            if(Explorer.Exp_State == Explore_Movement.Explore_State.NotMoving)
+            if(Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded)
             {
                 Explorer.Over_State = Explore_Movement.Player_States.Other;
                 if (Dialogger.Dialogs != Dialogs[0].Dialogs)

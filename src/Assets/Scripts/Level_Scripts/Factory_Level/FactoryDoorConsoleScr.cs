@@ -357,7 +357,7 @@ public class FactoryDoorConsoleScr : MonoBehaviour {
 	void IdleM(){
 		if(PlayerHere == true){
 			
-			if(Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.InteractingStates.Normal){
+			if(Explorer.Over_State == Explore_Movement.Player_States.Exploring && Explorer.Exp_State == Explore_Movement.Exploring_States.Grounded){
 				
 				switch(Explorer.CurrentInput){
 				case(Explore_Movement.InputType.MouseAndKey):

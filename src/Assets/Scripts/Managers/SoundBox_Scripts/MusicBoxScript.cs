@@ -354,7 +354,7 @@ public class MusicBoxScript : MonoBehaviour {
             CurrState = BoxesState.Fighting;
         }
         else if (Explorer.Over_State == Explore_Movement.Player_States.Climbing ||
-                 Explorer.Over_State == Explore_Movement.Player_States.None ||
+                 Explorer.Over_State == Explore_Movement.Player_States.Exploring ||
                  Explorer.Over_State == Explore_Movement.Player_States.FacePlanting ||
                  Explorer.Over_State == Explore_Movement.Player_States.Spawning ||
                  Explorer.Over_State == Explore_Movement.Player_States.LooseLess ||

@@ -295,7 +295,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
             {
                 if (AttackLimiter == 0)
                 {
-                    if (MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Attacking)
+                    if (MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded)
                     {
                         HealthScripter.CurrentHealth -= DamageTaken;
                         if(MoveScripter.CurrBattleState != Explore_Movement.PlayerBattleStates.Damaged)
@@ -373,7 +373,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
             {
                 if (AttackLimiter == 0)
                 {
-                    if (MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Attacking)
+                    if (MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Ducking || MoveScripter.CurrBattleState == Explore_Movement.PlayerBattleStates.Grounded)
                     {
                         HealthScripter.CurrentHealth -= DamageTaken;
                         if(MoveScripter.CurrBattleState != Explore_Movement.PlayerBattleStates.Damaged)
@@ -401,7 +401,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
         if (!SettedPlayerStartPos)
         {
             Explore_Movement MoveScripter = Player.GetComponent<Explore_Movement>();
-            if (MoveScripter.Fight_States != Explore_Movement.Fighting_States.Normal && MoveScripter.Fight_States != Explore_Movement.Fighting_States.Starting)
+            if (MoveScripter.Fight_States != Explore_Movement.Fighting_States.Selecting && MoveScripter.Fight_States != Explore_Movement.Fighting_States.Starting)
             {
                 PlayerStartCombatPos = Player.transform.position;
                 CombatStartPos = transform.position;

@@ -351,7 +351,7 @@ public class QuizzManagerScr : MonoBehaviour {
 		if (!Dialogger.enabled) {
 			PlayerStall.Explorer.Over_State = Explore_Movement.Player_States.Interacting;
 			Trackingtong.TimeMakerM(ref Values[1].ParamValue, ref Values[0].ParamValue, Values[12].ParamValue);
-			PuzzleManStand.GetComponent<StagePuzzleManScr>().enabled = false;
+			PuzzleManStand.GetComponent<ImpromptuPuzzleManScript>().enabled = false;
 			PuzzleMinator.Play(Anims[1].Text);
 			if (Sounds.Count > 0) { Trackingtong.PlayOneShotOnSecondary(Sounds[1].Clip); }
 			CurrState = Staters.Chasquing;
@@ -685,7 +685,7 @@ public class QuizzManagerScr : MonoBehaviour {
 	//being dialog while the man is enacting his slightly looped animation.
 	void AppearingDelgator (tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper) {
 		if (CurrState == Staters.AppearingMan) {
-			PuzzleManStand.GetComponent<StagePuzzleManScr>().CurrentState = StagePuzzleManScr.ImpromptuStates.Talking;
+			PuzzleManStand.GetComponent<ImpromptuPuzzleManScript>().CurrentState = ImpromptuPuzzleManScript.ImpromptuStates.Talking;
 			PuzzleMinator.Play(Anims[0].Text);
 			DialogObjt.transform.position = PlayerStall.PlayerS.transform.position;
 			Dialogger.Dialogs = IntroDialog;
@@ -699,7 +699,7 @@ public class QuizzManagerScr : MonoBehaviour {
 	//will set the switch over of the camera to a stationary point.
 	//And set the quiz master states up for appearing state.
 	void InactiveM () {
-		if (PlayerStall.CurrState != QuizzStallScr.States.Inactive) {
+		if (PlayerStall.CurrState != QuizzStallScr.Staters.Inactive) {
 			CameraMan = GameObject.FindWithTag("MainCamera").GetComponent<Character_Follow>();
 			AnchorObjt.transform.position = Vector3.Lerp(PuzzleManStand.transform.position,PlayerStall.transform.position,0.5f);
 			CameraMan.OtherToFollow = AnchorObjt;

@@ -12,14 +12,14 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 		
 		for (int i=0;i<Attacks[AttackNumber].AreasOfHit.Length;i++)
 		{
-			if (Attacks[AttackNumber].AreasOfHit[i]==Explore_Movement.PlayerBattleStates.Standing && PlayerMoveScript.CurrBattleState==Explore_Movement.PlayerBattleStates.Standing)
+			if (Attacks[AttackNumber].AreasOfHit[i]==Explore_Movement.PlayerBattleStates.Grounded && PlayerMoveScript.CurrBattleState==Explore_Movement.PlayerBattleStates.Grounded)
 			{
 				CanAvoidHit=true;
 				break;
 			}
 			
 			
-			if (Attacks[AttackNumber].AreasOfHit[i]==Explore_Movement.PlayerBattleStates.Ducking && PlayerMoveScript.CurrBattleState==Explore_Movement.PlayerBattleStates.Standing)
+			if (Attacks[AttackNumber].AreasOfHit[i]==Explore_Movement.PlayerBattleStates.Ducking && PlayerMoveScript.CurrBattleState==Explore_Movement.PlayerBattleStates.Grounded)
 			{
 				CanAvoidHit=true;
 				break;
@@ -119,7 +119,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 			Explore_Movement PlayerMovescript=Player.GetComponent<Explore_Movement>();
 			PlayerScript.CurrentHealth-=Attacks[AttackNumber].Damage;
 			
-			if (Attacks[AttackNumber].AttackType!=PlayerHeatlhScript.PlayerStatusEffects.NoEffect)
+			if (Attacks[AttackNumber].AttackType!=PlayerHeatlhScript.Statuses.Normal)
 			{
 				if (UnityEngine.Random.Range(0,100)<=Attacks[AttackNumber].StatusChance)
 				{
@@ -142,7 +142,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 		
 		PlayerScript.CurrentHealth-=Attacks[AttackNumber].Damage;
 		
-		if (Attacks[AttackNumber].AttackType!=PlayerHeatlhScript.PlayerStatusEffects.NoEffect)
+		if (Attacks[AttackNumber].AttackType!=PlayerHeatlhScript.Statuses.Normal)
 		{
 			if (UnityEngine.Random.Range(0,100)<=Attacks[AttackNumber].StatusChance)
 			{
@@ -444,7 +444,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 					{
 						if (Player.transform.position.y>transform.position.y-(HeighDiff))
 						{
-							if (Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Standing)
+							if (Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Exploring)
 							{
 								PlayerInBounds=true;
 							}
@@ -640,7 +640,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 		{
 			if (Patrols==true && Player.GetComponent<Explore_Movement>().enabled==true && TypeOfEnemy!=TypesOfEnemies.DavidBlowie)
 			{
-				if (Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Standing
+				if (Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Exploring
 					|| Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Fighting
 					|| Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Climbing
 					|| Player.GetComponent<Explore_Movement>().Over_State==Explore_Movement.Player_States.Interacting
@@ -1063,7 +1063,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 	{
 		switch (InteractionType)
 		{
-		case(TypeOfEnemyInteraction.PartyGhost):
+		case(TypeOfEnemyInteraction.PartyGhostInteracting):
 			{
 				rigidbody.constraints=RigidbodyConstraints.FreezePositionZ;
 				

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using XInputDotNetPure;
 using UnityEngine;
 
 public class StoryDialogPromptScript : MonoBehaviour

@@ -34,12 +34,12 @@ public class MajorLazerSwitchScr : MonoBehaviour
             {
                 if (Detektor.contacts[0].point.y >= collider.bounds.max.y)
                 {
-                    if (Player.Over_State == Explore_Movement.Player_States.Normal)
+                    if (Player.Over_State == Explore_Movement.Player_States.Exploring)
                     {
                         if (Player.Exp_State == Explore_Movement.Exploring_States.Airborne && Player.Falling
-                            || Player.Exp_State == Explore_Movement.Exploring_States.Normal ||
+                            || Player.Exp_State == Explore_Movement.Exploring_States.Grounded ||
                             (Player.Exp_State == Explore_Movement.Exploring_States.Swinming && Player.WaterDescend) ||
-                            (Player.Exp_State == Explore_Movement.Exploring_States.Normal && Player.WaterBottom))
+                            (Player.Exp_State == Explore_Movement.Exploring_States.Grounded && Player.WaterBottom))
                         {
                             if (!Used)
                             {
@@ -116,7 +116,7 @@ public class MajorLazerSwitchScr : MonoBehaviour
     {
         if (Manager.CurrState == TBurFightManager.Staters.Damaged || Manager.CurrState == TBurFightManager.Staters.Grounded || Manager.CurrState == TBurFightManager.Staters.Sliding)
         {
-            if (TheMajor.CurrTurretState == MajorLazerScr.TurretFace.Left)
+            if (TheMajor.CurrTurretFace == MajorLazerScr.TurretFace.Left)
             {
                 BigColl.enabled = true;
                 SmallColl.enabled = false;

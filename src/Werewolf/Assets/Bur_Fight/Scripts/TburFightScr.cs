@@ -359,7 +359,7 @@ public class TburFightScr : MonoBehaviour
 			this.transform.Translate(Vector3.up * 
 			                         (WaterManager.Vals[1].ParamValue * 0.85f) * 
 			                         Time.deltaTime);
-			if(WaterManager.CurrFluidState == FactoryWorldWaterManager.FluidStates.Static)
+			if(WaterManager.CurrFluidState == FactoryWorldWaterManager.SalsaStates.Idle)
 			{
 				CurrState = Staters.AtPos;
 			}
@@ -396,7 +396,7 @@ public class TburFightScr : MonoBehaviour
 	{
 		if(Time.time > Values[2].ParamValue)
 		{
-			if(ManagerM.CurrDamageLevel == TBurFightManager.DamageLevels.FirstPhase ||
+			if(ManagerM.CurrDamageLevel == TBurFightManager.DamageLevels.FirstPhase1 ||
 			   ManagerM.CurrDamageLevel == TBurFightManager.DamageLevels.FirstPhase2)
 			{
 				Minator.Play(ManagerM.Anims[10].Text);

@@ -205,7 +205,7 @@ public class FifthTutorialManagerScr : MonoBehaviour {
 	}
 
 	private void HammerAppearingM(){
-		if (LimitersManager.CurrState == CombatLimitersManagerScr.States.Running){
+		if (LimitersManager.CurrState == CombatLimitersManagerScr.Staters.Idle){
 			Trackingtong.TutArrowPointAtM(LimitersManager.HammerAbler.TargetObjt,ArrowPosOffset);
 			Dialogger.Dialogs = Dialogs[1].Dialogs;
 			Dialogger.enabled = true;

@@ -26,7 +26,7 @@ public class FiltersChangerScr : MonoBehaviour {
 	private void MakeFiltersM(Texture2D FIltor){
 		if (Scripters.Length > 0 && Scripters[Scripters.Length-1].BlackFilter != FIltor){
 			for (int i = 0; i < Scripters.Length; i++){
-				if (Scripters[i].CurrState == SameSceneDoorScript.DoorStates.Closed){
+				if (Scripters[i].CurrState == SameSceneDoorScript.TeleporterStates.Idling){
 					Scripters[i].BlackFilter = FIltor;
 				}
 			}

@@ -1,12 +1,11 @@
 using UnityEngine;
-using XInputDotNetPure;
 using UnityEngine.UI;
 
 public partial class Explore_Movement : MonoBehaviour {
 	
 	private void WaterJumpingPressMethod()
 	{
-		if(Exp_State == Exploring_States.Idle)
+		if(Exp_State == Exploring_States.Grounded)
 		{
 			SpawnDustersM(Dusters.Both, false);
 		}
@@ -727,7 +726,7 @@ public partial class Explore_Movement : MonoBehaviour {
 		if(Over_State != Player_States.Tossed)
 		{
 			FailSafeState = Over_State;
-			if(FailSafeStateMode != FailsafeStates.DidNotTakeFailSafe)
+			if(FailSafeStateMode != FailsafeStates.TakingFailsafe)
 			{
 				FailSafeStateMode = FailsafeStates.TakingFailsafe;
 			}
@@ -736,7 +735,7 @@ public partial class Explore_Movement : MonoBehaviour {
 		{
 			if(Over_State == Player_States.Tossed)
 			{
-				if(FailSafeStateMode == FailsafeStates.DidNotTakeFailSafe)
+				if(FailSafeStateMode == FailsafeStates.TakingFailsafe)
 				{
 					FailSafeRestoreTime = Time.time+FailSafeTime;
 					FailSafeStateMode = FailsafeStates.StartedFailSafe;
@@ -1031,7 +1030,7 @@ public partial class Explore_Movement : MonoBehaviour {
 	}
 	private void TalkToElizabethM()
 	{
-		if(Exp_State == Exploring_States.Idle)
+		if(Exp_State == Exploring_States.Grounded)
 		{
 			if(GetComponent<Rigidbody>().velocity.y >= -0.1f)
 			{

@@ -486,7 +486,7 @@ public class StitchesFinalFightManager : MonoBehaviour {
 	}
 	void Outsiders2ControlM()
 	{
-		if(RiserGregScr.CurrState != FinalFightGregScr.Staters.Rising)
+		if(RiserGregScr.CurrState != FinalFightGregScr.Staters.StartRising)
 		{
 			RiserGreg.SetActive(false);
 		}
@@ -706,7 +706,7 @@ public class StitchesFinalFightManager : MonoBehaviour {
 	{
 		if(TBur.transform.position.x < PlayerS.transform.position.x)
 		{
-			if(CameraMan.OtherToFollow != TBur && TBurScr.CurrState == FinalTBurScr.Staters.Idle)
+			if(CameraMan.OtherToFollow != TBur && TBurScr.CurrState == FinalTBurScr.Staters.MovingToPos)
 			{
 				CameraMan.OtherToFollow = TBur;
 			}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemIdHolderScript : MonoBehaviour
+{
+	public int ItemId;
+}

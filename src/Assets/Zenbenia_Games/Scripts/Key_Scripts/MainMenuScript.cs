@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainMenuScript : MonoBehaviour
+{
+	public string NameInput;
+}
