@@ -26,6 +26,18 @@ public class DeadEnemyScript : MonoBehaviour {
 		EnabledFrame = Time.frameCount;
 		Done = false;
 		
+		if(rigidbody != null){
+			rigidbody.velocity = Vector3.zero;
+		}
+		
+		tk2dSpriteAnimator Animator = GetComponent<tk2dSpriteAnimator>();
+		if(SpecialAnim && !string.IsNullOrEmpty(AnimName) && Animator != null){
+			Animator.Play(AnimName);
+			Animator.AnimationCompleted = DeathDelegate;
+		}else{
+			Done = true;
+		}
+		
 		if(Defeated && !GaveEXP){
 			GaveEXP = true;
 			GameObject PlayerS = Trackingtong.PlayerFindingMethod3();
@@ -37,18 +49,6 @@ public class DeadEnemyScript : MonoBehaviour {
 					Trackingtong.MakeExpNumbers(PlayerS, GivenEXP.ToString());
 				}
 			}
-		}
-		
-		if(rigidbody != null){
-			rigidbody.velocity = Vector3.zero;
-		}
-		
-		tk2dSpriteAnimator Animator = GetComponent<tk2dSpriteAnimator>();
-		if(SpecialAnim && !string.IsNullOrEmpty(AnimName) && Animator != null){
-			Animator.Play(AnimName);
-			Animator.AnimationCompleted = DeathDelegate;
-		}else{
-			Done = true;
 		}
 	}
 	
