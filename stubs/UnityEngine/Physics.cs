@@ -1,6 +1,6 @@
 // Plain stand-in for Unity's Physics, written for this project (not Unity's code).
 // Simulate moves the rigidbodies, then sends trigger and collision messages for colliders whose world bounds overlap.
-// No collision response: bodies pass through each other. Queries test the same world bounds.
+// The only collision response: a moving body is pushed out of static solid colliders (PushOutM). Queries test the same world bounds.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -86,6 +86,11 @@ namespace UnityEngine
 				body.StepM(dt);
 
 			List<Collider> cols = Live(AllLayers);
+			foreach (Collider c in cols)
+				if (!c.isTrigger && c.attachedRigidbody != null && !c.attachedRigidbody.isKinematic)
+					foreach (Collider solid in cols)
+						if (!solid.isTrigger && (solid.attachedRigidbody == null || solid.attachedRigidbody.isKinematic))
+							PushOutM(c, solid);
 			int n = cols.Count;
 			Vector3[] min = new Vector3[n], max = new Vector3[n];
 			Rigidbody[] bodies = new Rigidbody[n];
@@ -109,11 +114,37 @@ namespace UnityEngine
 			}
 			Dictionary<Pair, bool> before = touching;
 			touching = now;
+			// as in Unity, a collider disabled, deactivated or destroyed while touching sends no Exit
 			foreach (KeyValuePair<Pair, bool> kv in before)
-				if (!now.ContainsKey(kv.Key))
+				if (!now.ContainsKey(kv.Key) && cols.Contains(kv.Key.a) && cols.Contains(kv.Key.b))
 					SendM(kv.Key, kv.Value, "Exit");
 			foreach (KeyValuePair<Pair, bool> kv in now)
 				SendM(kv.Key, kv.Value, before.ContainsKey(kv.Key) ? "Stay" : "Enter");
+		}
+
+		// The only response: a moving body's solid collider is pushed out of a static solid one along the shallower of x and y,
+		// its velocity into it stopped, and left touching it (so that a body rests on a floor and stops at a wall).
+		static void PushOutM (Collider c, Collider solid)
+		{
+			Vector3 min, max, sMin, sMax;
+			c.WorldBoxM(out min, out max);
+			solid.WorldBoxM(out sMin, out sMax);
+			if (min.x >= sMax.x || sMin.x >= max.x || min.y >= sMax.y || sMin.y >= max.y || min.z > sMax.z || sMin.z > max.z)
+				return;
+			Rigidbody body = c.attachedRigidbody;
+			float up = sMax.y - min.y, down = max.y - sMin.y, right = sMax.x - min.x, left = max.x - sMin.x;
+			float dy = up < down ? up : -down, dx = right < left ? right : -left;
+			const float Skin = 1e-4f;
+			Vector3 v = body.velocity;
+			if (Math.Abs(dy) <= Math.Abs(dx)) {
+				body.transform.position = body.transform.position + new Vector3(0f, dy - Math.Sign(dy) * Skin, 0f);
+				if (v.y * dy < 0f)
+					body.velocity = new Vector3(v.x, 0f, v.z);
+			} else {
+				body.transform.position = body.transform.position + new Vector3(dx - Math.Sign(dx) * Skin, 0f, 0f);
+				if (v.x * dx < 0f)
+					body.velocity = new Vector3(0f, v.y, v.z);
+			}
 		}
 
 		static void SendM (Pair p, bool trigger, string phase)
