@@ -21,6 +21,9 @@ namespace UnityEngine
 			return o;
 		}
 
+		// stand-in only: what the game's Resources folder holds at a path (the start or a test puts it there)
+		public static void Put (string path, Type type, Object asset) { loaded[type.FullName + ":" + path] = asset; }
+
 		static Object Make (string name, Type type)
 		{
 			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom (type)) {

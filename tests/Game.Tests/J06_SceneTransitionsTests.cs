@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using States = Explore_Movement.Player_States;
@@ -37,8 +36,7 @@ public class J06_SceneTransitionsTests : SceneTest {
 	static void PlayerPrefabInResources (Explore_Movement m) {
 		m.name = "Main Character";
 		EngineLoop.MakeAsset(m.gameObject);
-		var loaded = (Dictionary<string, Object>)typeof(Resources).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		loaded[typeof(Component).FullName + ":Prefabs/Main Character(Clone)"] = m.transform;
+		Resources.Put("Prefabs/Main Character(Clone)", typeof(Component), m.transform);
 	}
 
 	[Theory]
