@@ -55,14 +55,15 @@ namespace UnityEngine
 		};
 		static string queuedString;
 
-		// Stand-in only: touches a test sets.
+		// Stand-in only: touches a test sets, and the names of the controllers it connects.
 		public static readonly List<Touch> Touches = new List<Touch>();
+		public static readonly List<string> Joysticks = new List<string>();
 
 		public static Vector3 mousePosition { get; private set; }
 		public static string inputString { get; private set; } = "";
 		public static int touchCount { get { return Touches.Count; } }
 		public static Touch GetTouch (int index) { return Touches[index]; }
-		public static string[] GetJoystickNames () { return new string[0]; }
+		public static string[] GetJoystickNames () { return Joysticks.ToArray(); }
 
 		static Input ()
 		{
@@ -120,7 +121,7 @@ namespace UnityEngine
 		public static void SetInputString (string s) { queuedString = s; }
 		public static void ClearAll ()
 		{
-			held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear(); Touches.Clear();
+			held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear(); Touches.Clear(); Joysticks.Clear();
 			mousePosition = Vector3.zero;
 			inputString = "";
 			queuedString = null;

@@ -61,6 +61,7 @@ public class DeadEnemyScript : MonoBehaviour {
 		//a frame later, so the ones watching (EnemyNoRespawn) see it enabled
 		if(Done && !Remains && Time.frameCount > EnabledFrame){
 			gameObject.SetActive(false);
+			Destroy(gameObject);
 		}
 	}
 }
