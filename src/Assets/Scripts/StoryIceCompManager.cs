@@ -217,7 +217,6 @@ public class StoryIceCompManager : MonoBehaviour {
 	void LayingItToYou(){
 		PlayerPrefs.SetInt (CompPref[3].PrefName,CompPref[3].PrefValue);
 		if (Values[1].ParamValue > TargetScore){
-			Dialogger.gameObject.SetActive (false);
 			Dialogger.Dialogs = Dialogs[4].Dialogs;
 			Trackingtong.PlayOneShotOnSecondary(PickUpSound);
 			PlayerS.GetComponent<PlayerInventory>().InventoryAdderMethod(38);

@@ -81,7 +81,7 @@ public class MirrorRoomGatesSwitchScr : MonoBehaviour
 	//Behavior Methods
 	private void DetectionM()
 	{
-		if(GateScr.CurrState == MirrorRoomGatesScr.Staters.Rising)
+		if(GateScr.CurrState == MirrorRoomGatesScr.Staters.Idle)
 		{
 			if(CurrState != Staters.Active)
 			{
