@@ -194,7 +194,7 @@ public class NightCutscenemanagerScr : MonoBehaviour {
 				Explorer = PlayerS.GetComponent<Explore_Movement>();
 			}
 			
-			if ( ( PlayerHere && Explorer.Over_State == 0 ) ||  Explorer.Exp_State == 0 ){
+			if ( ( PlayerHere && Explorer.Over_State == 0 ) &&  Explorer.Exp_State == 0 ){
 				switch ( Explorer.CurrentInput ){
 					case Explore_Movement.InputType.MouseAndKey:
 						if ( Input.GetKeyDown( KeyCode.Return ) ){

@@ -181,7 +181,7 @@ public class NightFightManagerScr : MonoBehaviour {
 		if ( Explorer != null ){
 			Trackingtong.ActionIconEnabler( ActionSprite, PlayerHere );
 						
-			if ( ( PlayerHere && Explorer.Over_State == 0 ) ||  Explorer.Exp_State == 0 ){
+			if ( ( PlayerHere && Explorer.Over_State == 0 ) &&  Explorer.Exp_State == 0 ){
 				switch ( Explorer.CurrentInput ){
 					case Explore_Movement.InputType.MouseAndKey:
 						if ( Input.GetKeyDown( KeyCode.Return ) ){

@@ -54,7 +54,7 @@ public class NightNoteScr : MonoBehaviour {
 	void AwaitingM(){
 		if ( Explorer != null ){
 						
-			if ( ( PlayerHere && Explorer.Over_State == 0 ) ||  Explorer.Exp_State == 0 ){
+			if ( ( PlayerHere && Explorer.Over_State == 0 ) &&  Explorer.Exp_State == 0 ){
 				switch ( Explorer.CurrentInput ){
 					case Explore_Movement.InputType.MouseAndKey:
 						if ( Input.GetKeyDown( KeyCode.Return ) ){

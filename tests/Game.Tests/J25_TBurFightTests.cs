@@ -1,0 +1,248 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// J25: the T-Bur factory fight - the host's opening talk and bridges, water switches, the Major Lazer switch, the end.
+public class J25_TBurFightTests : SceneTest {
+	// T-Bur: side and tall colliders, body, sprite; its manager (holding Anims) off on a holder
+	static TburFightScr TBur (GameObject go, TBurFightManager man) {
+		Add<tk2dSprite>(go);
+		Add<tk2dSpriteAnimator>(go);
+		Box(go);
+		Box(go, 2);
+		Add<Rigidbody>(go).useGravity = false;
+		return Rig.Fill(Add<TburFightScr>(go, t => t.ManagerM = man));
+	}
+
+	// the factory water, three levels (prefs FactoryFluidLevel0-2), at the level its pref says
+	static FactoryWorldWaterManager Water () {
+		GameObject w = Obj("Water Manager");
+		FactoryWorldWaterManager water = Rig.Fill(Add<FactoryWorldWaterManager>(w));
+		water.FluidLevelsPref = new List<StringsBuilder>();
+		water.FluidLevels = new List<FloatsBuilder>();
+		for (int i = 0; i < 3; i++) {
+			water.FluidLevelsPref.Add(new StringsBuilder { Text = "FactoryFluidLevel" + i });
+			water.FluidLevels.Add(new FloatsBuilder { ParamValue = i * 2 });
+		}
+		water.Vals[0].ParamValue = 0.1f;
+		w.SetActive(true);
+		return water;
+	}
+
+	// the Major Lazer, its turret and the turret's shot prefab, facing left; sweeps 90 degrees a second
+	static MajorLazerScr Lazer () {
+		GameObject l = Obj("Major Lazer", "Untagged", 6, 8);
+		MajorLazerScr lazer = Add<MajorLazerScr>(l, z => { z.LeftAngle = 0; z.RightAngle = 90; z.Speed = 90; });
+		GameObject turret = new GameObject("Turret");
+		turret.transform.parent = l.transform;
+		Rig.Hold(turret, true, typeof(FactoryTurrestScr));
+		FactoryTurrestScr gun = turret.GetComponent<FactoryTurrestScr>();
+		gun.Anchor.gameObject.AddComponent<BoxCollider>();
+		GameObject shot = Obj("Lazer Shot");
+		Add<Rigidbody>(shot).useGravity = false;
+		Box(shot, 0.2f, true);
+		Rig.Fill(Add<FactoryLaserScr>(shot, f => f.Lights = new[] { Add<Light>(shot) }));
+		gun.LaserFab = EngineLoop.MakeAsset(shot).transform;
+		l.SetActive(true);
+		return lazer;
+	}
+
+	// the fight manager's trigger at the player, T-Bur, the dialog object and one line per talk; not yet active
+	static TBurFightManager Fight (params PrefsBuilderScript[] onDone) {
+		GameObject m = Obj("T-Bur Fight Manager", "Untagged", 0, 1);
+		Box(m, 1, true);
+		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(m, f => {
+			f.DefeatedPref = new PrefsBuilderScript("TBurDefeated", 1);
+			f.PrefOnDone = new List<PrefsBuilderScript>(onDone); }), typeof(TburBridgesManager));
+		man.RangeSetter = Box(new GameObject("Range"), 6);
+		BossRig.OneLineEach(man.Dialogs);
+		TBur(man.Tbur, man);
+		BossRig.Talker(man.DialogObjt);
+		return man;
+	}
+
+	[Fact]
+	public void TheHostTalksThenTheBridgesRecedeAndGrow () {
+		Explore_Movement p = Rig.Player();
+		TBurFightManager man = Fight();
+		man.Values[1].ParamValue = man.Values[2].ParamValue = 0.1f;
+		DialogScript talk = man.DialogObjt.GetComponent<DialogScript>();
+		man.gameObject.SetActive(true);
+		Run(3);
+		Assert.Equal(TBurFightManager.Staters.FirstTalking, man.CurrState);
+		Assert.True(talk.enabled);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
+		Assert.False(man.StartTrigger.activeSelf);
+
+		BossRig.End(talk);
+		Assert.Equal(TburBridgesManager.Staters.Receding, man.LeftBridgeManager.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.SecondTalk, 30));
+		NoErrors();
+		Assert.Equal(TburBridgesManager.Staters.Growing, man.LeftBridgeManager.CurrState);
+		Assert.Equal(TburBridgesManager.Staters.Receding, man.RightBridgeManager.CurrState);
+		Assert.True(talk.enabled);
+	}
+
+	[Fact]
+	public void ADefeatedTBurIsGoneOnStart () {
+		Rig.Player();
+		PlayerPrefs.SetInt("TBurDefeated", 1);
+		TBurFightManager man = Fight();
+		man.gameObject.SetActive(true);
+		Run(2);
+		Assert.False(man.gameObject.activeSelf);
+		Assert.False(man.Tbur.activeSelf);
+	}
+
+	[Fact]
+	public void ATackleOnAWaterSwitchLowersTheWaterAndHurtsTBur () {
+		Rig.Player(-20);
+		PlayerPrefs.SetInt("FactoryFluidLevel1", 1);
+		FactoryWorldWaterManager water = Water();
+		GameObject s = Obj("Water Switch", "Untagged", 3, 5);
+		Box(s, 1, true);
+		Add<tk2dSprite>(s).SetSprite("Switch Up");
+		TBurFightWaterSwitch sw = Add<TBurFightWaterSwitch>(s, c => { c.UseableSprite = "Switch Up"; c.PressedSprite = "Switch Down"; });
+		BossRig.Set(sw, "Manager", water);
+		s.SetActive(true);
+		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(Obj("Manager Holder")));
+		GameObject t = Obj("T-Bur", "Explosion", 0, 5);
+		TburFightScr tbur = TBur(t, man);
+		tbur.CurrState = TburFightScr.Staters.Tackling;
+		t.SetActive(true);
+		Run(1);
+		Assert.Equal(1, water.CurrFluidLevel);
+		t.rigidbody.velocity = new Vector3(10, 0, 0);
+		Assert.True(EngineLoop.RunUntil(() => tbur.CurrState != TburFightScr.Staters.Tackling, 30));
+		NoErrors();
+		Assert.Equal(TburFightScr.Staters.Hurting, tbur.CurrState);
+		Assert.Equal(Vector3.zero, t.rigidbody.velocity);
+		Run(10);
+		Assert.Equal(0, water.CurrFluidLevel);
+		Assert.Equal(FactoryWorldWaterManager.SalsaStates.Descending, water.CurrFluidState);
+		Assert.Equal(1, PlayerPrefs.GetInt("FactoryFluidLevel0"));
+		Assert.Equal(0, PlayerPrefs.GetInt("FactoryFluidLevel1"));
+	}
+
+	[Fact]
+	public void StompingTheLazerSwitchWhileTBurIsDownFiresTheMajorLazer () {
+		Explore_Movement p = Rig.Player(6);
+		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(Obj("Manager Holder")));
+		man.CurrState = TBurFightManager.Staters.Grounded;
+		MajorLazerScr lazer = Lazer();
+		GameObject s = Obj("Lazer Switch", "Untagged", 6, -0.8f);
+		Box(s, 2);
+		Box(s, 2);
+		Add<tk2dSprite>(s).SetSprite("Switch Up");
+		MajorLazerSwitchScr sw = Add<MajorLazerSwitchScr>(s, c => { c.UseableSprite = "Switch Up"; c.PressedSprite = "Switch Down"; c.BasePos = c.TopPos = s.transform.position; c.Offset = 0.1f; });
+		BossRig.Set(sw, "Manager", man);
+		BossRig.Set(sw, "TheMajor", lazer);
+		Run(10);
+		p.transform.position = new Vector3(-6, 1, 0);
+		s.SetActive(true);
+		Run(10);
+		Assert.Equal(MajorLazerSwitchScr.Staters.Active, sw.CurrState);
+		Assert.Equal(MajorLazerScr.Staters.Inactive, lazer.CurrTurretState);
+		p.transform.position = new Vector3(6, 3, 0);
+		Assert.True(EngineLoop.RunUntil(() => lazer.CurrTurretState == MajorLazerScr.Staters.Active, 60));
+		NoErrors();
+		Run(70);
+		Assert.Equal(MajorLazerScr.TurretFace.Right, lazer.CurrTurretFace);
+	}
+
+	// a character who talks after the fight: its conversation, its own dialog off till talked to
+	static void Npc (GameObject go, bool active, params System.Type[] more) {
+		Rig.Hold(go, false, more);
+		Rig.Hold(go, false, typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript), typeof(NpcConversationScript));
+		Rig.Hold(go.GetComponent<NpcConversationScript>().TalkIcon, true, typeof(tk2dSprite), typeof(ActionIconChangerOnInput));
+		go.GetComponent<DialogScript>().enabled = false;
+		go.SetActive(active);
+	}
+
+	[Fact]
+	public void AHitOnTheFallenTBurInTheLastPhaseEndsTheFightAndWritesTheDonePrefs () {
+		Explore_Movement p = Rig.Player();
+		TBurFightManager man = Fight(new PrefsBuilderScript("FactoryLabOpen", 2));
+		man.WaterManager = Water();
+		man.MajorLazer = Lazer();
+		man.FinalPlayerPos = new Vector3(-4, 1, 0);
+		man.Values[1].ParamValue = 100;	// the player's drop after the opening talk
+		man.Values[7].ParamValue = man.Values[16].ParamValue = 0.1f;	// wait before the talks
+		man.Values[12].ParamValue = 5;	// T-Bur stays down
+		man.Values[15].ParamValue = 0.25f;	// fade step
+		man.Tbur.transform.position = new Vector3(40, 4, 0);
+		TburFightScr tbur = man.Tbur.GetComponent<TburFightScr>();
+		tbur.Values[7].ParamValue = 0.1f;
+		Npc(man.Tbur, true);
+		foreach (GameObject n in new[] { man.GrayKid, man.TimTim, man.TheHero, man.Frankie })
+			Npc(n, false, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+		Rig.Hold(man.TimTim, false, typeof(TheTimsAnimsScr));
+		Rig.Hold(man.Elizabeth, false, typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(TBurElizabethScr));
+		man.Elizabeth.GetComponent<TBurElizabethScr>().MoveVect = new Vector3(5, 0, 0);
+		man.Elizabeth.GetComponent<TBurElizabethScr>().LeaveDistance = 1;
+		DialogScript talk = man.DialogObjt.GetComponent<DialogScript>();
+		man.gameObject.SetActive(true);
+		Run(3);
+		BossRig.End(talk);
+		man.CurrDamageLevel = TBurFightManager.DamageLevels.FourthPhase2;	// the fight played to its last phase:
+		man.CurrState = TBurFightManager.Staters.Falling;	// T-Bur hurt by a switch, falling
+		tbur.CurrState = TburFightScr.Staters.Falling;
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.Grounded, 100));
+		tbur.MakeHurtingM();
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.ThirdTalk, 30));
+		Assert.Equal(TBurFightManager.DamageLevels.Defeated, man.CurrDamageLevel);
+		Assert.Equal(TburFightScr.Staters.Inactive, tbur.CurrState);
+		Assert.Equal(0, PlayerPrefs.GetInt("TBurDefeated"));
+		foreach (TBurFightManager.Staters talkState in new[] { TBurFightManager.Staters.FourthTalk, TBurFightManager.Staters.FifthTalk, TBurFightManager.Staters.SixthTalk }) {
+			BossRig.End(talk);
+			Assert.True(EngineLoop.RunUntil(() => man.CurrState == talkState, 100), talkState.ToString());
+		}
+		Assert.Equal(-4, p.transform.position.x, 3);
+		Assert.True(man.GrayKid.activeSelf);
+		Assert.False(man.Elizabeth.activeSelf);
+		BossRig.End(talk);
+		Run(2);
+		Assert.Equal(TBurFightManager.Staters.Done, man.CurrState);
+		Assert.Equal(1, PlayerPrefs.GetInt("TBurDefeated"));
+		Assert.Equal(2, PlayerPrefs.GetInt("FactoryLabOpen"));
+		Assert.True(man.Frankie.GetComponent<NpcConversationScript>().enabled);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, p.Over_State);
+	}
+}
+
+// Wiring shared by the boss scene tests (J25-J30): [SerializeField] private fields a scene sets, and the dialogs:
+// a dialog object as the scenes hold it, one short line per talk, Return till it ends.
+static class BossRig {
+	public static void Set (object o, string field, object value) {
+		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+	}
+
+	public static DialogScript Talker (GameObject go) {
+		Rig.Hold(go, false, typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript));
+		DialogScript d = go.GetComponent<DialogScript>();
+		d.enabled = false;
+		go.SetActive(true);
+		return d;
+	}
+
+	public static void OneLineEach (List<DialogPrefChooserScript> talks, int lines = 1) {
+		foreach (DialogPrefChooserScript t in talks) {
+			t.Dialogs = new List<DialogBuilder>();
+			for (int i = 0; i < lines; i++)
+				t.Dialogs.Add(new DialogBuilder { Name = "Boss", Line1 = "Hi!", Line2 = "", Line3 = "" });
+		}
+	}
+
+	// presses Return (a few frames each) until the dialog is over
+	public static void End (DialogScript d) {
+		for (int i = 0; i < 20 && d.enabled; i++) {
+			Input.SetKey(KeyCode.Return, true);
+			EngineLoop.RunFrames(10);
+			Input.SetKey(KeyCode.Return, false);
+			EngineLoop.RunFrame();
+		}
+		Assert.False(d.enabled);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+}

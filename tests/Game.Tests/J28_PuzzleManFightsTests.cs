@@ -1,0 +1,93 @@
+using UnityEngine;
+using Xunit;
+
+// J28: Puzzle Man - the impromptu visit that takes the player to his scene; the Ends fight manager's memory, glitch and death.
+public class J28_PuzzleManFightsTests : SceneTest {
+	// what the scenes hold besides the rig's player: its experience and potions, and the Mr Handy Manager (Handy away)
+	static Explore_Movement ScenePlayer () {
+		Explore_Movement p = Rig.Player();
+		Rig.Fill(Add<PlayerExperienceTracker>(p.gameObject, e => e.RequiredEXP = 1000));
+		Rig.Fill(Add<PotionHandlerScript>(p.gameObject));
+		GameObject handy = Obj("Mr Handy");
+		Rig.Fill(Add<MrHandyCharacterScript>(handy));
+		Add<MrHandyManagerScript>(Obj("Mr Handy Manager"), h => h.MrHandy = handy).gameObject.SetActive(true);
+		return p;
+	}
+
+	[Fact]
+	public void TheImpromptuVisitTalksSnapsAndTakesThePlayerToThePuzzleScene () {
+		Explore_Movement p = ScenePlayer();
+		int life = p.GetComponent<PlayerHeatlhScript>().CurrentHealth;
+		GameObject g = Obj("Puzzle Man", "Untagged", 3, 1);
+		Add<tk2dSprite>(g);
+		Add<tk2dSpriteAnimator>(g);
+		ImpromptuPuzzleManScript man = Rig.Fill(Add<ImpromptuPuzzleManScript>(g, c => {
+			c.PuzzleScene = "PuzzleScene"; c.AppearingAnim = "Appear"; c.IdleAnim = "Idle"; c.FinalAnim = "Snap";
+			c.FrezzesPlayer = true; c.ChasquidoTime = 0.2f; c.FractionSpeed = 5; c.MinTime = c.MaxTime = 100; }));
+		DialogScript talk = BossRig.Talker(man.DialogObjt);
+		talk.Dialogs = new System.Collections.Generic.List<DialogBuilder> { new DialogBuilder { Name = "Puzzle", Line1 = "Boo!", Line2 = "", Line3 = "" } };
+		g.SetActive(true);
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 20));
+		NoErrors();
+		Assert.Equal(ImpromptuPuzzleManScript.ImpromptuStates.Talking, man.CurrentState);
+		Assert.False(g.GetComponent<tk2dSprite>().FlipX);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
+
+		BossRig.End(talk);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrentState == ImpromptuPuzzleManScript.ImpromptuStates.Teleporting, 30));
+		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
+		Run(6);
+		Assert.Contains(GUI.DrawList, d => d.Texture == man.Filter && d.Color.a >= 1);
+		Assert.Empty(Application.LoadedLevels);
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Count > 0, 150));
+		NoErrors();
+		Assert.Equal("PuzzleScene", Application.LoadedLevels[0]);
+		Assert.Equal(1, PlayerPrefs.GetInt("TakenByGhost"));
+		Assert.Equal(life, PlayerPrefs.GetInt("TempCurrHealth"));
+	}
+
+	[Fact]
+	public void MemoryStartsAtTheSystemsTheTestKeyGlitchesAllPartsTillItRefillsAndAHeadDeathThenScreams () {
+		Explore_Movement p = Rig.Player();
+		PlayerPrefs.SetInt("EndsRealFight", 1);
+		GameObject m = Obj("Puzzle Fight Manager");
+		PuzzleFightManagerScr man = Rig.Fill(Add<PuzzleFightManagerScr>(m, f => f.RealFightPref = new PrefsBuilderScript("EndsRealFight", 1)),
+			typeof(BossHealthPointsScript), typeof(DialogPlatsSpawnerScr), typeof(PlayerTriPosHandler));
+		Rig.Hold(man.HeadObj, false, typeof(PuzzleHeadFightScr));
+		Rig.Hold(man.HatObjt, false, typeof(PuzzleHatFightScr));
+		Rig.Hold(man.LeftHandObjt, false, typeof(PuzzleHandFightScr));
+		Rig.Hold(man.RightHandObjt, false, typeof(PuzzleHandFightScr));
+		man.HeadHealthScr.CurrentHp = 100;
+		man.Values[6].ParamValue = 0.2f;
+		man.Values[9].ParamValue = man.Values[10].ParamValue = 10;	// white fade in and out speeds
+		BossRig.OneLineEach(man.Dialogs);
+		man.GlitchRegenSpeed = SystemInfo.systemMemorySize / 20f;
+		DialogScript talk = BossRig.Talker(man.DialogObjt);
+		m.SetActive(true);
+		Run(2);
+		Assert.Equal(SystemInfo.systemMemorySize, man.CurrMemory);
+		Assert.Equal(PuzzleFightManagerScr.Staters.Starting, man.CurrState);
+		Press(KeyCode.K);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == PuzzleFightManagerScr.Staters.Glitched, 20));
+		Assert.Equal(PuzzleHeadFightScr.Staters.Glitched, man.HeadObj.GetComponent<PuzzleHeadFightScr>().CurrState);
+		Assert.Equal(PuzzleHatFightScr.Staters.Glitched, man.HatObjt.GetComponent<PuzzleHatFightScr>().CurrState);
+		Assert.Equal(PuzzleHandFightScr.Staters.Glitched, man.LeftHandObjt.GetComponent<PuzzleHandFightScr>().CurrState);
+		Assert.True(man.CurrMemory < SystemInfo.systemMemorySize / 2f);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == PuzzleFightManagerScr.Staters.Idle, 40));
+		NoErrors();
+		Assert.Equal(SystemInfo.systemMemorySize, man.CurrMemory);
+		Assert.NotNull(GameObject.Find(man.ScreenGlitchFab.name + "(Clone)"));
+
+		Press(KeyCode.K);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == PuzzleFightManagerScr.Staters.Glitched, 5));
+		man.HeadHealthScr.CurrentHp = 0;
+		Run(2);
+		Assert.Equal(PuzzleFightManagerScr.Staters.DeathScreaming, man.CurrState);
+		Assert.Equal(PuzzleHeadFightScr.Staters.Hurting, man.HeadObj.GetComponent<PuzzleHeadFightScr>().CurrState);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == PuzzleFightManagerScr.Staters.FinalTalk, 30));
+		NoErrors();
+		Assert.True(talk.enabled);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
+		Assert.Equal(man.PosHandler.MiddleX, p.transform.position.x, 3);
+	}
+}
