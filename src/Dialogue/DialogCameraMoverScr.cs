@@ -119,7 +119,7 @@ public class DialogCameraMoverScr : MonoBehaviour
 		{
 			for(int i = 0; i < Characters.Count; i ++)
 			{
-				if(Dialogger.Dialogs[Dialogger.CurrentDialog].Name == Characters[i].Name &&
+				if(Dialogger.CurrentDialog < Dialogger.Dialogs.Count && Dialogger.Dialogs[Dialogger.CurrentDialog].Name == Characters[i].Name &&
 					Characters[i].MovesTo == true)
 				{
 					if(Characters[i].SwitchObjt != null)

@@ -53,7 +53,7 @@ public class GrassForceScr : MonoBehaviour {
             if (this.transform.position.x < ReturnVector.x)
                 rigidbody.AddForce((ReturnVector - this.transform.position).normalized * ReturnForce, ForceMode.Acceleration);
             else if (this.transform.position.x > ReturnVector.x)
-                rigidbody.AddForce((ReturnVector + this.transform.position).normalized * ReturnForce, ForceMode.Acceleration);
+                rigidbody.AddForce((ReturnVector - this.transform.position).normalized * ReturnForce, ForceMode.Acceleration);
 
            if(this.transform.rotation.eulerAngles.z>0 && this.transform.rotation.eulerAngles.z < 180)
            {

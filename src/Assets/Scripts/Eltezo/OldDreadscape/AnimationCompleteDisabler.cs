@@ -9,7 +9,7 @@ public class AnimationCompleteDisabler : MonoBehaviour
     #region MonoBehaviour Functions
 
 
-    private void Start()
+    private void OnEnable()
     {
         Minator = GetComponent<tk2dSpriteAnimator>();
         Minator.Play();

@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+using Handy = MrHandyCharacterScript;
+
+public class J42_MrHandyTests : SceneTest {
+	// Mr Handy with his flame, and his manager bringing him in as the prefs say
+	static Handy MrHandy (int life, int active = 1) {
+		PlayerPrefs.SetInt("ActiveMrHandy", active);
+		PlayerPrefs.SetInt("MrHandyLife", life);
+		GameObject h = Obj("Mr Handy", x: -5, y: 4);
+		Box(h, 0.5f, trigger: true);
+		Add<Rigidbody>(h).isKinematic = true;
+		GameObject fire = Obj("Candle Fire");
+		fire.transform.parent = h.transform;
+		Handy handy = Add<Handy>(h, s => { s.MaxCandleLife = 500; s.FollowOffset = new Vector3(1, 1.5f, 0); s.Fire = fire; });
+		GameObject man = Obj("Mr Handy Manager");
+		Add<MrHandyManagerScript>(man, s => s.MrHandy = h);
+		man.SetActive(true);
+		return handy;
+	}
+
+	[Fact]
+	public void MrHandyComesBackAsSavedFollowsThePlayerAndHisCandleBurnsDownUntilAKillerZoneBlowsItOut () {
+		Explore_Movement m = Rig.Player();
+		Handy handy = MrHandy(300);
+		Assert.True(handy.gameObject.activeSelf);
+		Assert.Equal(Handy.MrHandyStates.Following, handy.CurrHandyState);
+		Assert.Equal(new Vector3(0, 1, 0), handy.transform.position);
+		Run(60);
+		Assert.Equal(240, handy.CandleLifeTime);
+		Assert.True(handy.Fire.activeSelf);
+		Vector3 behind = m.transform.position + new Vector3(m.right ? -1 : 1, 1.5f, 0);
+		Assert.True((handy.transform.position - behind).magnitude < 0.1f);
+		GameObject killer = Obj("Handy Killer", x: 6, y: 2.5f);
+		Box(killer, 2, trigger: true);
+		Add<MrHandyKillerTrigger>(killer);
+		killer.SetActive(true);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => handy.CandleLifeTime == 0, 200));
+		NoErrors();
+		Assert.InRange(handy.transform.position.x, 4, 8);
+		Run(1);
+		Assert.False(handy.Fire.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ALitMrHandyLightsAGhostLampAndTheLastLampOfTheFloorStartsATalk (bool othersLit) {
+		for (int i = 1; i <= 10; i++)
+			PlayerPrefs.SetInt("GhostLamp" + i, othersLit && i != 4 ? 1 : 0);
+		Explore_Movement m = Rig.Player();
+		Rig.Fill(m.gameObject.AddComponent<DialogIconScript>()).enabled = false;	// the player's talk parts the Rig lacks,
+		Rig.Fill(m.gameObject.AddComponent<DialogBoxScript>()).enabled = false;
+		EngineLoop.CallMessage(m.GetComponent<DialogScript>(), "Awake", null);		// there when his DialogScript woke
+		Handy handy = MrHandy(100);
+		GameObject lamp = Obj("Ghost Lamp", x: 4, y: 1.5f);
+		Box(lamp, 2, trigger: true);
+		lamp.AddComponent<SphereCollider>().radius = 2;
+		GameObject fire = Obj("Lamp Fire", x: 4, y: 3);
+		fire.transform.parent = lamp.transform;
+		DialogScript talk = J40_IntroCutscenesTests.Talker(lamp, "All the lamps are lit!");
+		GhostLampScript ghost = Add<GhostLampScript>(lamp, g => { g.LampPref = "GhostLamp4"; g.LampFire = fire; g.DiffForLit = 0.1f; });
+		lamp.SetActive(true);
+		Run(3);
+		Assert.False(fire.activeSelf);
+		Assert.Equal(GhostLampScript.LampStates.Off, ghost.CurrLampState);
+		m.transform.position = new Vector3(4, 1, 0);
+		Run(2);
+		Assert.Equal(Handy.MrHandyStates.LittingCandles, handy.CurrHandyState);
+		Assert.Equal(new Vector3(4, 2.9f, 0.092f), handy.LittinVector);
+		Assert.True(EngineLoop.RunUntil(() => ghost.CurrLampState == GhostLampScript.LampStates.On, 100));
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("GhostLamp4"));
+		Assert.True(fire.activeSelf);
+		Assert.Equal(Handy.MrHandyStates.Following, handy.CurrHandyState);
+		Assert.Equal(handy.MaxCandleLife, handy.CandleLifeTime);
+		Run(1);
+		Assert.False(lamp.GetComponent<BoxCollider>().enabled);
+		Assert.True(lamp.GetComponent<SphereCollider>().enabled);
+		DialogScript playerTalk = m.GetComponent<DialogScript>();
+		Assert.Equal(othersLit, playerTalk.enabled);
+		Assert.Equal(othersLit ? Explore_Movement.Player_States.Interacting : Explore_Movement.Player_States.Exploring, m.Over_State);
+		if (othersLit)
+			Assert.Same(talk.Dialogs, playerTalk.Dialogs);
+	}
+
+	[Fact]
+	public void TheGhostInTheMirrorRoomTalksFliesIntoThePlayerAndBecomesMrHandyWithAFullCandle () {
+		Explore_Movement m = Rig.Player();
+		Handy handy = MrHandy(0, 0);
+		GameObject ghost = Obj("Ghost Handy", x: 3, y: 3);
+		Add<tk2dSprite>(ghost);
+		Add<HandyWanderScr>(ghost, w => { Rig.Fill(w); w.WanderTime = 1; });
+		ghost.SetActive(true);
+		GameObject man = Obj("Handy Mirror Cutscene", y: 1.5f);
+		Box(man, 2, trigger: true);
+		DialogScript talk = J40_IntroCutscenesTests.Talker(man, "-");
+		HandyMirrorCutSceneManager scene = Add<HandyMirrorCutSceneManager>(man, c => {
+			c.Handy = ghost;
+			c.Dialogs.Add(new DialogPrefChooserScript { Dialogs = J40_IntroCutscenesTests.Pages("Who are you?") });
+			c.Dialogs.Add(new DialogPrefChooserScript { Dialogs = J40_IntroCutscenesTests.Pages("I'll light your way.") });
+		});
+		man.SetActive(true);
+		Run(3);
+		Assert.False(handy.gameObject.activeSelf);
+		Assert.True(talk.enabled);
+		Assert.Equal(HandyMirrorCutSceneManager.Staters.Talking1, scene.CurrState);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Assert.False(ghost.GetComponent<HandyWanderScr>().Wander);
+		J40_IntroCutscenesTests.Play(() => scene.CurrState == HandyMirrorCutSceneManager.Staters.Talking2, talk);
+		Assert.False(ghost.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseMrHandy"));
+		Assert.True(handy.gameObject.activeSelf);
+		Assert.True(handy.CandleLifeTime > handy.MaxCandleLife - 20);
+		Assert.Equal("I'll light your way.", talk.Dialogs[0].Line1);
+		J40_IntroCutscenesTests.Play(() => !man.activeSelf, talk);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+	}
+}
