@@ -113,4 +113,65 @@ public class J04_HazardsTests : SceneTest {
 		NoErrors();
 		Assert.True(lamp.FallenObjects.activeSelf && !lamp.NormalGlass.activeSelf);
 	}
+
+	[Fact]
+	public void ACrusherWaitsPressesOnTheFloorRisesBackAndCrushesAPlayerUnderIt () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		GameObject go = Obj("Machacabola", x: 0, y: 4);
+		Box(go, 2);
+		Add<Rigidbody>(go).useGravity = false;
+		Rig.Fill(Add<PitfallScript>(go, p => p.LastPos = new Vector3(-5, 1, 0)));
+		MachacabolaScr crusher = Rig.Fill(Add<MachacabolaScr>(go, c => {
+			c.StartTime = 0.3f; c.FallingSpeed = 10; c.GroundTime = 0.3f; c.RisingSpeed = 5;
+			c.RightDustPos = new Vector3(1, -1, 0); c.LeftDustPos = new Vector3(-1, -1, 0); }));
+		go.SetActive(true);
+		Run(5);
+		Assert.Equal(MachacabolaScr.Staters.Waiting, crusher.CurrState);
+		Assert.Equal(4, go.transform.position.y, 3);
+		Assert.True(EngineLoop.RunUntil(() => crusher.CurrState == MachacabolaScr.Staters.Pressing, 20));
+		Assert.True(EngineLoop.RunUntil(() => life.CurrentHealth < life.MaxHealth, 30));
+		Assert.Equal(life.MaxHealth - life.MaxHealth / 11, life.CurrentHealth);
+		Assert.True(EngineLoop.RunUntil(() => crusher.CurrState == MachacabolaScr.Staters.Grounded, 30));
+		Assert.Equal(1, go.transform.position.y, 1);	// resting on the floor
+		Assert.NotNull(GameObject.Find(crusher.RightDust.name + "(Clone)"));
+		Assert.True(EngineLoop.RunUntil(() => crusher.CurrState == MachacabolaScr.Staters.Rising, 20));
+		Assert.Equal(-5, m.transform.position.x, 1);	// thrown back like a pit does
+		Assert.True(EngineLoop.RunUntil(() => crusher.CurrState == MachacabolaScr.Staters.Waiting, 100));
+		Assert.InRange(go.transform.position.y, 4, 4.2f);
+		Assert.True(EngineLoop.RunUntil(() => crusher.CurrState == MachacabolaScr.Staters.Pressing, 20));	// and again
+		NoErrors();
+		Assert.Equal(life.MaxHealth - life.MaxHealth / 11, life.CurrentHealth);
+	}
+
+	[Fact]
+	public void AFactoryTurretFiresOnlyOnceThePlayerWalksIntoItsBoxAndItsLaserHurtsHim () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		GameObject laserGo = Obj("Factory Laser");
+		Add<Rigidbody>(laserGo).useGravity = false;
+		Box(laserGo, 0.3f, true);
+		Add<ParticleSystem>(laserGo);
+		Light glow = Add<Light>(laserGo);
+		FactoryLaserScr laser = Rig.Fill(Add<FactoryLaserScr>(laserGo, l => { l.Damage = 4; l.Speed = 8; l.ReSizerSpeed = 1; l.DieTime = 3; }));
+		laser.Lights = new[] { glow };
+		EngineLoop.MakeAsset(laserGo);
+		GameObject go = Obj("Factory Turret", x: 9, y: 2);
+		FactoryTurrestScr turret = Rig.Fill(Add<FactoryTurrestScr>(go, t => { t.LaserFab = laser; t.StartTime = 0.2f; t.ShotsTime = 0.5f; }));
+		turret.SpawnPointTrans.position = new Vector3(8, 1.5f, 0);	// its barrel points left and down
+		turret.Anchor.position = new Vector3(8, 1, 0);
+		turret.Anchor.gameObject.AddComponent<BoxCollider>().size = new Vector3(6, 4, 1);	// its box: x 5 to 11
+		go.SetActive(true);
+		Run(30);
+		Assert.Equal(FactoryTurrestScr.TurretStates.Idle, turret.CurrTurretState);
+		Assert.Null(GameObject.Find("Factory Laser(Clone)"));
+		Input.SetKey(KeyCode.RightArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => turret.CurrTurretState != FactoryTurrestScr.TurretStates.Idle, 200));
+		Input.SetKey(KeyCode.RightArrow, false);
+		Assert.True(m.transform.position.x >= 5);
+		Assert.True(EngineLoop.RunUntil(() => life.CurrentHealth < life.MaxHealth, 100));
+		NoErrors();
+		Assert.Equal(FactoryTurrestScr.TurretStates.Firing, turret.CurrTurretState);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+	}
 }

@@ -164,4 +164,80 @@ public class J09_StoryDialogsTests : SceneTest {
 		NoErrors();
 		Assert.Equal(Explore_Movement.Player_States.Exploring, player.Over_State);
 	}
+
+	// A zone handing Elizabeth (the player's own talk) her lines: the last of its prefs set to 1 picks them, and they may set a pref.
+	static GameObject ElizabethZone (string name, float x, params string[] lines) {
+		GameObject zone = Obj(name, x: x, y: 1);
+		Box(zone, 2, trigger: true);
+		Add<PlayerDialogSwitcher>(zone, s => {
+			for (int i = 0; i < lines.Length; i++) {
+				s.DialoggersPref.Add(new StringsBuilder { Text = name + i });
+				s.Dialoggers.Add(new DialogPrefChooserScript { Dialogs = J08_DialogTests.Pages("Elizabeth", lines[i]), SetsPref = true, PrefToSet = "Heard" + name, PrefValue = i + 1 });
+			}
+		});
+		zone.SetActive(true);
+		return zone;
+	}
+
+	static void Talk (string button) {
+		Input.SetKey(button, true);
+		EngineLoop.RunFrame();
+		Input.SetKey(button, false);
+		Run(2);
+	}
+
+	[Theory]
+	[InlineData("z")]
+	[InlineData("joystick button 5")]
+	public void ElizabethTalksOnZOrPadButtonFiveWithTheLinesHerZoneAndItsPrefsChose (string button) {
+		if (button != "z")
+			Input.Joysticks.Add("Controller (XBOX 360 For Windows)");
+		PlayerPrefs.SetInt("Gate Hall1", 1);
+		Explore_Movement player = Rig.Player();
+		GameObject zone = ElizabethZone("Gate Hall", 0, "A big gate.", "The gate again.", "Use the key!");
+		Run(3);
+		Assert.Same(zone.GetComponent<PlayerDialogSwitcher>().Dialoggers, player.GetComponent<PlayerDialogHolder>().Dialogs);
+		Talk(button);
+		DialogScript talk = player.GetComponent<DialogScript>();
+		Assert.True(talk.enabled);
+		Assert.Equal("The gate again.", talk.Dialogs[0].Line1);
+		Assert.Equal(2, PlayerPrefs.GetInt("HeardGate Hall"));
+		Assert.Equal(Explore_Movement.Player_States.Interacting, player.Over_State);
+		TalkThrough(talk);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, player.Over_State);
+	}
+
+	[Fact]
+	public void ElizabethKeepsQuietWhileThePlayerRuns () {
+		Explore_Movement player = Rig.Player();
+		ElizabethZone("Gate Hall", 0, "A big gate.");
+		Run(3);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Run(5);
+		Assert.True(player.rigidbody.velocity.x > 0.1f);
+		Talk("z");
+		Assert.False(player.GetComponent<DialogScript>().enabled);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, player.Over_State);
+		Assert.Equal(0, PlayerPrefs.GetInt("HeardGate Hall"));
+	}
+
+	// Elizabeth's lines before Mr Handy's NPC leaves come from one zone, after it from another.
+	[Fact]
+	public void WhenTheHandyNpcLeavesElizabethsLinesSwitchToTheAfterHandyZone () {
+		Explore_Movement player = Rig.Player();
+		GameObject npc = new GameObject("Mr Handy NPC");
+		GameObject before = ElizabethZone("Before Handy", 0, "Who is that ghost?");
+		GameObject after = ElizabethZone("After Handy", 0, "He went away.");
+		Add<ElizabethHandyDialogSwitcher>(Obj("Handy Switcher"), s => { s.HandyNpc = npc; s.PreHandyObjt = before; s.PostHandyObjt = after; }).gameObject.SetActive(true);
+		Run(3);
+		Assert.False(after.activeSelf);
+		Talk("z");
+		Assert.Equal("Who is that ghost?", player.GetComponent<DialogScript>().Dialogs[0].Line1);
+		TalkThrough(player.GetComponent<DialogScript>());
+		npc.SetActive(false);
+		Run(3);
+		Assert.True(after.activeSelf && !before.activeSelf);
+		Talk("z");
+		Assert.Equal("He went away.", player.GetComponent<DialogScript>().Dialogs[0].Line1);
+	}
 }

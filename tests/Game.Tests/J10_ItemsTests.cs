@@ -126,4 +126,36 @@ public class J10_ItemsTests : SceneTest {
 		Assert.Equal(pref == 1, bag.CheckIfInventoryContains(1));
 		Assert.Empty(EngineLoop.Active<ItemPickUpScript>());
 	}
+
+	[Theory]
+	[InlineData("Forest Scene 3", 0, "Forest Scene 2")]
+	[InlineData("Forest Scene 8", 1, "Forest Save Point 1")]	// the flooded tree sends back to its save point
+	[InlineData("Castle Main HUB", 0, null)]	// no escape from here: the item comes back
+	public void TheEscapeItemFadesOutToTheCurrentFilesSaveScene (string level, int flooded, string target) {
+		J05_SaveLoadTests.Level(level);
+		PlayerPrefs.SetInt("CurrentFilePref", 2);
+		PlayerPrefs.SetString("File2SaveScene", "Forest Scene 2");
+		PlayerPrefs.SetInt("FloodedForestTree", flooded);
+		Explore_Movement player = J05_SaveLoadTests.SavingPlayer();
+		Rig.Fill(Add<EscapeItemScr>(player.gameObject)).FadeSpeed = 0.25f;
+		player.GetComponent<PlayerHeatlhScript>().CurrentHealth = 21;
+		PlayerInventory bag = Bag(player);
+		bag.Inventory.Add(Item(2, "Run Away", ItemAspects.ItemType.Consumable));
+		Run(3);
+		Press(KeyCode.I);
+		Run(3);
+		Press(KeyCode.Return);
+		bool left = EngineLoop.RunUntil(() => Application.LoadedLevels.Count > 1, 30);
+		NoErrors();
+		Assert.Equal(target != null, left);
+		if (left) {
+			Assert.Equal(target, Application.LoadedLevels[1]);
+			Assert.Equal(21, PlayerPrefs.GetInt("TempCurrHealth"));
+			Assert.Equal(0, PlayerPrefs.GetInt("TempInventorySlots"));
+		} else {
+			Assert.True(bag.CheckIfInventoryContains(2));
+			Assert.False(bag.DisplayInventory);
+			Assert.Equal(Explore_Movement.Player_States.Exploring, player.Over_State);
+		}
+	}
 }

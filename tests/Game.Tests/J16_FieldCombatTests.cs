@@ -219,4 +219,76 @@ public class J16_FieldCombatTests : SceneTest {
 		Assert.InRange(banner.UpperLetterBoxRect.y, -70, -60);
 		Assert.Equal(768, banner.UpperLetterBoxRect.y + banner.LowerLetterBoxRect.y, 2);
 	}
+
+	// the level-up fab as its prefab holds it: the level-up, HP, attack and stamina icons sliding in from 2 above the player,
+	// the letters, three value texts (each with its four text objects), the confetti and the chosen icon's particles
+	static LevelUpFabManagerScr LevelUpFab () {
+		GameObject go = Obj("Level Up Fab");
+		LevelUpFabManagerScr fab = Rig.Fill(Add<LevelUpFabManagerScr>(go), typeof(LevelUpTextAnchorScr));
+		fab.HpIncrease = 10;
+		foreach (int[] v in new[] { new[] { 2, 2 }, new[] { 3, 3 }, new[] { 4, 3 }, new[] { 5, 3 }, new[] { 6, 5 } })
+			fab.Values[v[0]].ParamValue = v[1] / 10f;
+		foreach (GameObject icon in new[] { fab.LevelUpObjt, fab.HpObjt, fab.AttackObjt, fab.StaminaObjt }) {
+			LevelUpSelectObjtScr s = Rig.Hold(icon, false, typeof(tk2dSpriteAnimator), typeof(LevelUpSelectObjtScr)).GetComponent<LevelUpSelectObjtScr>();
+			s.MoveSpeed = 0.5f;
+			s.OffscreenOffset = 2;
+		}
+		Rig.Hold(fab.LevelUpLetters, false, typeof(LevelUpSelectObjtScr2));
+		foreach (LevelUpTextAnchorScr text in new[] { fab.LeftText, fab.MidText, fab.RightText }) {
+			Rig.Fill(text);
+			foreach (GameObject t in new[] { text.LeftTextObjt, text.MidTextObjt, text.RightTextObjt, text.BottomTextObjt })
+				Rig.Hold(t, false, typeof(TextMesh), typeof(LevelUpSelectObjtScr2));
+			text.gameObject.SetActive(true);
+		}
+		Rig.Hold(fab.Particler, false, typeof(ParticleSystem), typeof(LevelUpConfettiManagerScr)).particleSystem.startLifetime = 1;
+		foreach (GameObject p in new[] { fab.AttackParts, fab.HpParts, fab.StaminaParts })
+			Rig.Hold(p, true, typeof(ParticleSystem));
+		EngineLoop.MakeAsset(go);
+		return fab;
+	}
+
+	[Fact]
+	public void EnoughEXPOnTheGroundStartsTheLevelUpWhereChoosingHPAddsHpIncreaseToMaxHealthAndTheNextLevelNeedsMore () {
+		Explore_Movement m = Fighter();
+		foreach (Type t in new[] { typeof(GuiCharacterElements2), typeof(GuiCharacterElements3), typeof(HudAlphaManager), typeof(MultiVolumeSetter) })
+			Rig.Fill((MonoBehaviour)m.gameObject.AddComponent(t));
+		PlayerExperienceTracker xp = m.GetComponent<PlayerExperienceTracker>();
+		xp.LevelUpPrefab = LevelUpFab();
+		xp.RisingLevelFraction = 1.5f;
+		xp.PlayerLevel = 4;
+		Rig.Wired("Secondary Camera", "SecondaryCamera", typeof(Camera));
+		GameObject cam = Camera.main.gameObject;
+		BurstFilterManagerScr filter = cam.AddComponent<BurstFilterManagerScr>();
+		filter.Filter = Rig.Hold(new GameObject("Filter"), false, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		filter.CurrState = BurstFilterManagerScr.Staters.Idle;
+		filter.TargetOppacity = filter.LerpSpeed = 0.5f;
+		filter.ThreshDetect = 0.01f;
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		int health = life.MaxHealth;
+		Run(20);
+		xp.LevelEXP = 130;
+		Assert.True(EngineLoop.RunUntil(() => xp.CurrState == PlayerExperienceTracker.Staters.Selecting, 100));
+		NoErrors();
+		Assert.Equal(Explore_Movement.Player_States.Other, m.Over_State);
+		Assert.Equal(BurstFilterManagerScr.Staters.Holding, filter.CurrState);
+		LevelUpFabManagerScr fab = UnityEngine.Object.FindObjectOfType<LevelUpFabManagerScr>();
+		Assert.True(EngineLoop.RunUntil(() => fab.CurrState == LevelUpFabManagerScr.Staters.Selecting, 200));
+		Assert.Equal(LevelUpFabManagerScr.LevelUpSelections.Attack, fab.CurrSelection);
+		Press(KeyCode.LeftArrow);
+		Assert.Equal(LevelUpFabManagerScr.LevelUpSelections.Hp, fab.CurrSelection);
+		Press(KeyCode.Return);
+		Press(KeyCode.Return);
+		Assert.True(EngineLoop.RunUntil(() => fab.CurrState == LevelUpFabManagerScr.Staters.SelectionShowingEnd, 100));
+		NoErrors();
+		Assert.Equal(health + 10, life.MaxHealth);
+		Assert.Equal(life.MaxHealth, life.CurrentHealth);
+		Assert.Equal(5, xp.PlayerLevel);
+		Assert.Equal(4, m.PlayerPower);
+		Assert.True(EngineLoop.RunUntil(() => !fab.gameObject.activeSelf, 200));
+		NoErrors();
+		Assert.Equal(PlayerExperienceTracker.Staters.Idle, xp.CurrState);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		Assert.Equal(30, xp.LevelEXP);
+		Assert.Equal(150, xp.RequiredEXP);
+	}
 }

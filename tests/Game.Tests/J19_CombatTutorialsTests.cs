@@ -31,7 +31,7 @@ public class J19_CombatTutorialsTests : SceneTest {
 	}
 
 	// a DialogScript of the fight (the player stays fighting after it) with its icon and box, off until a lesson gives it lines
-	static DialogScript Talker () {
+	internal static DialogScript Talker () {
 		GameObject go = Obj("Tutorial Dialog");
 		Rig.Fill(Add<DialogIconScript>(go)).enabled = false;
 		Rig.Fill(Add<DialogBoxScript>(go)).enabled = false;
@@ -42,13 +42,13 @@ public class J19_CombatTutorialsTests : SceneTest {
 		return talk;
 	}
 
-	static List<DialogPrefChooserScript> Lines (int n) {
+	internal static List<DialogPrefChooserScript> Lines (int n) {
 		return Enumerable.Range(0, n).Select(i => new DialogPrefChooserScript { Dialogs = new List<DialogBuilder> {
 			new DialogBuilder { Name = "Tut", Line1 = "Lesson " + i, Line2 = "", Line3 = "", Sounds = new AudioClip[0] } } }).ToList();
 	}
 
 	// Return until the open dialog closes
-	static void TalkThrough (DialogScript talk) {
+	internal static void TalkThrough (DialogScript talk) {
 		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 100));
 		for (int i = 0; i < 10; i++) {
 			EngineLoop.RunFrames(20);
@@ -130,5 +130,101 @@ public class J19_CombatTutorialsTests : SceneTest {
 		tut.SetActive(true);
 		Run(2);
 		Assert.False(tut.activeSelf);
+	}
+
+	// the player fighting with every use but the lesson's (those named in use), the lesson (pref "Lesson" 1, its fields wired
+	// by name as the tutorials share them, eight lines) with its enemy at x, the limiters, its dialog and the tutorial arrow; the fight started
+	static T Lesson<T> (string use, float x, out DialogScript talk) where T : MonoBehaviour {
+		PlayerPrefs.SetInt("Lesson", 1);
+		foreach (string u in Uses)
+			PlayerPrefs.SetInt("CanUse" + u, use.Contains(u) ? 0 : 1);
+		Explore_Movement m = J16_FieldCombatTests.Fighter();
+		PotionHandlerScript potions = Rig.Fill(Add<PotionHandlerScript>(m.gameObject));
+		Rig.Hold(potions.OverheadSprite, false, typeof(tk2dSprite));
+		Rig.Wired("Tutorial Arrow Fab", "Untagged", typeof(TutArrowFabScr));
+		EnemyHealthPointsScript en = J16_FieldCombatTests.Enemy(x, 20);
+		GameObject tut = Obj("Tutorial");
+		T lesson = Rig.Fill(Add<T>(tut));
+		object[] wires = { "EnablingPref", "Lesson", "TutorialEnemy", en.gameObject, "DialogObjt", (talk = Talker()).gameObject,
+			"LimitersManager", Limiters(), "Dialogs", Lines(8) };
+		for (int i = 0; i < wires.Length; i += 2)
+			typeof(T).GetField((string)wires[i]).SetValue(lesson, wires[i + 1]);
+		tut.SetActive(true);
+		Run(3);
+		J16_FieldCombatTests.Engage(en, x < 0 ? KeyCode.LeftArrow : KeyCode.RightArrow);
+		TalkThrough(talk);
+		Run(1);
+		return lesson;
+	}
+
+	[Fact]
+	public void TheShieldLessonUnlocksTheShieldIconThenAddsTheShieldItem43AndTeachesBlocking () {
+		ItemAspects shield = new ItemAspects("Wooden Shield", 43, "", 0, 0, 0, 0, ItemAspects.ItemType.Equipment);
+		DialogScript talk;
+		FourthTutorialManagerScr lesson = Lesson<FourthTutorialManagerScr>("Shield", -3, out talk);
+		Explore_Movement m = GameObject.FindWithTag("Player").GetComponent<Explore_Movement>();
+		GameObject.FindWithTag("Item Database").GetComponent<ItemDatabase>().ItemsCompendium[43] = shield;
+		Assert.Equal(FourthTutorialManagerScr.Staters.ShieldAppearing, lesson.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == FourthTutorialManagerScr.Staters.BlockTalking, 100));
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseShield"));
+		Assert.True(m.CanShieldUse);
+		Assert.Contains(shield, m.GetComponent<PlayerInventory>().Inventory);
+		Assert.Equal("Wooden Shield", m.GetComponent<PotionHandlerScript>().OverheadSprite.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.True(talk.enabled);
+	}
+
+	[Fact]
+	public void TheBurstLessonWritesCanUseBurstAfterItsFirstLinesAndShowsTheBurstInput () {
+		DialogScript talk;
+		SixthTutorialManagerScr lesson = Lesson<SixthTutorialManagerScr>("Burst", 3, out talk);
+		Explore_Movement m = GameObject.FindWithTag("Player").GetComponent<Explore_Movement>();
+		Assert.Equal(SixthTutorialManagerScr.Staters.BurstAppearing, lesson.CurrState);
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseBurst"));
+		Assert.True(m.CanBurstUse && m.BurstInputObjt.activeSelf);
+	}
+
+	// idle clips that loop, as the scenes' libraries hold them
+	static void Idles (tk2dSpriteAnimator a, params string[] names) {
+		a.Library = a.Library ?? new tk2dSpriteAnimation();
+		a.Library.clips = a.Library.clips.Concat(names.Select(n => new tk2dSpriteAnimationClip { name = n, frames = new[] { new tk2dSpriteAnimationFrame() } })).ToArray();
+	}
+
+	[Fact]
+	public void TheTalkPotionAndBribeLessonHurtsThePlayerHealsHimWithTheGivenPotionThenWritesCanUseBribe () {
+		DialogScript talk;
+		SecondTutorialManagerScr lesson = Lesson<SecondTutorialManagerScr>("TalkPotion", 3, out talk);
+		Explore_Movement m = GameObject.FindWithTag("Player").GetComponent<Explore_Movement>();
+		Rig.Fill(Add<BribeGuiManagerScr>(m.gameObject));
+		ItemAspects potion = new ItemAspects("Small Potion", 0, "", 0, 0, 0, 0, ItemAspects.ItemType.Consumable);
+		GameObject.FindWithTag("Item Database").GetComponent<ItemDatabase>().ItemsCompendium[0] = potion;
+		lesson.TutorialEnemy.GetComponent<DialogScript>().Dialogs = Lines(1)[0].Dialogs;
+		Idles(lesson.TutorialEnemy.GetComponent<tk2dSpriteAnimator>(), lesson.TutorialEnemy.GetComponent<EnemyHealthPointsScript>().Anims[1].Text);
+		Idles(m.GetComponent<tk2dSpriteAnimator>(), m.Anims[0].Text, m.Anims[1].Text);
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == SecondTutorialManagerScr.Staters.DialogoDeMierda, 100));
+		TalkThrough(talk);
+		Run(1);
+		Press(KeyCode.RightArrow);	// talk
+		TalkThrough(talk);	// the enemy's line
+		TalkThrough(talk);
+		Run(1);
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseTalk"));
+		Assert.Equal(new[] { potion }, m.GetComponent<PlayerInventory>().Inventory);
+		TalkThrough(talk);	// the provocation, then its attack
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == SecondTutorialManagerScr.Staters.PotionDialog, 200));
+		Assert.Equal(life.MaxHealth - 5, life.CurrentHealth);
+		TalkThrough(talk);
+		Run(1);
+		Press(KeyCode.LeftArrow);	// the potion
+		Assert.Equal(life.MaxHealth, life.CurrentHealth);
+		Assert.Empty(m.GetComponent<PlayerInventory>().Inventory);
+		TalkThrough(talk);
+		Run(1);
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUsePotion"));
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseBribe"));
+		Assert.True(m.CanBribeUse);
+		Assert.Equal(SecondTutorialManagerScr.Staters.BribeAppearing, lesson.CurrState);
 	}
 }

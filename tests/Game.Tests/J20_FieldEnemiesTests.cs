@@ -175,4 +175,80 @@ public class J20_FieldEnemiesTests : SceneTest {
 		Assert.False(onScreen.gameObject.activeSelf);
 		Assert.Equal(Explore_Movement.Fighting_States.Selecting, m.Fight_States);
 	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ABoomFishOrALarvaBlowsUpOnThePlayerTossesAndHurtsHimAndIsGone (bool larva) {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Run(2);
+		GameObject go = Obj(larva ? "Fuzzy Larvie" : "Boom Fish", "Enemy", 0.8f, larva ? 3 : 1.5f);
+		Add<tk2dSprite>(go);
+		Add<tk2dSpriteAnimator>(go);
+		Add<AudioSource>(go);
+		Add<Rigidbody>(go).useGravity = false;
+		Add<SphereCollider>(go).radius = 0.4f;
+		if (larva) {
+			FuzzyLarvieScr l = Rig.Fill(Add<FuzzyLarvieScr>(go, f => { f.Damage = 9; f.ExplosionRadious = 2; f.IdleAnim = "Crawl"; f.ExplodingAnim = "Pop"; }));
+			l.Values[1].ParamValue = 10;
+			l.Values[6].ParamValue = l.Values[7].ParamValue = 4;	// drops from the ceiling
+			EngineLoop.MakeAsset(go);
+			go = ObjectPool.Spawn(go.transform, go.transform.position).gameObject;
+		} else {
+			BoomFishScript fish = Rig.Fill(Add<BoomFishScript>(go));
+			fish.CurrState = BoomFishScript.FishStates.Idle;
+			fish.Stringers[0].Text = fish.Stringers[1].Text = "Boom";	// its blast frame
+			fish.Values[2].ParamValue = 2;
+			fish.Values[4].ParamValue = 9;
+			go.SetActive(true);
+		}
+		Assert.True(EngineLoop.RunUntil(() => life.CurrentHealth < life.MaxHealth, 100));
+		Assert.Equal(Explore_Movement.Player_States.Tossed, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => !go.activeSelf, 50));
+		NoErrors();
+		int lost = life.MaxHealth - life.CurrentHealth;
+		Assert.True(lost > 0 && lost % 9 == 0, "lost " + lost);
+	}
+
+	[Fact]
+	public void AStoneKnocksAPartyGhostsHatOffAndThePickUpGhostBringsItBackOnTop () {
+		Explore_Movement m = Rig.Player();
+		GameObject ghost = Obj("Party Ghost", "Enemy", 8, 1);
+		EnemyHealthPointsScript ghostLife = J21_ArenaTests.Foe(ghost);
+		ghostLife.HP = 10;
+		ghost.SetActive(true);
+		GameObject hatGo = Obj("Party Hat", "Counting 1");
+		Add<tk2dSprite>(hatGo);
+		Add<Rigidbody>(hatGo).useGravity = false;
+		Box(hatGo, 0.4f);
+		PartyGhostHatScr hatFab = Rig.Fill(Add<PartyGhostHatScr>(hatGo, h => { h.HatSpriteNames = new[] { "Cone Hat" }; h.LandingOffset = 1.2f; }));
+		EngineLoop.MakeAsset(hatGo);
+		GameObject picker = Obj("Pick Up Ghost", x: 0, y: 6);
+		PickUpGhostScr pick = Add<PickUpGhostScr>(picker, g => { g.Speed = 10; g.HatOffset = new Vector3(0, -0.5f, 0); g.DropHeight = 2; });
+		picker.SetActive(true);
+		GameObject man = Obj("Party Hats Manager");
+		Rig.Fill(Add<PartyGhostHatsManagerScr>(man, h => { h.PickUpGhost = picker; h.PartyGhosts = new[] { ghost }; }));
+		man.GetComponent<PartyGhostHatsManagerScr>().PartyHatFab = hatFab;
+		man.SetActive(true);
+		Run(3);
+		PartyGhostHatScr hat = GameObject.FindWithTag("Counting 1").GetComponent<PartyGhostHatScr>();
+		Assert.Equal(PartyGhostHatScr.Staters.OnTop, hat.CurrState);
+
+		GameObject stoneGo = Obj("Sling Stone");
+		Add<Rigidbody>(stoneGo).useGravity = false;
+		Add<SphereCollider>(stoneGo).radius = 0.2f;
+		SlingStoneScr stone = Rig.Fill(Add<SlingStoneScr>(stoneGo, st => { st.Speed = 8; st.LifeTime = st.GravityTime = 5; }));
+		EngineLoop.MakeAsset(stoneGo);
+		m.StoneLaunchVect = Vector3.left;	// thrown from beyond, so it meets the hat before the ghost
+		SlingStoneScr thrown = ObjectPool.Spawn(stone, hat.transform.position + new Vector3(1, 0, 0));
+		Assert.True(EngineLoop.RunUntil(() => hat.CurrState == PartyGhostHatScr.Staters.Grounded, 20));
+		Assert.False(thrown.gameObject.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => pick.CurrState == PickUpGhostScr.Staters.Bringing, 200));
+		Assert.True(EngineLoop.RunUntil(() => hat.CurrState == PartyGhostHatScr.Staters.OnTop, 300));
+		Assert.True(EngineLoop.RunUntil(() => pick.CurrState == PickUpGhostScr.Staters.ResetAwaitnigPickUp, 300));
+		NoErrors();
+		Assert.True(Vector3.Distance(new Vector3(0, 6, 0), picker.transform.position) < 0.02f);	// back where it waits
+		Assert.Equal(PartyGhostHatsManagerScr.Staters.AllOk, man.GetComponent<PartyGhostHatsManagerScr>().CurrState);
+	}
 }

@@ -30,15 +30,17 @@ public class J25_TBurFightTests : SceneTest {
 		return water;
 	}
 
-	// the Major Lazer, its turret and the turret's shot prefab, facing left; sweeps 90 degrees a second
+	// the Major Lazer, its turret and the turret's shot prefab, facing left (aiming down); sweeps 90 degrees a second to the right
 	static MajorLazerScr Lazer () {
 		GameObject l = Obj("Major Lazer", "Untagged", 6, 8);
 		MajorLazerScr lazer = Add<MajorLazerScr>(l, z => { z.LeftAngle = 0; z.RightAngle = 90; z.Speed = 90; });
 		GameObject turret = new GameObject("Turret");
 		turret.transform.parent = l.transform;
+		turret.transform.localPosition = Vector3.zero;
 		Rig.Hold(turret, true, typeof(FactoryTurrestScr));
 		FactoryTurrestScr gun = turret.GetComponent<FactoryTurrestScr>();
 		gun.Anchor.gameObject.AddComponent<BoxCollider>();
+		gun.SpawnPointTrans.localPosition = new Vector3(0, -1, 0);
 		GameObject shot = Obj("Lazer Shot");
 		Add<Rigidbody>(shot).useGravity = false;
 		Box(shot, 0.2f, true);
@@ -125,12 +127,8 @@ public class J25_TBurFightTests : SceneTest {
 		Assert.Equal(0, PlayerPrefs.GetInt("FactoryFluidLevel1"));
 	}
 
-	[Fact]
-	public void StompingTheLazerSwitchWhileTBurIsDownFiresTheMajorLazer () {
-		Explore_Movement p = Rig.Player(6);
-		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(Obj("Manager Holder")));
-		man.CurrState = TBurFightManager.Staters.Grounded;
-		MajorLazerScr lazer = Lazer();
+	// the switch under the Major Lazer that rises while T-Bur is down; not yet active
+	static MajorLazerSwitchScr LazerSwitch (TBurFightManager man, MajorLazerScr lazer) {
 		GameObject s = Obj("Lazer Switch", "Untagged", 6, -0.8f);
 		Box(s, 2);
 		Box(s, 2);
@@ -138,9 +136,22 @@ public class J25_TBurFightTests : SceneTest {
 		MajorLazerSwitchScr sw = Add<MajorLazerSwitchScr>(s, c => { c.UseableSprite = "Switch Up"; c.PressedSprite = "Switch Down"; c.BasePos = c.TopPos = s.transform.position; c.Offset = 0.1f; });
 		BossRig.Set(sw, "Manager", man);
 		BossRig.Set(sw, "TheMajor", lazer);
+		return sw;
+	}
+
+	[Fact]
+	public void StompingTheLazerSwitchWhileTBurIsDownFiresTheMajorLazer () {
+		Explore_Movement p = Rig.Player(6);
+		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(Obj("Manager Holder")));
+		man.CurrState = TBurFightManager.Staters.Grounded;
+		MajorLazerScr lazer = Lazer();
+		MajorLazerSwitchScr sw = LazerSwitch(man, lazer);
+		TburFightScr up = TBur(Obj("T-Bur", "Explosion", 12, 0.5f), man);	// in the sweep, but not down
+		up.CurrState = TburFightScr.Staters.AtPos;
+		up.gameObject.SetActive(true);
 		Run(10);
 		p.transform.position = new Vector3(-6, 1, 0);
-		s.SetActive(true);
+		sw.gameObject.SetActive(true);
 		Run(10);
 		Assert.Equal(MajorLazerSwitchScr.Staters.Active, sw.CurrState);
 		Assert.Equal(MajorLazerScr.Staters.Inactive, lazer.CurrTurretState);
@@ -149,6 +160,7 @@ public class J25_TBurFightTests : SceneTest {
 		NoErrors();
 		Run(70);
 		Assert.Equal(MajorLazerScr.TurretFace.Right, lazer.CurrTurretFace);
+		Assert.Equal(TburFightScr.Staters.AtPos, up.CurrState);
 	}
 
 	// a character who talks after the fight: its conversation, its own dialog off till talked to
@@ -161,7 +173,7 @@ public class J25_TBurFightTests : SceneTest {
 	}
 
 	[Fact]
-	public void AHitOnTheFallenTBurInTheLastPhaseEndsTheFightAndWritesTheDonePrefs () {
+	public void TheLazerSweepOverTheFallenTBurInTheLastPhaseEndsTheFightAndWritesTheDonePrefs () {
 		Explore_Movement p = Rig.Player();
 		TBurFightManager man = Fight(new PrefsBuilderScript("FactoryLabOpen", 2));
 		man.WaterManager = Water();
@@ -171,7 +183,7 @@ public class J25_TBurFightTests : SceneTest {
 		man.Values[7].ParamValue = man.Values[16].ParamValue = 0.1f;	// wait before the talks
 		man.Values[12].ParamValue = 5;	// T-Bur stays down
 		man.Values[15].ParamValue = 0.25f;	// fade step
-		man.Tbur.transform.position = new Vector3(40, 4, 0);
+		man.Tbur.transform.position = new Vector3(12, 4, 0);
 		TburFightScr tbur = man.Tbur.GetComponent<TburFightScr>();
 		tbur.Values[7].ParamValue = 0.1f;
 		Npc(man.Tbur, true);
@@ -188,9 +200,12 @@ public class J25_TBurFightTests : SceneTest {
 		man.CurrDamageLevel = TBurFightManager.DamageLevels.FourthPhase2;	// the fight played to its last phase:
 		man.CurrState = TBurFightManager.Staters.Falling;	// T-Bur hurt by a switch, falling
 		tbur.CurrState = TburFightScr.Staters.Falling;
+		p.Over_State = Explore_Movement.Player_States.Exploring;
+		LazerSwitch(man, man.MajorLazer).gameObject.SetActive(true);
 		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.Grounded, 100));
-		tbur.MakeHurtingM();
-		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.ThirdTalk, 30));
+		p.transform.position = new Vector3(6, 3, 0);	// the player stomps the lazer switch
+		Assert.True(EngineLoop.RunUntil(() => man.MajorLazer.CurrTurretState == MajorLazerScr.Staters.Active, 60));
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.ThirdTalk, 60));
 		Assert.Equal(TBurFightManager.DamageLevels.Defeated, man.CurrDamageLevel);
 		Assert.Equal(TburFightScr.Staters.Inactive, tbur.CurrState);
 		Assert.Equal(0, PlayerPrefs.GetInt("TBurDefeated"));

@@ -53,7 +53,9 @@ public class J28_PuzzleManFightsTests : SceneTest {
 		GameObject m = Obj("Puzzle Fight Manager");
 		PuzzleFightManagerScr man = Rig.Fill(Add<PuzzleFightManagerScr>(m, f => f.RealFightPref = new PrefsBuilderScript("EndsRealFight", 1)),
 			typeof(BossHealthPointsScript), typeof(DialogPlatsSpawnerScr), typeof(PlayerTriPosHandler));
-		Rig.Hold(man.HeadObj, false, typeof(PuzzleHeadFightScr));
+		Rig.Hold(man.HeadObj, false, typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(PuzzleFloatScr), typeof(PuzzleHeadFightScr));
+		man.HeadObj.GetComponent<PuzzleHeadFightScr>().Manager = man;
+		man.HeadObj.SetActive(true);
 		Rig.Hold(man.HatObjt, false, typeof(PuzzleHatFightScr));
 		Rig.Hold(man.LeftHandObjt, false, typeof(PuzzleHandFightScr));
 		Rig.Hold(man.RightHandObjt, false, typeof(PuzzleHandFightScr));
@@ -63,7 +65,14 @@ public class J28_PuzzleManFightsTests : SceneTest {
 		BossRig.OneLineEach(man.Dialogs);
 		man.GlitchRegenSpeed = SystemInfo.systemMemorySize / 20f;
 		DialogScript talk = BossRig.Talker(man.DialogObjt);
+		Box(man.PosHandler.BattleArena = Obj("Battle Arena"), 10).gameObject.SetActive(true);
+		PlayerPrefs.SetInt("CanUseMrHandy", 1);
+		man.PosHandler.gameObject.SetActive(true);	// the 3D arena: no Mr Handy in it
+		Rig.Hold(man.FinalBoomer, false, typeof(MeshRenderer), typeof(FinalPuzzleSphereScr));
+		man.FinalBoomer.GetComponent<FinalPuzzleSphereScr>().FastGrowSpeed = 20;
+		man.FinalBoomer.GetComponent<FinalPuzzleSphereScr>().FastBoomSize = 2;
 		m.SetActive(true);
+		Assert.Equal(0, PlayerPrefs.GetInt("CanUseMrHandy"));
 		Run(2);
 		Assert.Equal(SystemInfo.systemMemorySize, man.CurrMemory);
 		Assert.Equal(PuzzleFightManagerScr.Staters.Starting, man.CurrState);
@@ -89,5 +98,34 @@ public class J28_PuzzleManFightsTests : SceneTest {
 		Assert.True(talk.enabled);
 		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
 		Assert.Equal(man.PosHandler.MiddleX, p.transform.position.x, 3);
+		BossRig.End(talk);	// his last words, then the head blows up and the final talk's scene loads
+		Assert.True(EngineLoop.RunUntil(() => man.FinalBoomer.activeSelf, 300));
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Count > 0, 300));
+		NoErrors();
+		Assert.Equal(new[] { man.FinalTalkScene.name }, Application.LoadedLevels);
+	}
+
+	[Fact]
+	public void AShotFliesAtThePlayerHurtsHimOnceThenShrinksAndGoesBackToThePool () {
+		PlayerHeatlhScript life = Rig.Player().GetComponent<PlayerHeatlhScript>();
+		GameObject fab = Obj("Puzzle Shot");
+		Add<Rigidbody>(fab).useGravity = false;
+		Box(fab, 0.5f, true);
+		Add<ParticleSystem>(fab);
+		Add<tk2dSprite>(fab);
+		Add<tk2dSpriteAnimator>(fab);
+		PuzzleShotFabScr shot = Rig.Fill(Add<PuzzleShotFabScr>(fab, f => {
+			f.Damage = 7; f.MinSpeed = f.MaxSpeed = 5; f.Sizer = Vector3.one; f.GrowSpeed = f.ShrinkSpeed = 0.5f; }));
+		EngineLoop.MakeAsset(fab);
+		PuzzleShotFabScr flying = ObjectPool.Spawn(shot, new Vector3(6, 1, 0));
+		Run(5);
+		Assert.Equal(PuzzleShotFabScr.Staters.Idling, flying.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => life.CurrentHealth < life.MaxHealth, 100));
+		NoErrors();
+		Assert.Equal(life.MaxHealth - 7, life.CurrentHealth);
+		Assert.False(flying.collider.enabled);
+		Assert.True(EngineLoop.RunUntil(() => !flying.gameObject.activeSelf, 300));	// faded out after its particles
+		NoErrors();
+		Assert.Equal(life.MaxHealth - 7, life.CurrentHealth);
 	}
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Sw = PuzzleSwitchScr.Staters;
+using Ps = Explore_Movement.Player_States;
 
 public class J31_SwitchPuzzlesTests : SceneTest {
 	// a floor switch at x on the floor: big and small BoxCollider, showing its usable sprite
@@ -107,5 +108,229 @@ public class J31_SwitchPuzzlesTests : SceneTest {
 		Assert.True(EngineLoop.RunUntil(() => gate.CurrState == MirrorRoomGatesScr.Staters.Topped, 100));
 		Assert.Equal(6, g.transform.position.y, 1);
 		Assert.Equal("Switch down", s.GetComponent<tk2dSprite>().CurrentSprite.name);
+	}
+
+	[Fact]
+	public void EachBreadCrumbSwitchSavesItsPrefAndBothDownWipeThemAndBringTheSwitchesBackUp () {
+		Explore_Movement m = Rig.Player();
+		GameObject man = Obj("Bread Crumbs");
+		GameObject[] sw = new[] { "Left", "Right" }.Select((side, i) => {
+			GameObject s = FloorSwitch(side + " Crumb Switch", i == 0 ? 3 : 7);
+			Add<BreadCrumbSwitchScr>(s, w => { w.UseableSprite = "Switch up"; w.PressedSprite = "Switch down"; w.CurrState = BreadCrumbSwitchScr.Staters.Active; });
+			s.SetActive(true);
+			return s;
+		}).ToArray();
+		Add<BreadCrumbSwitchManager>(man, w => {
+			w.LeftPref = new PrefsBuilderScript("CrumbLeft", 1);
+			w.RightPref = new PrefsBuilderScript("CrumbRight", 1);
+			w.WaitTime = 1;
+			w.LeftSwitch = sw[0];
+			w.RightSwitch = sw[1];
+		});
+		man.SetActive(true);
+		Run(2);
+		LandOn(m, sw[0].transform);
+		Assert.Equal(new[] { 1, 0 }, new[] { PlayerPrefs.GetInt("CrumbLeft"), PlayerPrefs.GetInt("CrumbRight") });
+		Assert.Equal("Switch down", sw[0].GetComponent<tk2dSprite>().CurrentSprite.name);
+		LandOn(m, sw[1].transform);
+		Assert.Equal(new[] { 0, 0 }, new[] { PlayerPrefs.GetInt("CrumbLeft"), PlayerPrefs.GetInt("CrumbRight") });
+		LandOn(m, null);
+		Assert.All(sw, s => Assert.Equal(BreadCrumbSwitchScr.Staters.Active, s.GetComponent<BreadCrumbSwitchScr>().CurrState));
+		Assert.All(sw, s => Assert.Equal("Switch up", s.GetComponent<tk2dSprite>().CurrentSprite.name));
+		LandOn(m, sw[0].transform);	// back up, the left switch takes a new press
+		Assert.Equal(1, PlayerPrefs.GetInt("CrumbLeft"));
+	}
+
+	// a lever under "Levers" at x, showing the blue sprite, its gates under gates
+	static BandY_LeversScr Lever (float x, GameObject gates) {
+		GameObject l = Obj("Lever", x: x, y: 1);
+		l.transform.parent = GameObject.Find("Levers").transform;
+		Box(l, 1.5f, trigger: true);
+		Add<tk2dSprite>(l);
+		BandY_LeversScr scr = Rig.Fill(Add<BandY_LeversScr>(l, w => { w.GatesParent = gates; w.YellowSprite = "Lever yellow"; w.BlueSprite = "Lever blue"; w.ShakeTime = 0.2f; }));
+		l.SetActive(true);
+		return scr;
+	}
+
+	static GameObject Blocker (GameObject gates, BlueYellowBlockerScr.Colores color, float x) {
+		GameObject b = Obj(color + " Blocker", x: x, y: 5);
+		b.transform.parent = gates.transform;
+		Add<BlueYellowBlockerScr>(b, w => { w.GateColor = color; w.HideDirection = BlueYellowBlockerScr.HidingDirs.HidesUp; });
+		b.SetActive(true);
+		return b;
+	}
+
+	[Fact]
+	public void ABlueYellowLeverTurnsEveryLeverAndSwapsTheHiddenAndStandingBlockers () {
+		Explore_Movement m = Rig.Player();
+		new GameObject("Ends Holder");
+		new GameObject("Levers");
+		GameObject gates = new GameObject("Gates");
+		GameObject yellow = Blocker(gates, BlueYellowBlockerScr.Colores.Yellow, 4), blue = Blocker(gates, BlueYellowBlockerScr.Colores.Blue, 6);
+		BandY_LeversScr here = Lever(0, gates), there = Lever(12, gates);
+		Assert.True(EngineLoop.RunUntil(() => yellow.GetComponent<BlueYellowBlockerScr>().CurrState == BlueYellowBlockerScr.Staters.Hidden, 400));
+		Assert.Equal(6, yellow.transform.position.y, 1);
+		Assert.Equal(5, blue.transform.position.y);
+		Press(KeyCode.Return);
+		NoErrors();
+		Assert.Equal(Ps.Interacting, m.Over_State);
+		Assert.All(new[] { here, there }, l => Assert.Equal("Lever yellow", l.GetComponent<tk2dSprite>().CurrentSprite.name));
+		Assert.True(EngineLoop.RunUntil(() => blue.GetComponent<BlueYellowBlockerScr>().CurrState == BlueYellowBlockerScr.Staters.Hidden, 400));
+		NoErrors();
+		Assert.Equal(6, blue.transform.position.y, 1);
+		Assert.Equal(5, yellow.transform.position.y, 1);
+		Assert.Equal(Ps.Exploring, m.Over_State);
+	}
+
+	// the tree-switch puzzle: Mothy's trigger at x -4, switches 1..4 at x 3, 5, 7, 9, the story gate it raises
+	static TreeSwitchesEventManagerScr TreeSwitches (out StoryGateManagerScr gate) {
+		PlayerPrefs.SetInt("TreeGate", 1);
+		GameObject g = Obj("Tree Gate", x: 14, y: 3);
+		Box(g).size = new Vector3(0.5f, 2, 1);
+		Add<AudioSource>(g);
+		StoryGateManagerScr end = gate = Rig.Fill(Add<StoryGateManagerScr>(g, w => w.GatePref = "TreeGate"));
+		end.Values[0].ParamValue = 2;
+		end.Values[1].ParamValue = 4;
+		g.SetActive(true);
+		GameObject man = Obj("Tree Switches Event", x: -4, y: 1);
+		Box(man, 1, trigger: true);
+		TreeSwitchesEventManagerScr t = Rig.Fill(Add<TreeSwitchesEventManagerScr>(man, w => { w.AblingPref = "TreeSwitchesAble"; w.UsedOncePref = "TreeSwitchesUsed"; w.EndGate = end; }));
+		t.Dialogs = Enumerable.Range(0, 4).Select(i => new DialogPrefChooserScript { Dialogs = J08_DialogTests.Pages("Mothy", "Talk " + i) }).ToList();
+		J08_DialogTests.Talker(t.DialogObjt, "Mothy");
+		Rig.Hold(t.MothyObjt, true, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+		t.MothyObjt.transform.position = new Vector3(-6, 1, 0);
+		foreach (int v in new[] { 3, 4, 7, 8 })
+			t.Values[v].ParamValue = v == 7 ? 0.25f : 0.1f;
+		t.Values[5].ParamValue = -8;
+		t.Values[6].ParamValue = 20;
+		t.CorrectCombo = Enumerable.Repeat(TreeSwitchesEventManagerScr.Switches.Number1, 4).ToList();
+		t.CurrInput.Clear();
+		for (int i = 0; i < 4; i++) {
+			GameObject s = FloorSwitch("Tree Switch " + (i + 1), 3 + 2 * i);
+			BoxCollider[] boxes = s.GetComponents<BoxCollider>();
+			t.SwitchesArr.Add(Add<TreeSwitchesEventSwitchScr>(s, w => { w.Manager = t; w.Switch = (TreeSwitchesEventManagerScr.Switches)i; w.UnUsedSprite = "Switch up"; w.UsedSprite = "Switch down"; w.BigColl = boxes[0]; w.SmallColl = boxes[1]; }));
+			s.SetActive(true);
+		}
+		man.SetActive(true);
+		return t;
+	}
+
+	// lands on the switches in the order given, reading every dialog they open with Return, until the puzzle is in state
+	static void StepOn (Explore_Movement m, TreeSwitchesEventManagerScr t, int[] order, TreeSwitchesEventManagerScr.Staters until) {
+		foreach (int i in order)
+			LandOn(m, t.SwitchesArr[i].transform);
+		for (int f = 0; f < 100 && t.CurrState != until; f++) {
+			if (t.DialogObjt.GetComponent<DialogScript>().enabled)
+				Press(KeyCode.Return);
+			Run(5);
+		}
+		LandOn(m, null);
+		Assert.Equal(until, t.CurrState);
+	}
+
+	[Fact]
+	public void TheTreeSwitchesTakeThePatternOnceAndRaiseTheGateWhenItIsRepeatedRight () {
+		PlayerPrefs.SetInt("TreeSwitchesAble", 1);
+		Explore_Movement m = Rig.Player();
+		StoryGateManagerScr gate;
+		TreeSwitchesEventManagerScr t = TreeSwitches(out gate);
+		Run(3);
+		m.transform.position = new Vector3(-4, 1, 0);
+		Run(3);
+		Assert.Equal(TreeSwitchesEventManagerScr.Staters.IntroductoryDialog, t.CurrState);
+		StepOn(m, t, new int[0], TreeSwitchesEventManagerScr.Staters.AwaitingPatternInput);
+		int[] pattern = { 2, 0, 3, 1 };
+		StepOn(m, t, pattern, TreeSwitchesEventManagerScr.Staters.AwaitingReInput);
+		Assert.Equal(pattern, t.CorrectCombo.Select(c => (int)c));
+		Assert.All(t.SwitchesArr, s => Assert.Equal(TreeSwitchesEventSwitchScr.Staters.IdleUnUsed, s.CurrState));
+		StepOn(m, t, new[] { 0, 2, 3, 1 }, TreeSwitchesEventManagerScr.Staters.AwaitingReInput);	// wrong: the switches come back up
+		Assert.Equal(1, PlayerPrefs.GetInt("TreeSwitchesAble"));
+		StepOn(m, t, pattern, TreeSwitchesEventManagerScr.Staters.Done);
+		NoErrors();
+		Assert.Equal(StoryGateManagerScr.Staters.Open, gate.CurrState);
+		Assert.Equal(0, PlayerPrefs.GetInt("TreeSwitchesAble"));
+		Assert.Equal(0, PlayerPrefs.GetInt("TreeGate"));
+		Assert.False(t.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void FourMementosPlacedOnThePortraitFadeItOutAndWriteOverPref () {
+		Explore_Movement m = Rig.Player();
+		PlayerInventory bag = J10_ItemsTests.Bag(m);
+		foreach (int id in new[] { 37, 38, 39, 40 })
+			bag.Inventory.Add(J10_ItemsTests.Item(id, "Memento " + id, ItemAspects.ItemType.KeyItem));
+		GameObject box = Obj("Music Box", "MusicBox");
+		Add<MusicBoxScript>(box).enabled = false;
+		box.SetActive(true);
+		GameObject p = Obj("Portrait", x: 0.5f, y: 1);
+		Box(p, 2, trigger: true);
+		Add<tk2dSprite>(p);
+		J08_DialogTests.Talker(p, "Portrait", "...");
+		PortraitManagerScript pm = Add<PortraitManagerScript>(p, w => {
+			w.T_BurPref = new PrefsBuilderScript("TBurDefeated", 1);
+			foreach (string part in new[] { "Helmet", "Amulet", "Ring", "Hilt" }) {
+				GameObject white = Obj(part + " White");
+				white.transform.parent = p.transform;
+				Add<tk2dSprite>(white);
+				white.SetActive(true);
+				typeof(PortraitManagerScript).GetField(part + "White").SetValue(w, white.GetComponent<tk2dSprite>());
+				typeof(PortraitManagerScript).GetField(part + "Pref").SetValue(w, part + "Placed");
+			}
+			Rig.Fill(w);
+			w.OverPref = "PortraitOver";
+			w.Values[4].ParamValue = w.Values[5].ParamValue = 0.1f;
+			foreach (GameObject part in new[] { w.HelmetObject, w.AmuletObject, w.RingObject, w.HiltObject })
+				Rig.Hold(part, true, typeof(tk2dSprite));
+			Rig.Hold(w.AppearParticlerObjt, true, typeof(ParticleSystem));
+		});
+		p.SetActive(true);
+		Run(3);
+		Press(KeyCode.Return);
+		Assert.Equal(PortraitManagerScript.Modes.Offering, pm.CurrMode);
+		foreach (KeyCode key in new[] { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow }) {
+			if (pm.CurrMode == PortraitManagerScript.Modes.Idle)
+				Press(KeyCode.Return);
+			Press(key);
+			Press(KeyCode.Return);
+			Assert.True(EngineLoop.RunUntil(() => pm.CurrMode != PortraitManagerScript.Modes.AppearingMemento, 100));
+			NoErrors();
+		}
+		Assert.True(EngineLoop.RunUntil(() => !pm.enabled, 200));
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("PortraitOver"));
+		Assert.All(new[] { "Helmet", "Amulet", "Ring", "Hilt" }, part => Assert.Equal(1, PlayerPrefs.GetInt(part + "Placed")));
+		Assert.Empty(bag.Inventory);
+		Assert.True(pm.Transitioner.activeSelf);
+		Assert.False(p.GetComponent<BoxCollider>().enabled);
+	}
+
+	[Fact]
+	public void TheLabBeltLeverTurnsEveryBeltAroundAndSetsTheOtherLeverToo () {
+		Explore_Movement m = Rig.Player();
+		GameObject other = Rig.Wired("Other Lever", "Untagged", typeof(tk2dSprite));
+		GameObject belts = new GameObject("Lab Belts");
+		GameObject belt = Obj("Belt", x: 8, y: 0.5f);
+		belt.transform.parent = belts.transform;
+		Box(belt, trigger: true);
+		Add<tk2dSprite>(belt);
+		FactoryBeltMoverScr mover = Add<FactoryBeltMoverScr>(belt, b => b.MoveSpeed = 2);
+		belt.SetActive(true);
+		Rig.Hold(belts, true, typeof(LabBeltsManagerScr));
+		GameObject l = Obj("Belts Lever", x: 0.5f, y: 1);
+		Box(l, 1.5f, trigger: true);
+		Add<tk2dSprite>(l).SetSprite("Lever left");
+		Rig.Fill(Add<BeltsPalancaScr>(l, w => { w.SpriteName1 = "Lever left"; w.SpriteName2 = "Lever right"; w.Levers = new[] { other }; w.Belts = new[] { belts }; w.ShakeTime = 0.2f; }));
+		l.SetActive(true);
+		Run(3);
+		for (int turn = 1; turn <= 2; turn++) {
+			Press(KeyCode.Return);
+			Run(2);
+			NoErrors();
+			Assert.Equal(turn == 1 ? -2 : 2, mover.MoveSpeed);
+			Assert.Equal(turn == 1, belt.GetComponent<tk2dSprite>().FlipX);
+			Assert.All(new[] { l, other }, o => Assert.Equal(turn == 1 ? "Lever right" : "Lever left", o.GetComponent<tk2dSprite>().CurrentSprite.name));
+			Assert.Equal(Ps.Interacting, m.Over_State);
+			Assert.True(EngineLoop.RunUntil(() => m.Over_State == Ps.Exploring, 100));
+		}
 	}
 }

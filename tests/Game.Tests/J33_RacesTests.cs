@@ -66,6 +66,48 @@ public class J33_RacesTests : SceneTest {
 	}
 
 	[Fact]
+	public void AfterTheWonRaceTheAntsFightGivesTheSilverKeyThatOpensTheGate () {
+		Explore_Movement m = J16_FieldCombatTests.Fighter();
+		m.GetComponent<PlayerInventory>().MaxItemsPosible = 20;
+		GameObject.FindWithTag("Item Database").GetComponent<ItemDatabase>().ItemsCompendium[1] = new ItemAspects("Silver Key", 1, "", 0, 0, 0, 0, ItemAspects.ItemType.KeyItem);
+		ShieldRaceManagerScr race = ShieldRace(2);
+		EnemyHealthPointsScript ant = J16_FieldCombatTests.Enemy(-15, 4);	// past the finish
+		race.BossAnt = ant;
+		race.CombatAntObt = ant.gameObject;
+		race.RaceEndPos = new Vector3(-11, 1, 0);
+		race.DialogObjt = J19_CombatTutorialsTests.Talker().gameObject;
+		race.Dialogs = J19_CombatTutorialsTests.Lines(5);
+		race.Preffer = new PrefsBuilderScript("ShieldRaceDone", 1);
+		Box(race.SilverKey, 0.3f, trigger: true);
+		race.SilverKey.AddComponent<ItemPickUpScript>().ItemID = 1;
+		race.SilverKey.SetActive(false);
+		DialogScript talk = race.DialogObjt.GetComponent<DialogScript>();
+		talk.CombatDialog = false;
+		Assert.True(EngineLoop.RunUntil(() => race.CurrState == Race.Racing, 400));
+		Input.SetKey(KeyCode.LeftArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => race.CurrState == Race.AwaitingEndLanding, 600));
+		Input.SetKey(KeyCode.LeftArrow, false);
+		J19_CombatTutorialsTests.TalkThrough(talk);	// the victory
+		Assert.True(EngineLoop.RunUntil(() => race.CurrState == Race.AwaitingAntsDialog, 400));
+		J19_CombatTutorialsTests.TalkThrough(talk);	// the ants' lines
+		J16_FieldCombatTests.Engage(ant, KeyCode.LeftArrow);
+		Run(1);
+		Assert.Equal(Race.InCombat, race.CurrState);
+		J16_FieldCombatTests.Strike(m, ant);
+		J19_CombatTutorialsTests.TalkThrough(talk);
+		Run(1);
+		Assert.Equal(Race.AwaitingKeyPickUp, race.CurrState);
+		Assert.True(race.SilverKey.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("ShieldRaceGate"));
+		Assert.True(EngineLoop.RunUntil(() => race.CurrState == Race.Done, 300));
+		NoErrors();
+		Assert.True(m.GetComponent<PlayerInventory>().CheckIfInventoryContains(1));
+		Assert.Equal(0, PlayerPrefs.GetInt("ShieldRaceGate"));
+		Assert.Equal(StoryGateManagerScr.Staters.Open, race.BlockGate.CurrState);
+		Assert.Equal(1, PlayerPrefs.GetInt("ShieldRaceDone"));
+	}
+
+	[Fact]
 	public void StandingStillLetsTheAntWin () {
 		Rig.Player();
 		ShieldRaceManagerScr race = ShieldRace(8);

@@ -126,4 +126,73 @@ public class J36_FluidLevelsTests : SceneTest {
 		}
 		Assert.Equal(new[] { 0, 1, 2, 1, 0, 1 }, levels);
 	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(0)]
+	public void TheMainLabLavaSwitchPullsTheLavaDownOnceAndWritesLavaPrefZero (int lavaUp) {
+		PlayerPrefs.SetInt("MainLabLava", lavaUp);
+		Explore_Movement m = Rig.Player();
+		GameObject s = Obj("Main Lava Switch", x: 4, y: 0.2f);
+		Box(s).size = new Vector3(1, 0.4f, 1);
+		Box(s).size = new Vector3(1, 0.2f, 1);
+		Add<tk2dSprite>(s);
+		Rig.Fill(Add<MainLavaSwitchScr>(s, w => w.LavaPref = "MainLabLava"));
+		s.GetComponent<MainLavaSwitchScr>().Vals[0].ParamValue = s.GetComponent<MainLavaSwitchScr>().Vals[2].ParamValue = 0.3f;
+		s.SetActive(true);
+		Run(2);
+		Assert.Equal(lavaUp == 1, s.GetComponents<BoxCollider>()[0].enabled);
+		LandOn(m, 4);
+		Assert.Equal(lavaUp == 1, EngineLoop.RunUntil(() => m.Over_State == States.Interacting, 50));
+		NoErrors();
+		Assert.Equal(0, PlayerPrefs.GetInt("MainLabLava"));
+		Assert.Equal("Main lava switch 2", s.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.True(EngineLoop.RunUntil(() => m.Over_State == States.Exploring, 60));
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheFloodStartsOnItsPrefWhenThePlayerComesThenFloodsTheTreeAndLoadsTheNextScene () {
+		J05_SaveLoadTests.Level("Forest Scene 4");
+		PlayerPrefs.SetInt("FloodStart", 0);
+		Explore_Movement m = J05_SaveLoadTests.SavingPlayer();
+		m.GetComponent<PlayerHeatlhScript>().CurrentHealth = 17;
+		GameObject box = Obj("Music Box", "MusicBox");
+		Add<AudioSource>(box);
+		Add<MusicBoxScript>(box).enabled = false;
+		box.SetActive(true);
+		GameObject f = Obj("Flood", x: -5, y: 1);
+		Box(f, 1, trigger: true);
+		Add<AudioSource>(f);
+		DialogScript talk = J08_DialogTests.Talker(f, "Tim", "The keg!", "Run!");
+		FloodManagerScr flood = Rig.Fill(Add<FloodManagerScr>(f, w => { w.StartPref = "FloodStart"; w.NextScene = "Forest Tree Flooded"; w.HoseFallNumb = 1; }), typeof(TriggerGatesScript));
+		Rig.Hold(flood.TheTims, false, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+		Rig.Hold(flood.TheKeg, true, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+		Rig.Hold(flood.TheHose, true, typeof(Rigidbody)).rigidbody.useGravity = false;
+		foreach (int v in new[] { 11, 19 })
+			flood.FloatVals[v].ParamValue = 0.2f;
+		flood.FloatVals[12].ParamValue = 100;
+		flood.FloatVals[14].ParamValue = 0.25f;
+		f.SetActive(true);
+		Run(3);
+		Assert.Equal(FloodManagerScr.FloodStates.StandingBy, flood.CurrState);
+		PlayerPrefs.SetInt("FloodStart", 1);
+		Run(2);
+		Assert.Equal(FloodManagerScr.FloodStates.AwaitingPlayer, flood.CurrState);
+		Assert.True(flood.TheTims.activeSelf && !flood.CellarGate.gameObject.activeSelf);
+		m.transform.position = new Vector3(-5, 1, 0);
+		Run(2);
+		Assert.True(talk.enabled);
+		for (int i = 0; i < 20 && talk.enabled; i++) {
+			Run(8);
+			Press(KeyCode.Return);
+		}
+		Assert.True(flood.TheHose.rigidbody.useGravity);
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Contains("Forest Tree Flooded"), 200));
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("FloodedForestTree"));
+		Assert.Equal(1, PlayerPrefs.GetInt("TakenByGhost"));
+		Assert.Equal("Forest Scene 4", PlayerPrefs.GetString("PastScene"));
+		Assert.Equal(17, PlayerPrefs.GetInt("TempCurrHealth"));
+	}
 }

@@ -128,4 +128,72 @@ public class J40_IntroCutscenesTests : SceneTest {
 		Assert.Equal(new[] { "Castle Intro Main Room" }, Application.LoadedLevels);
 		Assert.True(amino.transform.position.x < -2.5f);
 	}
+
+	[Fact]
+	public void TheThirdIntroDropsTheChandelierOnTheHeroThenThePlayerAppearsAndTalks () {
+		Explore_Movement hero = Rig.Player();
+		hero.Over_State = Explore_Movement.Player_States.Interacting;	// he landed after his entrance
+		WithHudParts(hero);
+		hero.gameObject.AddComponent<AudioListener>();
+		hero.gameObject.SetActive(false);
+		GameObject player = Object.Instantiate(hero.gameObject);	// the Player, waiting off screen
+		player.name = "Main Character(Clone)";	// both go by the name dialogs find
+		player.transform.position = new Vector3(-10, 1, 0);
+		hero.gameObject.SetActive(true);
+		GameObject music = Obj("Music Box", "MusicBox");
+		Add<AudioSource>(music);
+		Rig.Fill(Add<MusicBoxScript>(music)).enabled = false;
+		music.SetActive(true);
+		GameObject minion = Obj("Minion", "Enemy", 20, 1);
+		Rig.Fill(Add<EnemyHealthPointsScript>(minion)).enabled = false;
+		Add<DeadEnemyScript>(minion).enabled = false;
+		DialogScript taunt = Talker(minion, "Get him!");
+		minion.SetActive(true);
+		GameObject chand = Obj("Chandellier", x: 0, y: 4);
+		Add<Rigidbody>(chand).useGravity = false;
+		Box(chand, trigger: true);
+		TheChandellierScr falling = Add<TheChandellierScr>(chand);
+		Rig.Hold(Obj("Candles"), true, typeof(tk2dSprite), typeof(tk2dSpriteAnimator)).transform.parent = chand.transform;
+		GameObject chain = Obj("Chain Piece");
+		chain.transform.parent = chand.transform;
+		chain.SetActive(true);
+		chand.SetActive(true);
+		GameObject man = Obj("Third Intro Manager", x: -6, y: 1);
+		Box(man, 2, true);
+		DialogScript talk = Talker(man, "What happened here?");
+		ThirdIntroManager intro = Add<ThirdIntroManager>(man, t => {
+			Rig.Fill(t);
+			t.Hero = hero.gameObject; t.Player = player; t.Chandellier = falling;
+			t.Minions = new[] { minion }; t.ChandellY = 0.5f;
+			Rig.Hold(t.ChainLocker, true, typeof(tk2dSprite));
+			Rig.Hold(t.HeroCorpse, false, typeof(tk2dSprite));
+			t.HeroBlood.SetActive(false); t.FinalObj.SetActive(false); t.LosTerrybles.SetActive(false);
+		});
+		man.SetActive(true);
+		Assert.True(EngineLoop.RunUntil(() => intro.CurrState == ThirdIntroManager.ManagerStates.InCombat, 30));
+		Assert.False(hero.enabled);
+		Play(() => intro.CurrState != ThirdIntroManager.ManagerStates.InCombat, taunt);	// the taunt, two blows, then it falls
+		Assert.True(EngineLoop.RunUntil(() => intro.CurrState == ThirdIntroManager.ManagerStates.Fell, 100));
+		NoErrors();
+		Assert.True(falling.Killed && falling.Feel);
+		Assert.Equal(0.5f, chand.transform.position.y, 3);
+		Assert.False(chain.activeSelf || intro.Chainer.activeSelf || hero.collider.enabled);
+		Assert.Equal("Hero Death", hero.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.True(intro.HeroBlood.activeSelf);
+		Run(3);
+		Assert.False(minion);	// the minions died under it too
+		Assert.True(EngineLoop.RunUntil(() => player.activeSelf, 300));
+		Assert.Equal(Explore_Movement.Player_States.Interacting, player.GetComponent<Explore_Movement>().Over_State);
+		Assert.Equal(player, Camera.main.GetComponent<Character_Follow>().PlayerObject);
+		Assert.True(EngineLoop.RunUntil(() => intro.CurrState == ThirdIntroManager.ManagerStates.AwaitingPlayer, 250));
+		NoErrors();
+		Assert.False(hero.gameObject.activeSelf);
+		Assert.True(intro.HeroCorpse.activeSelf);
+		Assert.Equal(hero.transform.position, intro.HeroCorpse.transform.position);
+		Input.SetKey(KeyCode.RightArrow, true);	// he walks up to the manager's trigger
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 200));
+		Input.SetKey(KeyCode.RightArrow, false);
+		Play(() => !intro.enabled, talk);
+		Assert.True(intro.FinalObj.activeSelf && intro.LosTerrybles.activeSelf);
+	}
 }

@@ -113,7 +113,8 @@ public static class Rig {
 	/// Explore_Movement, PlayerHeatlhScript (full health, FractionDanger 4), PlayerInventory, PlayerDialogHolder,
 	/// PlayerBurstEnergyManagerScr, GuiCharacterElements, PlayerCardScript, PlayerPurseScript; PauseMenuScript,
 	/// GameOverPlayerScript (its PlayerDataManager the "Data Manager"), LowHealthScript, MenuBlackScreenScript and DialogScript
-	/// disabled until the game enables them. All filled (Fill, own scripts wired); the objects Explore_Movement's fields hold
+	/// (with its DialogIconScript and DialogBoxScript) disabled until the game enables them. All filled (Fill, own scripts wired),
+	/// the bag empty, the inventory's WhiteScreen a child "White Screen" (disabled); the objects Explore_Movement's fields hold
 	/// carry the components it reads (dusts, lights, shield, battle HUD ...); PlayerValues/PlayerAnims and a few speeds are set
 	/// so that it stands, runs, jumps and climbs. Returns the Explore_Movement, active (Awake done, Start comes with the
 	/// first frame, so a test may still set fields).</summary>
@@ -129,7 +130,8 @@ public static class Rig {
 		p.AddComponent<tk2dSprite>();
 		p.AddComponent<tk2dSpriteAnimator>();
 		p.AddComponent<AudioSource>();
-		foreach (Type t in new[] { typeof(PauseMenuScript), typeof(GameOverPlayerScript), typeof(LowHealthScript), typeof(MenuBlackScreenScript), typeof(DialogScript) })
+		foreach (Type t in new[] { typeof(PauseMenuScript), typeof(GameOverPlayerScript), typeof(LowHealthScript), typeof(MenuBlackScreenScript),
+			typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript) })
 			((Behaviour)p.AddComponent(t)).enabled = false;
 		Explore_Movement m = p.AddComponent<Explore_Movement>();
 		foreach (Type t in new[] { typeof(PlayerHeatlhScript), typeof(PlayerInventory), typeof(PlayerDialogHolder), typeof(PlayerBurstEnergyManagerScr),
@@ -162,6 +164,11 @@ public static class Rig {
 		Hold(m.BurstInputObjt, false, typeof(BurstInputOppacityScr));
 		Hold(m.SlingObjts, false, typeof(SlingObjtsAnchorScr));
 		p.GetComponent<GameOverPlayerScript>().PlayerDataManager = GameObject.Find("Data Manager");
+		PlayerInventory bag = p.GetComponent<PlayerInventory>();
+		bag.Inventory.Clear();
+		bag.Slots.Clear();
+		bag.WhiteScreen = Hold(Child("White Screen", p.transform).gameObject, true, typeof(MenuBlackScreenScript)).GetComponent<MenuBlackScreenScript>();
+		bag.WhiteScreen.enabled = false;
 		PlayerHeatlhScript life = p.GetComponent<PlayerHeatlhScript>();
 		life.CurrentHealth = life.MaxHealth;
 		life.FractionDanger = 4;

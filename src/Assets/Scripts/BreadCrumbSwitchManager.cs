@@ -43,8 +43,8 @@ public class BreadCrumbSwitchManager : MonoBehaviour {
 				StartedCount = true;
 			} else {
 				if(Time.time > MaxTime){
-					LeftScr.CurrState = BreadCrumbSwitchScr.Staters.Active;
-					RightScr.CurrState = BreadCrumbSwitchScr.Staters.Active;
+					LeftScr.MakeState(BreadCrumbSwitchScr.Staters.Active);
+					RightScr.MakeState(BreadCrumbSwitchScr.Staters.Active);
 					StartedCount = false;
 					BothPressed = false;
 				}

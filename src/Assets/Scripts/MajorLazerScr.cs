@@ -28,10 +28,24 @@ public class MajorLazerScr : MonoBehaviour {
 			float Step = Speed * Time.deltaTime;
 			CurrAngle += Mathf.Clamp(FaceAngleM(TargetFace) - CurrAngle, -Step, Step);
 			transform.localRotation = Quaternion.Euler(0, 0, CurrAngle);
+			BeamM();
 			if(CurrAngle == FaceAngleM(TargetFace))
 			{
 				CurrTurretFace = TargetFace;
 				DeactivateM();
+			}
+		}
+	}
+	//the beam goes where the turret aims, it hurts t-bur if he's down in it
+	void BeamM()
+	{
+		Vector3 From = TurretScr.transform.position;
+		foreach(RaycastHit Hit in Physics.RaycastAll(From, TurretScr.SpawnPointTrans.position - From))
+		{
+			TburFightScr Tbur = Hit.collider.GetComponent<TburFightScr>();
+			if(Tbur != null && (Tbur.CurrState == TburFightScr.Staters.Grounded || Tbur.CurrState == TburFightScr.Staters.Sliding))
+			{
+				Tbur.MakeHurtingM();
 			}
 		}
 	}

@@ -286,7 +286,7 @@ private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
 
 		if (Dialogger.enabled) {
 
-			if (Dialogger.Dialogs [Dialogger.CurrentDialog].Name == "Timbolt" && Dialogger.CurrentDialog <= Dialogger.Dialogs.Count) {
+			if (Dialogger.CurrentDialog < Dialogger.Dialogs.Count && Dialogger.Dialogs [Dialogger.CurrentDialog].Name == "Timbolt") {
 
 				Trackingtong.MakeAnimPlay (TimsAmminator, "Tim Timbolt Idle");
 
@@ -298,7 +298,7 @@ private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
 
 				}
 
-			} else if (Dialogger.Dialogs [Dialogger.CurrentDialog].Name == "Tim" && Dialogger.CurrentDialog <= Dialogger.Dialogs.Count) {
+			} else if (Dialogger.CurrentDialog < Dialogger.Dialogs.Count && Dialogger.Dialogs [Dialogger.CurrentDialog].Name == "Tim") {
 
 				Trackingtong.MakeAnimPlay (TimsAmminator, "Tim Tim Idle");
 

@@ -235,7 +235,7 @@ if(EnemyHealthPointsScript.TypesOfEnemies.PvtSalty == TypeOfEnemy || TypesOfEnem
 StopAllCoroutines();
 Charging = false;
 }
-if(EnemyHealthPointsScript.TypesOfEnemies.Larvies != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.PartyGhost != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.ItzySpider != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.DavidBlowie != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.Zompos != TypeOfEnemy)
+if(EnemyHealthPointsScript.TypesOfEnemies.Larvies != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.PartyGhost != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.ItzySpider != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.DavidBlowie != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.Zompos != TypeOfEnemy && EnemyHealthPointsScript.TypesOfEnemies.Monitor != TypeOfEnemy)
 {
   rigidbody.useGravity = false;
   collider.enabled = false;
