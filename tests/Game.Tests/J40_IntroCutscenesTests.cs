@@ -196,4 +196,141 @@ public class J40_IntroCutscenesTests : SceneTest {
 		Play(() => !intro.enabled, talk);
 		Assert.True(intro.FinalObj.activeSelf && intro.LosTerrybles.activeSelf);
 	}
+	// a side door up the wall, its box solid, and its animator
+	static GameObject Door (string name, float x) {
+		GameObject door = Obj(name, x: x, y: 3.5f);
+		Add<tk2dSprite>(door);
+		Add<tk2dSpriteAnimator>(door);
+		Box(door, 0.2f);
+		door.SetActive(true);
+		return door;
+	}
+
+	[Fact]
+	public void TheSecondIntroOnTheInteractKeyOpensTheDoorRunsTheHeroThroughFadesToTheMinionsTalkThenLetsHimGoOnPastTheThirdDoor () {
+		Explore_Movement hero = Rig.Player(x: 6);
+		hero.Movement_Speed = 3;
+		WithHudParts(hero);
+		GameObject second = Door("Second Door", 5), third = Door("Third Door", 2);
+		GameObject[] kids = { Obj("Kid 1", x: 0), Obj("Kid 2", x: -1) };
+		foreach (GameObject kid in kids) {
+			Add<tk2dSpriteAnimator>(kid);
+			kid.SetActive(true);
+		}
+		GameObject man = Obj("Second Intro Manager", x: 6, y: 1);
+		Box(man, 2, true);
+		DialogScript talk = Talker(man, "Hey, a hero!", "Run!");
+		SecondIntroManager intro = Add<SecondIntroManager>(man, f => {
+			Rig.Fill(f);
+			f.Hero = hero.gameObject; f.SecondDoor = second; f.ThirdDoor = third;
+			f.SimpleMinions = kids;
+			f.ActMinions = new[] { Obj("Minion") };
+			foreach (int[] v in new[] { new[] { 0, 40 }, new[] { 1, 1 }, new[] { 2, 2 }, new[] { 3, 0 }, new[] { 4, 10 }, new[] { 5, 10 } })
+				f.Values[v[0]].ParamValue = v[1] / 10f;
+		});
+		man.SetActive(true);
+		Run(5);
+		Assert.True(intro.ActionIcon.activeSelf);
+		Assert.Equal(SecondIntroManager.ManagerStates.Idle, intro.CurrState);
+		Input.SetKey(KeyCode.Return, true);
+		Run(1);
+		Input.SetKey(KeyCode.Return, false);
+		Assert.Equal(SecondIntroManager.ManagerStates.OpeningSecond, intro.CurrState);
+		Assert.Equal("Side Door Open", second.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.False(second.collider.enabled);
+		Assert.Equal(Explore_Movement.Player_States.Other, hero.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => intro.CurrState == SecondIntroManager.ManagerStates.FirstFading, 200));
+		Assert.InRange(hero.transform.position.x, 3.8f, 4);
+		Assert.False(intro.ActionIcon.activeSelf);
+		Assert.Equal("Side Door Close", second.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 100));
+		NoErrors();
+		Assert.Equal(SecondIntroManager.ManagerStates.MinionsTalking, intro.CurrState);
+		Assert.Equal(2.3f, hero.transform.position.x, 3);
+		Assert.False(hero.GetComponent<GuiCharacterElements2>().enabled);
+		Assert.Equal(Character_Follow.CameraStates.FollowingOther, Camera.main.GetComponent<Character_Follow>().CurrentStates);
+		Play(() => intro.CurrState == SecondIntroManager.ManagerStates.SecondFading, talk);
+		Assert.True(kids[0].transform.position.x > 0);	// the kids run off
+		Assert.True(EngineLoop.RunUntil(() => !intro.enabled, 300));
+		NoErrors();
+		Assert.False(kids[0].activeSelf || intro.SimbolPlayer.activeSelf);
+		Assert.True(intro.ActMinions[0].activeSelf && third.collider.enabled);
+		Assert.Equal("Side Door Close", third.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.InRange(hero.transform.position.x, 0.8f, 1);
+		Assert.True(hero.GetComponent<GuiCharacterElements2>().enabled);
+		Assert.Equal(Character_Follow.CameraStates.FollowingPlayer, Camera.main.GetComponent<Character_Follow>().CurrentStates);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, hero.Over_State);
+		Assert.True(hero.left);
+	}
+	static GameObject Actor (string name, float x, float y, bool active, params System.Type[] parts) {
+		GameObject go = Obj(name, x: x, y: y);
+		foreach (System.Type t in parts)
+			go.AddComponent(t);
+		go.SetActive(active);
+		return go;
+	}
+
+	[Fact]
+	public void TheNeedleRoomsAminowanaComesTalksThenTheLordsShowTheCageTheKillerAndTheStonesAndTheCastleHubLoads () {
+		Explore_Movement m = Rig.Player();
+		J24_MothQueenTests.MusicBox();
+		GameObject amino = Obj("Aminowana", x: 4, y: 1);
+		Box(amino, 2, true);
+		Add<tk2dSpriteAnimator>(amino);
+		Add<AudioSource>(amino);
+		Talker(amino, "Hello there.");
+		Rig.Fill(Add<PlayerDetektorScript>(amino));
+		amino.SetActive(true);
+		GameObject princess = Obj("Princess", x: 3, y: 1);
+		Add<tk2dSpriteAnimator>(princess);
+		Add<AudioSource>(princess);
+		Add<Rigidbody>(princess).useGravity = false;
+		Talker(princess, "Help!");
+		Rig.Hold(Rig.Fill(Add<NpcConversationScript>(princess)).TalkIcon, true, typeof(tk2dSprite), typeof(ActionIconChangerOnInput));
+		princess.SetActive(true);
+		GameObject stone = Actor("Green Stone", 0, 4, false, typeof(ShieldFloatScript), typeof(TransformLerperScr));
+		stone.GetComponent<TransformLerperScr>().enabled = false;
+		GameObject man = Obj("Needle Room Manager");
+		DialogScript talk = Talker(man);
+		NeddleRoOmIntroManager intro = Add<NeddleRoOmIntroManager>(man, n => {
+			Rig.Fill(n);
+			n.PlayerS = m.gameObject; n.TheAminowana = amino; n.Princess = princess; n.GreenStone = stone;
+			n.Cage = Actor("Cage", 3, 1, true, typeof(tk2dSpriteAnimator));
+			n.Cage.GetComponent<tk2dSpriteAnimator>().Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip {
+				name = "Princess Cage Open", frames = new[] { new tk2dSpriteAnimationFrame() }, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } } };
+			n.HiddenLord = Actor("Hidden Lord", 0, 5, true);
+			n.CageLord = Actor("Cage Lord", 0, 5, true);
+			n.KillerLord = Actor("Killer Lord", 1, 1, false, typeof(AudioSource));
+			n.SittingLord = Actor("Sitting Lord", 1, 1, false);
+			n.BlueStone.SetActive(false);
+			n.RedStone.SetActive(false);
+			n.HiddersPos = new List<Vector3> { new Vector3(0, 5, 0), new Vector3(0, 5, 0), new Vector3(0, 5, 0) };	// the lords are in place
+			n.AminoDialogs[0].Dialogs = Pages("I'll show you.");
+			for (int i = 0; i < 6; i++)
+				n.LordDialogs[i].Dialogs = Pages("Lord " + i, "More " + i, "End " + i);
+			foreach (float[] v in new float[][] { new[] { 0, 1f }, new[] { 1, 5f }, new[] { 3, 0.1f }, new[] { 5, 0.1f }, new[] { 7, 0f }, new[] { 8, 5f }, new[] { 9, 5f },
+				new[] { 10, 0.25f }, new[] { 11, 0.1f }, new[] { 12, 3f }, new[] { 13, -1f }, new[] { 14, 1f }, new[] { 16, 1f }, new[] { 17, 2f } })
+				n.Vals[(int)v[0]].ParamValue = v[1];
+		});
+		man.SetActive(true);
+		Assert.True(EngineLoop.RunUntil(() => intro.CurrState == NeddleRoOmIntroManager.ManagerStates.AminoAtPos, 100));
+		NoErrors();
+		Assert.InRange(amino.transform.position.x, 0.8f, 1);
+		Assert.True(amino.GetComponent<PlayerDetektorScript>().HeIsHere);
+		Press(KeyCode.Return);	// he talks to the Aminowana
+		Assert.Equal(NeddleRoOmIntroManager.ManagerStates.StartTalk, intro.CurrState);
+		Assert.Equal(Character_Follow.CameraStates.FollowingOther, Camera.main.GetComponent<Character_Follow>().CurrentStates);
+		Play(() => intro.CurrState == NeddleRoOmIntroManager.ManagerStates.CageTrans1, talk);
+		Assert.False(princess.activeSelf);	// she ran off through the cage
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Play(() => intro.KillerLord.activeSelf, talk);
+		Assert.False(amino.activeSelf);
+		Play(() => intro.SittingLord.activeSelf, talk);
+		Assert.False(intro.KillerLord.activeSelf);
+		Play(() => stone.GetComponent<TransformLerperScr>().enabled, talk);
+		Assert.True(intro.RedStone.activeSelf && intro.BlueStone.activeSelf);
+		stone.SetActive(false);	// the player takes it
+		Play(() => Application.LoadedLevels.Count > 0, talk);
+		Assert.Equal(new[] { "Castle Main HUB" }, Application.LoadedLevels);
+	}
 }
