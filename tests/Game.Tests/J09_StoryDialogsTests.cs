@@ -240,4 +240,271 @@ public class J09_StoryDialogsTests : SceneTest {
 		Talk("z");
 		Assert.Equal("He went away.", player.GetComponent<DialogScript>().Dialogs[0].Line1);
 	}
+	[Fact]
+	public void WhenTheFirstTorchIsLitTheGroundedPlayerTalksAtItsDialog () {
+		Explore_Movement player = Rig.Player(x: 2);
+		GameObject fire = new GameObject("Torch Fire");
+		fire.SetActive(false);
+		GameObject talker = Obj("Torch Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Elizabeth", "A light!");
+		talker.SetActive(true);
+		FirstTorchDialogScr torch = Add<FirstTorchDialogScr>(Obj("First Torch"), t => { t.TorchFire = fire; t.DialogObjt = talker; });
+		torch.gameObject.SetActive(true);
+		Run(5);
+		Assert.False(talk.enabled);
+		fire.SetActive(true);
+		Run(2);
+		Assert.True(talk.enabled && !torch.enabled);
+		Assert.Equal(player.transform.position, talker.transform.position);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, player.Over_State);
+	}
+
+	// Mr Stitches peeks out of his hiding place once while the pref is 1, then hides for good; a lit candle stays lit.
+	[Fact]
+	public void SneakStitchesPeeksOutOnceThenItsPrefIsClearedAndALitCandleStaysLit () {
+		PlayerPrefs.SetInt("SneakOn", 1);
+		PlayerPrefs.SetInt("Candle1", 1);
+		Rig.Player();
+		GameObject stitches = Obj("Sneak Stitches", x: 5);
+		SneakStitchesScr sneak = Add<SneakStitchesScr>(stitches, s => {
+			Rig.Fill(s);
+			s.HiddenPos = new Vector3(5, -2, 0);
+			s.OutsidePos = new Vector3(5, 1, 0);
+			s.Values[2].ParamValue = 0.3f;	// swing
+			s.Values[3].ParamValue = 0.05f;	// arrival offset
+			s.Values[4].ParamValue = 0.3f;	// hold
+		});
+		stitches.SetActive(true);
+		GameObject zone = Obj("Sneak Zone", x: 0.5f, y: 1);
+		Box(zone, 2, trigger: true);
+		Add<SneakStitchesOnceScr>(zone, o => { o.ActivePref = "SneakOn"; o.Sneaker = sneak; });
+		GameObject candle = Obj("Candle", x: 0.5f, y: 1);
+		Box(candle, 1, trigger: true);
+		CinematicCandleScript lit = Add<CinematicCandleScript>(candle, c => { Rig.Fill(c); c.CandlePref = "Candle1"; });
+		lit.CandleFire.SetActive(false);
+		zone.SetActive(true);
+		candle.SetActive(true);
+		Run(3);
+		Assert.Equal(CinematicCandleScript.CandleStates.OnCandle, lit.CurrState);
+		Assert.True(lit.CandleFire.activeSelf);
+		Assert.Equal(SneakStitchesScr.Staters.Unhidding, sneak.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => sneak.CurrState == SneakStitchesScr.Staters.Holding, 100));
+		Assert.InRange(stitches.transform.localPosition.y, 0.9f, 1.1f);
+		Assert.True(EngineLoop.RunUntil(() => !zone.activeSelf, 200));
+		NoErrors();
+		Assert.Equal(SneakStitchesScr.Staters.Done, sneak.CurrState);
+		Assert.InRange(stitches.transform.localPosition.y, -2.1f, -1.9f);
+		Assert.Equal(0, PlayerPrefs.GetInt("SneakOn"));
+	}
+
+	[Fact]
+	public void SneakZoneWithItsPrefClearedTurnsOffAtStart () {
+		Rig.Player();
+		GameObject zone = Obj("Sneak Zone", y: 1);
+		Box(zone, 2, trigger: true);
+		Add<SneakStitchesOnceScr>(zone, o => { o.ActivePref = "SneakOn"; o.Sneaker = Rig.Wired("Stitches", "Untagged", typeof(SneakStitchesScr)).GetComponent<SneakStitchesScr>(); });
+		zone.SetActive(true);
+		Run(3);
+		Assert.False(zone.activeSelf);
+		Assert.Equal(SneakStitchesScr.Staters.Hidden, zone.GetComponent<SneakStitchesOnceScr>().Sneaker.CurrState);
+	}
+
+	[Fact]
+	public void HiddenStitchesComesOutWhileHisDialogRunsAndHidesAfter () {
+		Rig.Player();
+		GameObject npc = Obj("Hidden Stitches");
+		DialogScript talk = J08_DialogTests.Talker(npc, "Stitches", "Boo!");
+		HiddenStitchesNpcScr hid = Add<HiddenStitchesNpcScr>(npc, h => {
+			h.HidePos = new Vector2(0, -2); h.OutsidePos = new Vector2(0, 1); h.Speed = 10; h.Offset = 0.05f; h.Dialogger = talk;
+		});
+		npc.SetActive(true);
+		Run(3);
+		Assert.Equal(-2, npc.transform.localPosition.y);
+		talk.enabled = true;
+		Assert.True(EngineLoop.RunUntil(() => hid.CurrState == HiddenStitchesNpcScr.Staters.Outside, 100));
+		Assert.InRange(npc.transform.localPosition.y, 0.95f, 1.05f);
+		TalkThrough(talk);
+		Assert.True(EngineLoop.RunUntil(() => hid.CurrState == HiddenStitchesNpcScr.Staters.Hidden, 100));
+		NoErrors();
+		Assert.InRange(npc.transform.localPosition.y, -2.05f, -1.95f);
+	}
+	// The radio plays its intro, Los Terrybles says one line, he goes, the outro plays, and the wait starts again.
+	[Fact]
+	public void PublicAnnouncementPlaysIntroThenLosTerryblesTalksThenOutroAndWaitsAgain () {
+		Rig.Player();
+		GameObject second = Rig.Wired("Secondary Au Source", "Untagged", typeof(AudioSource));
+		GameObject radio = Obj("Terrybles Talk");
+		J08_DialogTests.Talker(radio, "Terrybles");
+		Add<AutoDialogScript>(radio, a => { Rig.Fill(a); a.DialogWaitTime = 0.2f; a.enabled = false; });
+		radio.SetActive(true);
+		GameObject los = Obj("Los Terrybles");
+		LosTerryblesBossScr boss = Add<LosTerryblesBossScr>(los, b => {
+			Rig.Fill(b);
+			b.DiagObjt = radio;
+			b.Anchors = new[] { new GameObject("Anchor A"), new GameObject("Anchor B") };
+			b.Dialogs = new List<DialogPrefChooserScript> { new DialogPrefChooserScript { Dialogs = J08_DialogTests.Pages("Terrybles", "Obey!") } };
+			b.Vals[0].ParamValue = b.Vals[1].ParamValue = 0.1f;
+		});
+		GameObject man = Obj("Announcements");
+		PublicAnnouncementManagerScr pa = Add<PublicAnnouncementManagerScr>(man, m => {
+			Rig.Fill(m);
+			m.LosTerryblesObjt = los;
+			m.Values[3].ParamValue = m.Values[4].ParamValue = 0.2f;	// wait between announcements
+		});
+		man.SetActive(true);
+		Run(2);
+		Assert.Equal(PublicAnnouncementManagerScr.Staters.Awaiting, pa.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => pa.CurrState == PublicAnnouncementManagerScr.Staters.PlayingIntro, 20));
+		Assert.Same(pa.Sounds[0].Clip, second.audio.LastOneShot);
+		Assert.True(EngineLoop.RunUntil(() => radio.GetComponent<AutoDialogScript>().enabled, 50));
+		Assert.True(los.activeSelf);
+		Assert.Equal("Obey!", radio.GetComponent<AutoDialogScript>().Dialogs[0].Line1);
+		Assert.True(EngineLoop.RunUntil(() => pa.CurrState == PublicAnnouncementManagerScr.Staters.PlayingOuttro, 200));
+		Assert.False(los.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => pa.CurrState == PublicAnnouncementManagerScr.Staters.Awaiting, 50));
+		NoErrors();
+		Assert.Equal(LosTerryblesBossScr.States.Waiting, boss.CurrState);
+	}
+
+	[Fact]
+	public void FloodedTreePromptTalksWhenTheFallenPlayerGetsUpThenClearsItsPrefAndEnablesItsObjects () {
+		PlayerPrefs.SetInt("FloodedTalk", 1);
+		Explore_Movement player = Rig.Player();
+		GameObject talker = Obj("Flood Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Elizabeth", "Unused");
+		talker.SetActive(true);
+		GameObject bridge = new GameObject("Bridge");
+		bridge.SetActive(false);
+		GameObject prompt = Obj("Flooded Prompt");
+		FloodedTreeTalkPromptScr fl = Add<FloodedTreeTalkPromptScr>(prompt, f => {
+			f.AblingPref = "FloodedTalk";
+			f.DialogObjt = talker;
+			f.Dialogs.Add(new DialogPrefChooserScript { Dialogs = J08_DialogTests.Pages("Elizabeth", "Ouch, water!") });
+			f.ToEnable = new[] { bridge };
+			f.EnablesOnFinish = true;
+		});
+		prompt.SetActive(true);
+		Run(3);
+		player.Over_State = Explore_Movement.Player_States.FacePlanting;
+		Run(2);
+		Assert.False(talk.enabled);
+		player.Over_State = Explore_Movement.Player_States.Exploring;
+		Run(2);
+		Assert.True(talk.enabled);
+		Assert.Equal("Ouch, water!", talk.Dialogs[0].Line1);
+		Assert.Equal(FloodedTreeTalkPromptScr.Staters.Talking, fl.CurrState);
+		TalkThrough(talk);
+		Run(2);
+		Assert.Equal(0, PlayerPrefs.GetInt("FloodedTalk"));
+		Assert.True(bridge.activeSelf);
+		Assert.False(prompt.activeSelf);
+	}
+
+	// At its throw line the player throws the stone item: it leaves the bag, flies off his facing side, lands and stops.
+	[Fact]
+	public void AtTheThrowLineTheStoneLeavesTheBagFliesAndStopsOnTheFloor () {
+		Explore_Movement player = Rig.Player();
+		PlayerInventory bag = J10_ItemsTests.Bag(player);
+		J10_ItemsTests.Item(4, "Stone", ItemAspects.ItemType.KeyItem);
+		GameObject second = Rig.Wired("Secondary Au Source", "Untagged", typeof(AudioSource));
+		GameObject stone = Obj("Stone");
+		Box(stone, 0.3f);
+		Add<Rigidbody>(stone).useGravity = true;
+		ThrowedStoneScr landing = Add<ThrowedStoneScr>(stone, t => { Rig.Fill(t); t.LerpSpeed = 0.5f; });
+		GameObject talker = Obj("Stone Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Elizabeth", "Watch this.", "Hup!", "There.");
+		talker.SetActive(true);
+		StoneThrowDialogScr thrower = Add<StoneThrowDialogScr>(Obj("Stone Thrower"), t => {
+			Rig.Fill(t);
+			t.Stone = stone; t.IdToRemove = 4; t.Dialogger = talk; t.ThrowDialog = 1; t.ThrowVect = new Vector2(1, 1); t.ThrowForce = 4;
+		});
+		thrower.gameObject.SetActive(true);
+		player.right = true;
+		Run(3);
+		bag.InventoryAdderMethod(4);
+		talk.enabled = true;
+		Run(3);
+		Assert.Equal(StoneThrowDialogScr.States.WaitingThrow, thrower.CurrState);
+		Assert.False(stone.activeSelf);
+		while (talk.CurrentDialog < 1 && Time.time < 20) {
+			Press(KeyCode.Return);
+			Run(3);
+		}
+		Assert.Equal(StoneThrowDialogScr.States.Done, thrower.CurrState);
+		Assert.True(stone.activeSelf);
+		Assert.Empty(bag.Inventory);
+		Assert.True(stone.transform.position.x > 0.1f);
+		Assert.Same(thrower.ThrowSound, second.audio.LastOneShot);
+		Assert.True(EngineLoop.RunUntil(() => second.audio.LastOneShot == landing.LandSound, 300));
+		Run(20);
+		Assert.InRange(stone.rigidbody.velocity.x, -0.01f, 0.01f);
+	}
+
+	[Fact]
+	public void TimTakesTheLinesOfWhicheverWatchedDialogIsOpen () {
+		Rig.Player();
+		GameObject tim = Rig.Wired("Tim", "Untagged", typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(TheTimsAnimsScr));
+		DialogScript first = J08_DialogTests.Talker(Obj("Talk A"), "Tim", "A"), second = J08_DialogTests.Talker(Obj("Talk B"), "Tim", "B");
+		first.gameObject.SetActive(true);
+		second.gameObject.SetActive(true);
+		TheTimsAnimsScr anims = tim.GetComponent<TheTimsAnimsScr>();
+		Add<TimAnimsDialogChangerScr>(Obj("Tim Changer"), c => { c.TimScr = anims; c.Dialoggers = new[] { first, second }; }).gameObject.SetActive(true);
+		Run(2);
+		Assert.Null(anims.Dialogger2);
+		second.enabled = true;
+		Run(2);
+		Assert.Same(second, anims.Dialogger2);
+		Assert.Equal(TheTimsAnimsScr.OverStaters.TalkingIdle, anims.CurrOverState);
+	}
+
+	[Fact]
+	public void WhenItsDialogEndsTheCutsceneKeepsThePlayerAndCameraThenLetsGo () {
+		Explore_Movement player = Rig.Player();
+		Character_Follow cam = Camera.main.GetComponent<Character_Follow>();
+		GameObject talker = Obj("Cutscene Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Tim", "Follow me.");
+		CutsceneStartDialogEnd end = Add<CutsceneStartDialogEnd>(talker);
+		talker.SetActive(true);
+		Run(2);
+		talk.enabled = true;
+		Run(2);
+		Assert.True(end.StartedDialog);
+		TalkThrough(talk);
+		Run(3);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, player.Over_State);
+		Assert.Equal(Character_Follow.CameraStates.FollowingOther, cam.CurrentStates);
+		Assert.False(end.enabled);
+	}
+
+	[Fact]
+	public void GroundedOnlyStoryZoneWaitsForTheFallingPlayerToLandAndTogglesItsObjects () {
+		PlayerPrefs.SetInt("LandTalk", 1);
+		Explore_Movement player = Rig.Player();
+		player.transform.position = new Vector3(0, 6, 0);
+		GameObject zone = Obj("Land Talk", y: 3);
+		Box(zone, 8, trigger: true);
+		DialogScript talk = J08_DialogTests.Talker(zone, "Elizabeth", "Nice landing.");
+		GameObject sign = new GameObject("Sign"), wall = new GameObject("Wall");
+		sign.SetActive(false);
+		Add<StoryDialogPromptScript>(zone, z => {
+			Rig.Fill(z);
+			z.DialogPref = "LandTalk";
+			z.AdditReqs = StoryDialogPromptScript.Addits.MustBeGrounded;
+			z.EnablesAtStart = true;
+			z.EnableAtStartObjects = new[] { sign };
+			z.Disables = true;
+			z.DisableObjects = new[] { wall };
+		});
+		zone.SetActive(true);
+		Run(3);
+		Assert.NotEqual(Explore_Movement.Exploring_States.Grounded, player.Exp_State);
+		Assert.False(talk.enabled);
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 300));
+		NoErrors();
+		Assert.InRange(player.transform.position.y, 0.9f, 1.2f);
+		Assert.True(sign.activeSelf && wall.activeSelf);
+		TalkThrough(talk);
+		Run(2);
+		Assert.False(wall.activeSelf);
+	}
 }

@@ -83,7 +83,7 @@ public class MainLabFirstSceneManager : MonoBehaviour {
 			TimSpritter = Timothy.GetComponent<tk2dSprite>();
 			TimMinator = Timothy.GetComponent<tk2dSpriteAnimator>();
 			TimAnimScr = Timothy.GetComponent<TheTimsAnimsScr>();
-			TimAnimScr.Dialogger2 = Dialogger;
+			TimAnimScr.Dialogger2 = Dialogger = DialogObjt.GetComponent<DialogScript>();
 			TimAnimScr.enabled = false;
 			Timothy.GetComponent<NpcConversationScript>().enabled = false;
 			Timothy.GetComponent<NpcConversationScript>().TalkIcon.SetActive(false);
