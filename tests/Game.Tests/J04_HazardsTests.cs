@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using States = Explore_Movement.Player_States;
@@ -144,24 +145,37 @@ public class J04_HazardsTests : SceneTest {
 		Assert.Equal(life.MaxHealth - life.MaxHealth / 11, life.CurrentHealth);
 	}
 
+	// the laser prefab (an asset) the factory's turrets shoot
+	static FactoryLaserScr Laser (System.Action<FactoryLaserScr> wire) {
+		GameObject go = Obj("Factory Laser");
+		Add<Rigidbody>(go).useGravity = false;
+		Box(go, 0.3f, true);
+		Add<ParticleSystem>(go);
+		Light glow = Add<Light>(go, l => l.intensity = 2);
+		FactoryLaserScr laser = Rig.Fill(Add<FactoryLaserScr>(go, l => { l.Speed = 8; l.ReSizerSpeed = 1; l.DieTime = 3; }));
+		laser.Lights = new[] { glow };
+		laser.IgnoredCollisions = new bool[0];
+		wire(laser);
+		EngineLoop.MakeAsset(go);
+		return laser;
+	}
+
+	// a turret at (9, 2) whose barrel points left and down, its box x 5 to 11
+	static FactoryTurrestScr Turret (FactoryLaserScr laser) {
+		GameObject go = Obj("Factory Turret", x: 9, y: 2);
+		FactoryTurrestScr turret = Rig.Fill(Add<FactoryTurrestScr>(go, t => { t.LaserFab = laser; t.StartTime = 0.2f; t.ShotsTime = 0.5f; }));
+		turret.SpawnPointTrans.position = new Vector3(8, 1.5f, 0);
+		turret.Anchor.position = new Vector3(8, 1, 0);
+		turret.Anchor.gameObject.AddComponent<BoxCollider>().size = new Vector3(6, 4, 1);
+		go.SetActive(true);
+		return turret;
+	}
+
 	[Fact]
 	public void AFactoryTurretFiresOnlyOnceThePlayerWalksIntoItsBoxAndItsLaserHurtsHim () {
 		Explore_Movement m = Rig.Player();
 		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
-		GameObject laserGo = Obj("Factory Laser");
-		Add<Rigidbody>(laserGo).useGravity = false;
-		Box(laserGo, 0.3f, true);
-		Add<ParticleSystem>(laserGo);
-		Light glow = Add<Light>(laserGo);
-		FactoryLaserScr laser = Rig.Fill(Add<FactoryLaserScr>(laserGo, l => { l.Damage = 4; l.Speed = 8; l.ReSizerSpeed = 1; l.DieTime = 3; }));
-		laser.Lights = new[] { glow };
-		EngineLoop.MakeAsset(laserGo);
-		GameObject go = Obj("Factory Turret", x: 9, y: 2);
-		FactoryTurrestScr turret = Rig.Fill(Add<FactoryTurrestScr>(go, t => { t.LaserFab = laser; t.StartTime = 0.2f; t.ShotsTime = 0.5f; }));
-		turret.SpawnPointTrans.position = new Vector3(8, 1.5f, 0);	// its barrel points left and down
-		turret.Anchor.position = new Vector3(8, 1, 0);
-		turret.Anchor.gameObject.AddComponent<BoxCollider>().size = new Vector3(6, 4, 1);	// its box: x 5 to 11
-		go.SetActive(true);
+		FactoryTurrestScr turret = Turret(Laser(l => l.Damage = 4));
 		Run(30);
 		Assert.Equal(FactoryTurrestScr.TurretStates.Idle, turret.CurrTurretState);
 		Assert.Null(GameObject.Find("Factory Laser(Clone)"));
@@ -173,5 +187,212 @@ public class J04_HazardsTests : SceneTest {
 		NoErrors();
 		Assert.Equal(FactoryTurrestScr.TurretStates.Firing, turret.CurrTurretState);
 		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+	}
+
+	[Theory]
+	[InlineData(HazardBattyScr.RandomBatty.NormalBatty)]
+	[InlineData(HazardBattyScr.RandomBatty.RandomBatty)]
+	public void AHazardBatWaitsForThePlayerUnderItsPathThenSwoopsAtHimToTheOtherSide (HazardBattyScr.RandomBatty type) {
+		Explore_Movement m = Rig.Player(12, 1);
+		HazardBattyScr bat = Hazard<HazardBattyScr>(-3, 3, 0.5f, true, b => b.BattyType = type);
+		bat.Values[1].ParamValue = 6;	// its path: x -3 to 3
+		bat.Values[3].ParamValue = 3;	// the player's height band around it
+		bat.Values[4].ParamValue = 3;
+		bat.Values[6].ParamValue = bat.Values[7].ParamValue = 0.2f;
+		Run(30);
+		Assert.Equal(HazardBattyScr.Staters.Idle, bat.CurrState);
+		Assert.Equal(-3, bat.transform.position.x);
+		m.transform.position = new Vector3(0, 1, 0);
+		Assert.True(EngineLoop.RunUntil(() => bat.CurrState == HazardBattyScr.Staters.Attacking, 30));
+		float low = 3;
+		Assert.True(EngineLoop.RunUntil(() => { low = Mathf.Min(low, bat.transform.position.y); return bat.AtPos == HazardBattyScr.Poosers.AtRight; }, 300));
+		NoErrors();
+		Assert.True(bat.transform.position.x >= 3);
+		Assert.InRange(low, 1, 2.5f);	// dived down at the player's head on the way
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void LavaBurnsAndTossesAnExploringPlayerOrDamagesALavaBoardingOne (bool boarding) {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Run(2);
+		if (boarding)
+			m.Over_State = States.LavaBoarding;
+		Hazard<LavaboardingPitfallScr>(0, 0.5f, 1, true, l => { l.Damage = 5; l.DamageTime = 1; l.BurnChance = 100; });
+		Run(1);
+		Assert.Equal(boarding ? States.LavaBoardingDamage : States.Tossed, m.Over_State);
+		Assert.True(life.CurrentHealth <= life.MaxHealth - 5);
+		Component splash = GameObject.FindWithTag("Item Database").GetComponent<NumberersSpawnerScr>().SalsaSplasherFab;
+		Assert.Equal(1, GameObject.Find(splash.name + "(Clone)").transform.position.y, 3);	// on the lava's top
+		if (boarding)
+			Assert.Equal(1, m.Values[18].ParamValue - m.Values[17].ParamValue, 3);
+		else
+			Assert.Equal(PlayerHeatlhScript.Statuses.Burnt, life.CurrStatus);
+	}
+
+	[Fact]
+	public void MeatBallsFallLeftAndRightInTurnHurtThePlayerTheyHitAndGoBackToThePoolAfterTheirLifeTime () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		GameObject ball = Obj("Meat Ball");
+		Add<Rigidbody>(ball);
+		Box(ball, 0.4f);
+		Add<PicaMeatBallScr>(ball, b => { b.Damage = 3; b.LifeTime = 1.8f; });
+		EngineLoop.MakeAsset(ball);
+		GameObject go = Obj("Meat Balls Spawner", x: 3, y: 3.5f);
+		Add<MeatBallsSpawner>(go, s => { s.MeatBaulls = ball.transform; s.MinWaitTime = s.MaxWaitTime = 1; s.OffsetX = 3;
+			s.SpawnType = MeatBallsSpawner.SpawnerTypes.LefterRighter; });
+		go.SetActive(true);
+		Run(1);
+		PicaMeatBallScr first = Assert.Single(EngineLoop.Active<PicaMeatBallScr>());
+		Assert.Equal(6, first.transform.position.x);
+		Assert.Equal(-0.093f, first.transform.position.z);
+		Assert.True(EngineLoop.RunUntil(() => life.CurrentHealth < life.MaxHealth, 100));	// the second one, at x 0
+		NoErrors();
+		Assert.Equal(life.MaxHealth - 3, life.CurrentHealth);
+		Assert.Equal(States.Tossed, m.Over_State);
+		Assert.Equal(new[] { first }, EngineLoop.Active<PicaMeatBallScr>());
+		Assert.True(EngineLoop.RunUntil(() => !first.gameObject.activeSelf, 30));
+		Assert.True(EngineLoop.RunUntil(() => EngineLoop.Active<PicaMeatBallScr>().Any(), 30));
+		NoErrors();
+		Assert.Equal(6, Assert.Single(EngineLoop.Active<PicaMeatBallScr>()).transform.position.x);
+	}
+
+	[Fact]
+	public void AFallingSceneSawPatrolsBetweenItsBoundsAndHurtsThePlayerOnlyOnce () {
+		Explore_Movement m = Rig.Player(2.6f, 1);
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		GameObject.FindWithTag("Item Database").AddComponent<AudioSource>();
+		FallingSceneHazardsScript saw = Hazard<FallingSceneHazardsScript>(0, 1, 1, false, h => {
+			h.gameObject.AddComponent<Rigidbody>().useGravity = false;
+			h.TypeOfSpike = FallingSceneHazardsScript.HazardTypes.SidewayMover;
+			h.Moving = FallingSceneHazardsScript.MovingStates.Right;
+			h.SingleUse = true; h.Damage = 4; h.Speed = 3; h.MinX = -2; h.MaxX = 2; });
+		Assert.True(saw.audio.isPlaying && saw.audio.loop);
+		Assert.True(EngineLoop.RunUntil(() => life.CurrentHealth < life.MaxHealth, 100));
+		Assert.Equal(States.Tossed, m.Over_State);
+		Assert.False(saw.collider.enabled);
+		float min = 0, max = 0;
+		for (int i = 0; i < 200; i++) {
+			Run(1);
+			min = Mathf.Min(min, saw.transform.position.x);
+			max = Mathf.Max(max, saw.transform.position.x);
+		}
+		Assert.InRange(max, 2, 2.1f);
+		Assert.InRange(min, -2.1f, -2);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+		Assert.Equal(States.Exploring, m.Over_State);
+	}
+
+	[Fact]
+	public void TheSceneBoundsReloadTheSceneThePlayerFellOutOf () {
+		J05_SaveLoadTests.Level("Falling Scene");
+		J05_SaveLoadTests.SavingPlayer();
+		GameObject go = Obj("Scene Bounds", x: 4, y: 1);
+		Box(go, 2, true);
+		Rig.Fill(Add<BoxSceneSwitcher>(go, b => b.NextScene = "Castle Main HUB"));
+		SceneBoundsResetterFabScr resetter = Add<SceneBoundsResetterFabScr>(go);
+		go.SetActive(true);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Count == 2, 300));
+		NoErrors();
+		Assert.Equal(new[] { "Falling Scene", "Falling Scene" }, Application.LoadedLevels);
+		Assert.False(resetter.enabled);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AContinuousHazardHurtsEveryWaitTimeWhileTouchedAndStopsWhenLeft (bool pushes) {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Hazard<ContinousDamageHazard>(0.8f, 1, 1, false, c => { c.Damage = 2; c.WaitTime = 0.5f; c.Pushes = pushes; c.PushVect = new Vector2(1, 0.5f); });
+		Run(1);
+		Assert.Equal(life.MaxHealth - 2, life.CurrentHealth);
+		Assert.Equal(pushes ? States.Tossed : States.Exploring, m.Over_State);
+		Run(26);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+		m.transform.position = new Vector3(-5, 1, 0);
+		Run(60);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+	}
+
+	[Fact]
+	public void VineSpikesHurtOnlyOnTheirSideAndLetAClimberThroughTheirBlock () {
+		Explore_Movement m = Rig.Player(-5, 1);
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		GameObject vine = new GameObject("Vine");
+		vine.transform.position = new Vector3(1, 1, 0);
+		BoxCollider block = Box(new GameObject("Spikes Block"));
+		block.transform.position = new Vector3(30, 30, 0);
+		GameObject go = Obj("Vine Spikes", x: 0, y: 1);
+		go.transform.parent = vine.transform;
+		Box(go, 1, true);
+		VineSpikesScript spikes = Rig.Fill(Add<VineSpikesScript>(go, s => s.BlockColl = block));
+		spikes.Values[0].ParamValue = 2;
+		spikes.Values[4].ParamValue = 0.5f;
+		go.SetActive(true);
+		Run(3);
+		m.transform.position = new Vector3(-0.3f, 1, 0);
+		Run(2);
+		Assert.Equal(life.MaxHealth - 2, life.CurrentHealth);
+		Run(27);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+		Assert.True(block.enabled);
+		m.transform.position = new Vector3(0.3f, 1, 0);	// past the spikes, on the vine's side
+		Run(30);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+		m.Over_State = States.Climbing;
+		m.ClimbSide = Explore_Movement.ClimbingSides.Left;
+		Run(1);
+		Assert.False(block.enabled);
+		Assert.Equal(life.MaxHealth - 6, life.CurrentHealth);
+	}
+
+	[Fact]
+	public void TheSceneDamagerTakesOneHpEveryNineSecondsOnlyWhileThePlayerExplores () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Add<CharacterSceneDamager>(Obj("Scene Damager"), d => { d.Damage = 5; d.WaitTime = 1; }).gameObject.SetActive(true);
+		Run(445);
+		Assert.Equal(life.MaxHealth, life.CurrentHealth);
+		Run(10);
+		Assert.Equal(life.MaxHealth - 1, life.CurrentHealth);
+		m.Over_State = States.Paused;
+		Run(450);
+		Assert.Equal(life.MaxHealth - 1, life.CurrentHealth);
+	}
+
+	[Fact]
+	public void AFactoryLaserPassesItsIgnoredWallsStopsAtTheNextFadesAndGoesBackToThePool () {
+		FactoryLaserScr fab = Laser(l => { l.MoveVect = Vector3.right; l.ReSizerSpeed = 0.25f; l.ImpactDrag = 5; l.IgnoredCollisions = new bool[1]; });
+		foreach (float x in new[] { 3f, 6f })
+			Box(Obj("Wall", x: x, y: 1)).gameObject.SetActive(true);
+		FactoryLaserScr laser = ObjectPool.Spawn(fab, new Vector3(0, 1, 0));
+		Assert.True(EngineLoop.RunUntil(() => laser.CurrState == FactoryLaserScr.LaserStates.Faded, 100));
+		NoErrors();
+		Assert.True(laser.IgnoredCollisions[0]);
+		Assert.InRange(laser.transform.position.x, 5, 6.5f);
+		Assert.True(laser.particleSystem.isPlaying);
+		Assert.Equal(0, laser.Lights[0].intensity);
+		Assert.True(EngineLoop.RunUntil(() => !laser.gameObject.activeSelf, 110));
+		Assert.Same(laser, ObjectPool.Spawn(fab, new Vector3(0, 1, 0)));
+	}
+
+	[Fact]
+	public void ATurretKeepsHittingThePlayerWithTheLasersItsPoolGivesBack () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Turret(Laser(l => l.Damage = 1));
+		Run(2);	// its box's collider is gone
+		m.transform.position = new Vector3(7, 1, 0);
+		Run(150);	// 3 s: the first lasers hit, faded and went back to the pool
+		Assert.InRange(life.MaxHealth - life.CurrentHealth, 5, 7);
+		int before = life.CurrentHealth;
+		Run(150);
+		NoErrors();
+		Assert.InRange(before - life.CurrentHealth, 5, 7);	// one hit every ShotsTime
 	}
 }

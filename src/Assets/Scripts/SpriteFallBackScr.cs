@@ -29,7 +29,7 @@ public class SpriteFallBackScr : MonoBehaviour
 
 			Vector3 Anglee = transform.rotation.eulerAngles;
 
-			transform.rotation = Quaternion.Euler(Anglee.x + CurrSpeed, Anglee.y, Anglee.z);
+			transform.rotation = Quaternion.Euler(Mathf.Min(Anglee.x + CurrSpeed, 90), Anglee.y, Anglee.z);
 		}
 		else
 		{

@@ -24,7 +24,7 @@ public class SpriteRandomColorChangerScr : MonoBehaviour
 		}
 
 		int Randomm = Trackingtong.RandomizerMethod(TargetColors.Length, 0, TargetColors.Length *1000, 0);
-		Spritter.color = TargetColors[Randomm];
+		Spritter.color = StartColor = EndColor = TargetColors[Randomm];
 	}
 
 

@@ -32,7 +32,7 @@ public class HazardBattyScr : MonoBehaviour
 	void Start () {
 		Minator = GetComponent<tk2dSpriteAnimator>();
 		MinY = transform.position.y;
-		MaxY = transform.position.x;
+		MaxY = transform.position.y;
 		switch (BattyType) {
 
 		

@@ -192,6 +192,9 @@ public class FactoryTurrestScr : MonoBehaviour { public enum TurretStates { Idle
 		Laser.MoveVect					= Vector3.zero;
 		Laser.MoveVect					= new Vector3(MovVec3.x, MovVec3.y, 0.0f);
 		
-		ObjectPool.Spawn(LaserFab, new Vector3(SpawnPointTrans.position.x, SpawnPointTrans.position.y, -200.0f * 0.000464f));
+		FactoryLaserScr Shot = ObjectPool.Spawn(LaserFab, new Vector3(SpawnPointTrans.position.x, SpawnPointTrans.position.y, -200.0f * 0.000464f)).GetComponent<FactoryLaserScr>();
+		Shot.RottVal = Laser.RottVal;
+		Shot.MoveVect = Laser.MoveVect;
+		Shot.SendMessage("OnEnable");
 	}
 }

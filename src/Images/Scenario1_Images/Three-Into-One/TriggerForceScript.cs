@@ -56,7 +56,7 @@ public class TriggerForceScript : MonoBehaviour
 			// Moving Right
 			else if (transform.position.x > ReturnVector.x)
 			{
-				rigidbody.AddForce((ReturnVector + transform.position).normalized * ReturnForce);
+				rigidbody.AddForce((ReturnVector - transform.position).normalized * ReturnForce);
 			}
 			
 			

@@ -390,6 +390,7 @@ public class CastleSideDoorScr : MonoBehaviour {
 				
 				float Fint = 0;
 				CameraMan.MakeHeighHolder2(Fint);
+				TempCameraManSpeed = CameraMan.spped;
 				CameraMan.spped = 80;
 				CameraMan.OtherDistance = CameraMan.Explore_Distance;
 				Fint = CameraMan.Heigh_for_Explore;
