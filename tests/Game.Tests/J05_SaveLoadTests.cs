@@ -117,4 +117,100 @@ public class J05_SaveLoadTests : SceneTest {
 		Assert.Equal(saved == "" ? "Prologue Scene" : saved, Application.LoadedLevels[0]);
 		Assert.Equal(saved == "" ? 40 : 0, PlayerPrefs.GetInt("TempMaxHealth"));
 	}
+
+	// a gossip booth has its tax paid and no dialog icon: its black box (still, or cycling its frames) shows while it talks
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AGossipBoothShowsItsBlackBoxWhileItTalksAndHidesItWhenDone (bool animated) {
+		Explore_Movement m = SavingPlayer();
+		GameObject.Find("Item Database").GetComponent<DialogCurveHolder>().BounceTime = 0.2f;
+		GameObject go = Station("Gossip Pig", typeof(AudioSource), typeof(DialogScript), typeof(RandomGossipScript), typeof(SaveBoothBlackBox), typeof(SaveBoothDialogManager));
+		go.GetComponent<DialogScript>().enabled = false;
+		SaveBoothBlackBox box = go.GetComponent<SaveBoothBlackBox>();
+		box.enabled = false;
+		box.BoxX = 100;
+		box.BoxSizeX = 300;
+		box.NewBoxes = animated ? new[] { box.NewBoxes[0], box.NewBoxes[1] } : new Texture2D[0];
+		RandomGossipScript pig = go.GetComponent<RandomGossipScript>();
+		pig.Opt1Line1 = pig.Opt2Line1 = pig.Opt3Line1 = "Oink oink";
+		SaveBoothDialogManager booth = go.GetComponent<SaveBoothDialogManager>();
+		booth.PayedTax = true;
+		go.SetActive(true);
+		Run(5);
+		Assert.False(box.enabled);
+		Press(KeyCode.Return);
+		Assert.True(box.enabled);
+		Assert.Equal(SaveBoothDialogManager.BoothStates.Talking, booth.BoothCurState);
+		System.Collections.Generic.HashSet<string> drawn = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 40; i++) {
+			Run(1);
+			foreach (GUI.DrawCall d in GUI.DrawList)
+				if (d.Kind == "DrawTexture" && d.Rect.x == 100 && d.Rect.width == 300)
+					drawn.Add(d.Texture.name);
+		}
+		Assert.Equal(animated ? new[] { "NewBoxes 0", "NewBoxes 1" } : new[] { "BlackBox" }, System.Linq.Enumerable.OrderBy(drawn, n => n));
+		Press(KeyCode.Return);
+		Press(KeyCode.Return);
+		Run(15);
+		Assert.False(box.enabled);
+		Assert.Equal(SaveBoothDialogManager.BoothStates.Normal, booth.BoothCurState);
+		Assert.Equal(States.Exploring, m.Over_State);
+	}
+
+	[Fact]
+	public void TheNewGameExampleWritesTheStartingStatsAndOnlyTheSoundVolumesNeverSet () {
+		PlayerPrefs.SetFloat("SFXVolume", 2);
+		PlayerPrefs.SetInt("BarmanDialog2", 1);
+		Rig.Wired("New Game", "Untagged", typeof(NewGameScriptExample));
+		Run(1);
+		Assert.Equal(50, PlayerPrefs.GetInt("TempMaxHealth"));
+		Assert.Equal(80, PlayerPrefs.GetInt("TempRequiredExp"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ForestScene4Gate"));
+		Assert.Equal(0, PlayerPrefs.GetInt("BarmanDialog2"));
+		Assert.Equal(2, PlayerPrefs.GetFloat("SFXVolume"));
+		Assert.Equal(5, PlayerPrefs.GetFloat("MusicVolume"));
+	}
+
+	[Fact]
+	public void ThePrefTestSetterWritesEachPrefAsItsType () {
+		GameObject go = Obj("Pref Tester");
+		Add<PrefTestSetter>(go).ListOfPref.AddRange(new[] {
+			new PrefTestSetterBuilder { Pref = "CurrentFilePref", Value = "3", Typer = PrefTestSetterBuilder.Typers.Int },
+			new PrefTestSetterBuilder { Pref = "MusicVolume", Value = "2.5", Typer = PrefTestSetterBuilder.Typers.Float },
+			new PrefTestSetterBuilder { Pref = "PastScene", Value = "Forest Scene 2", Typer = PrefTestSetterBuilder.Typers.String }
+		});
+		go.SetActive(true);
+		Run(1);
+		Assert.Equal(3, PlayerPrefs.GetInt("CurrentFilePref"));
+		Assert.Equal(2.5f, PlayerPrefs.GetFloat("MusicVolume"));
+		Assert.Equal("Forest Scene 2", PlayerPrefs.GetString("PastScene"));
+	}
+
+	// the "Saved" sign is a pooled prefab: it fades in, holds, fades out and goes back to its pool, and fades in anew when spawned again
+	[Fact]
+	public void TheSavedSignFadesInHoldsFadesOutAndGoesBackToItsPool () {
+		GameObject fab = Obj("Check Save Sign");
+		GuiCheckSaveScr sign = Rig.Fill(Add<GuiCheckSaveScr>(fab));
+		sign.Text = "Saved";
+		float[] values = { 0, 0, 0, 0.25f, 0.1f, 100, 50, 0.5f };
+		for (int i = 3; i < values.Length; i++)
+			sign.Values[i].ParamValue = values[i];
+		EngineLoop.MakeAsset(fab);
+		GuiCheckSaveScr shown = ObjectPool.Spawn(sign, Vector3.zero);
+		System.Func<float> alpha = () => GUI.DrawList.Find(d => d.Text == "Saved" && d.Rect.x == 100 && d.Rect.y == 50).Color.a;
+		Run(1);
+		Assert.Equal(0.25f, alpha(), 3);
+		Run(4);
+		Assert.Equal(GuiCheckSaveScr.Staters.Holding, shown.CurrState);
+		Assert.Equal(1, alpha(), 3);
+		Run(6);
+		Assert.Equal(GuiCheckSaveScr.Staters.FadingOut, shown.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => !shown.gameObject.activeSelf, 10));
+		NoErrors();
+		Assert.Equal(shown, ObjectPool.Spawn(sign, Vector3.zero));
+		Assert.Equal(GuiCheckSaveScr.Staters.FadingIn, shown.CurrState);
+		Run(1);
+		Assert.Equal(0.25f, alpha(), 3);
+	}
 }

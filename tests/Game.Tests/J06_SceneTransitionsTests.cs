@@ -303,4 +303,21 @@ public class J06_SceneTransitionsTests : SceneTest {
 		Assert.Equal(0.2f, cam.spped);
 		Assert.Equal(Character_Follow.CameraStates.FollowingPlayer, cam.CurrentStates);
 	}
+
+	// a scene tried on its own: TestPastSceneSetter makes it as if the player came from ToSet, for what reads PastScene later
+	[Fact]
+	public void ThePastSceneTestSetterMakesTheSceneActAsIfEnteredFromItsScene () {
+		PlayerPrefs.SetString("PastScene", "Forest Scene 1");
+		Rig.Wired("Past Scene Tester", "Untagged", typeof(TestPastSceneSetter)).GetComponent<TestPastSceneSetter>().ToSet = "Forest Scene 3";
+		Run(1);
+		Assert.Equal("Forest Scene 3", PlayerPrefs.GetString("PastScene"));
+		GameObject back = Obj("Way Back"), on = Obj("Way On");
+		Add<EnablerOnPastScene>(back, e => e.CompareSceneName = "Forest Scene 3");
+		Add<EnablerOnPastScene>(on, e => e.CompareSceneName = "Forest Scene 1");
+		back.SetActive(true);
+		on.SetActive(true);
+		Run(1);
+		Assert.True(back.activeSelf);
+		Assert.False(on.activeSelf);
+	}
 }

@@ -507,4 +507,285 @@ public class J09_StoryDialogsTests : SceneTest {
 		Run(2);
 		Assert.False(wall.activeSelf);
 	}
+
+	// The falling scene's zone: hidden once talked; else the player landing in it starts its talk, which follows him, then enables its objects.
+	[Fact]
+	public void FallingSceneZoneTalksWhenThePlayerComesFollowsHimAndEnablesItsObjectsAfter () {
+		PlayerPrefs.SetInt("FallTalk", 1);
+		Explore_Movement player = Rig.Player(x: -3);
+		GameObject done = Obj("Old Fall Talk");
+		J08_DialogTests.Talker(done, "Elizabeth", "Again?");
+		Add<FallingSceneDialogScr>(done, f => f.DialogPref = "OldFallTalk");
+		GameObject exit = new GameObject("Exit");
+		exit.SetActive(false);
+		GameObject zone = Obj("Fall Talk", x: 1, y: 1);
+		Box(zone, 2, trigger: true);
+		DialogScript talk = J08_DialogTests.Talker(zone, "Elizabeth", "What a fall.", "Where am I?");
+		Add<FallingSceneDialogScr>(zone, f => { f.DialogPref = "FallTalk"; f.Enables = true; f.EnableObjects = new[] { exit }; });
+		done.SetActive(true);
+		zone.SetActive(true);
+		Run(3);
+		Assert.False(done.activeSelf);
+		Assert.False(talk.enabled);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 100));
+		Input.SetKey(KeyCode.RightArrow, false);
+		Run(3);
+		Assert.Equal(0, PlayerPrefs.GetInt("FallTalk"));
+		Assert.Equal(player.transform.position.x, zone.transform.position.x);
+		Assert.False(exit.activeSelf);
+		TalkThrough(talk);
+		Run(2);
+		Assert.True(exit.activeSelf);
+		Assert.True(zone == null);
+	}
+
+	// A fade over the screen with the player held, facing its side; after it a dialog at the player starts, or he is let go.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void FadeInHoldAndOutThenStartsItsDialogAtThePlayerOrLetsHimGo (bool enables) {
+		Explore_Movement player = Rig.Player(x: 2);
+		player.right = true;
+		GameObject talker = Obj("Fade Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Elizabeth", "Morning already?");
+		talker.SetActive(true);
+		GameObject bed = new GameObject("Bed");
+		bed.SetActive(false);
+		GameObject fader = Obj("Fade");
+		FadeInAndOutFabScr fade = Add<FadeInAndOutFabScr>(fader, f => {
+			Rig.Fill(f);
+			for (int i = 0; i < 5; i++)
+				f.Values.Add(new FloatsBuilder());
+			f.Values[3].ParamValue = 0.2f;
+			f.Values[4].ParamValue = 0.25f;
+			f.Enablest = enables;
+			f.ToEnablers = new[] { bed };
+			f.Dialogger = talk;
+			f.LookAt = FadeInAndOutFabScr.LookAtDirs.Left;
+		});
+		fader.SetActive(true);
+		Run(3);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, player.Over_State);
+		Assert.True(player.left && !player.right);
+		Assert.Contains(GUI.DrawList, d => d.Texture == fade.Filtert && d.Color.a > 0.4f && d.Color.a < 1);
+		Assert.True(EngineLoop.RunUntil(() => fade.CurrState == FadeInAndOutFabScr.Staters.Holding, 10));
+		Run(5);
+		Assert.Equal(FadeInAndOutFabScr.Staters.Holding, fade.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => !fader.activeSelf, 30));
+		Run(2);
+		Assert.Equal(enables, talk.enabled);
+		Assert.Equal(enables, bed.activeSelf);
+		Assert.Equal(enables ? Explore_Movement.Player_States.Interacting : Explore_Movement.Player_States.Exploring, player.Over_State);
+		if (enables)
+			Assert.Equal(player.transform.position, talker.transform.position);
+	}
+
+	static BroBlowieNpcScr BroNpc () {
+		GameObject bro = Obj("Bro Blowie NPC", x: 1, y: 1);
+		Box(bro, 2, trigger: true);
+		Add<tk2dSprite>(bro);
+		Add<tk2dSpriteAnimator>(bro);
+		J08_DialogTests.Talker(bro, "Bro", "Help my brothers!");
+		BroBlowieNpcScr npc = Add<BroBlowieNpcScr>(bro, b => {
+			Rig.Fill(b);
+			b.EnablingPref = new PrefsBuilderScript("BroFree", 1);
+			b.RequestedHelpPref = new PrefsBuilderScript("BroAsked", 1);
+			b.FadingAnim = "Bro Fade";
+			b.FadeTime = 0.5f;
+			b.FrontLight.intensity = b.BackLight.intensity = 2;
+		});
+		bro.SetActive(true);
+		return npc;
+	}
+
+	[Fact]
+	public void BroBlowieAsksForHelpOnTheInteractKeyThenFadesAwayWithHisLights () {
+		PlayerPrefs.SetInt("BroFree", 1);
+		Explore_Movement player = Rig.Player();
+		BroBlowieNpcScr bro = BroNpc();
+		DialogScript talk = bro.GetComponent<DialogScript>();
+		Run(3);
+		Assert.True(bro.TalkIcon.activeSelf);
+		Press(KeyCode.Return);
+		Assert.True(talk.enabled);
+		Assert.Equal(1, PlayerPrefs.GetInt("BroAsked"));
+		Assert.True(player.right && bro.GetComponent<tk2dSprite>().FlipX);
+		TalkThrough(talk);
+		Assert.Equal(BroBlowieNpcScr.Staters.Fading, bro.CurrState);
+		Assert.Equal("Bro Fade", bro.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, player.Over_State);
+		EngineLoop.RunSeconds(0.25f);
+		Assert.InRange(bro.GetComponent<tk2dSprite>().color.a, 0.3f, 0.7f);
+		Assert.InRange(bro.FrontLight.intensity, 0.6f, 1.4f);
+		Assert.True(EngineLoop.RunUntil(() => !bro.gameObject.activeSelf, 30));
+		NoErrors();
+		Assert.Equal(Explore_Movement.Player_States.Exploring, player.Over_State);
+	}
+
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(1, 1)]
+	public void BroBlowieIsGoneWhenNotFreedOrAlreadyAsked (int free, int asked) {
+		PlayerPrefs.SetInt("BroFree", free);
+		PlayerPrefs.SetInt("BroAsked", asked);
+		Rig.Player();
+		BroBlowieNpcScr bro = BroNpc();
+		Run(3);
+		Assert.False(bro.gameObject.activeSelf);
+	}
+
+	// The maze block: at its fall line the grass falls back and the way through shows; once done it stays so.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void JungleMazeGrassFallsAtItsDialogLineAndStaysDown (bool done) {
+		if (done)
+			PlayerPrefs.SetInt("MazeOpen", 1);
+		Rig.Player();
+		GameObject talker = Obj("Maze Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Tim", "Look!", "It falls!", "Go on.");
+		talker.SetActive(true);
+		GameObject way = new GameObject("Way"), grass = Obj("Grass");
+		Add<SpriteFallBackScr>(grass, f => { f.MaxSpeed = 20; f.SpeedAdder = 400; f.enabled = false; });
+		grass.SetActive(true);
+		JungleMazeBlockManager maze = Add<JungleMazeBlockManager>(Obj("Maze Block"), m => {
+			m.Dialogger = talk; m.FallDialogNumber = 1; m.CheckPref = new PrefsBuilderScript("MazeOpen", 1); m.TransistObjt = way; m.GrassObjt = grass;
+		});
+		maze.gameObject.SetActive(true);
+		Run(2);
+		Assert.Equal(done, way.activeSelf);
+		Assert.Equal(!done, grass.activeSelf);
+		Assert.Equal(!done, maze.enabled);
+		if (done)
+			return;
+		talk.enabled = true;
+		Run(3);
+		Assert.Equal(JungleMazeBlockManager.Staters.Talking, maze.CurrState);
+		Assert.False(way.activeSelf);
+		Press(KeyCode.Return);
+		Press(KeyCode.Return);
+		Run(2);
+		Assert.True(way.activeSelf);
+		Assert.Equal(JungleMazeBlockManager.Staters.Done, maze.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => !grass.activeSelf, 100));
+		NoErrors();
+	}
+
+	[Fact]
+	public void WhenEveryQuestBlowieIsFoundTheFinalBlowieTakesTheStartOnesPlace () {
+		GameObject start = new GameObject("Start Blowie"), final = new GameObject("Final Blowie"), b1 = new GameObject("Blowie 1"), b2 = new GameObject("Blowie 2");
+		final.SetActive(false);
+		b2.SetActive(false);
+		GameObject swapper = Obj("Blowie Swapper");
+		Add<QuestBlowieSwapper>(swapper, q => { q.StartBlowie = start; q.FinalBlowie = final; q.QuestBlowies = new[] { b1, b2 }; });
+		swapper.SetActive(true);
+		Run(3);
+		Assert.True(start.activeSelf && !final.activeSelf && swapper.activeSelf);
+		b2.SetActive(true);
+		Run(1);
+		Assert.True(!start.activeSelf && final.activeSelf && !swapper.activeSelf);
+	}
+
+	[Fact]
+	public void AfterTheKidnappersFirstTalkTheCameraLooksBetweenThePlayerAndThePuzzleMan () {
+		Explore_Movement player = Rig.Player();
+		Character_Follow cam = Camera.main.GetComponent<Character_Follow>();
+		GameObject talker = Obj("Kidnapper Talk");
+		DialogScript talk = J08_DialogTests.Talker(talker, "Puzzle Man", "You are mine!");
+		talker.SetActive(true);
+		GameObject anchor = new GameObject("Anchor"), puzzleMan = new GameObject("Puzzle Man");
+		puzzleMan.transform.position = new Vector3(6, 3, 0);
+		PuzzleManKidnapperStartScr start = Add<PuzzleManKidnapperStartScr>(Obj("Kidnapper Start"), k => { k.AnchorObjt = anchor; k.PuzzleMan = puzzleMan; k.FirstTalker = talk; });
+		start.gameObject.SetActive(true);
+		Run(3);
+		talk.enabled = true;
+		Run(2);
+		Assert.Equal(PuzzleManKidnapperStartScr.Staters.FirstTalking, start.CurrState);
+		TalkThrough(talk);
+		Assert.Equal(PuzzleManKidnapperStartScr.Staters.PuzzleTakeOver, start.CurrState);
+		Assert.Equal(Vector3.Lerp(player.transform.position, puzzleMan.transform.position, 0.5f), anchor.transform.position);
+		Assert.Equal(Character_Follow.CameraStates.FollowingOther, cam.CurrentStates);
+		Assert.Same(anchor, cam.OtherToFollow);
+	}
+
+	// Little Tim talks by himself, the HUD hidden meanwhile; after it he plays his last anim, walks off, the HUD and camera come
+	// back, then his sound, the objects he enables, the player let go, and he is gone.
+	[Fact]
+	public void LittleTimTalksWithTheHudHiddenThenWalksOffAndGivesThePlayerBack () {
+		Explore_Movement player = J05_SaveLoadTests.SavingPlayer();
+		Character_Follow cam = Camera.main.GetComponent<Character_Follow>();
+		GameObject door = new GameObject("Door");
+		door.SetActive(false);
+		GameObject tim = Obj("Little Tim", x: 2, y: 1);
+		Add<tk2dSpriteAnimator>(tim);
+		Add<AudioSource>(tim);
+		DialogScript talk = J08_DialogTests.Talker(tim, "Tim", "Hi sis!");
+		LittleTimDialogsAnim anim = Add<LittleTimDialogsAnim>(tim, t => {
+			Rig.Fill(t);
+			t.TargetPosition = new Vector3(6, 1, 0); t.Speed = 2; t.FinalAnimation = "Tim Run"; t.Disappears = true; t.ObjectsToEnable = new[] { door };
+		});
+		tim.SetActive(true);
+		Run(3);
+		Assert.False(player.GetComponent<GuiCharacterElements>().enabled || player.GetComponent<GuiCharacterElements3>().enabled);
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 40));
+		Run(2);
+		Assert.Equal("Tim Tim Idle", tim.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		cam.CurrentStates = Character_Follow.CameraStates.FollowingOther;
+		TalkThrough(talk);
+		Assert.Equal("Tim Run", tim.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		EngineLoop.RunSeconds(0.6f);
+		Assert.True(tim.transform.position.x > 3);
+		Assert.True(player.GetComponent<GuiCharacterElements2>().enabled);
+		Assert.Equal(Character_Follow.CameraStates.FollowingPlayer, cam.CurrentStates);
+		Assert.False(door.activeSelf);
+		AudioSource au = tim.audio;
+		Assert.True(EngineLoop.RunUntil(() => tim == null, 150));
+		NoErrors();
+		Assert.Same(anim.HitsSound, au.LastOneShot);
+		Assert.True(door.activeSelf);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, player.Over_State);
+	}
+
+	// After an NPC's talk (or at once) it plays its leaving anim, then it is gone and leaves an item where it stood.
+	[Theory]
+	[InlineData(MakePlayAndDispAfterTalk.TypeOfMakePlay.PlayAfterTalk, MakePlayAndDispAfterTalk.AdditionalActions.Both)]
+	[InlineData(MakePlayAndDispAfterTalk.TypeOfMakePlay.PlayOnWake, MakePlayAndDispAfterTalk.AdditionalActions.SpawnItem)]
+	public void NpcPlaysItsLeavingAnimThenIsGoneLeavingAnItem (MakePlayAndDispAfterTalk.TypeOfMakePlay type, MakePlayAndDispAfterTalk.AdditionalActions extra) {
+		Rig.Player();
+		GameObject npc = Obj("Ghost Kid", x: 4, y: 1);
+		Add<tk2dSpriteAnimator>(npc);
+		DialogScript talk = J08_DialogTests.Talker(npc, "Kid", "Bye!");
+		NpcConversationScript conv = Add<NpcConversationScript>(npc, c => { Rig.Fill(c); Rig.Hold(c.TalkIcon, true, typeof(tk2dSprite), typeof(ActionIconChangerOnInput)); });
+		npc.SetActive(true);
+		GameObject key = Obj("Key Fab");
+		EngineLoop.MakeAsset(key);
+		GameObject gate = new GameObject("Gate"), path = new GameObject("Path");
+		path.SetActive(false);
+		GameObject maker = Obj("Kid Leaver");
+		Add<AudioSource>(maker);
+		Add<MakePlayAndDispAfterTalk>(maker, m => {
+			Rig.Fill(m);
+			m.TargetObject = npc; m.AnimToPlay = "Kid Vanish"; m.TypeOfPlay = type; m.ExtraAction = extra; m.SpawnItem = key.transform;
+			m.EnableObjects = new[] { path }; m.DisableObjects = new[] { gate };
+		});
+		maker.SetActive(true);
+		Run(1);
+		Assert.False(conv.enabled || conv.TalkIcon.activeSelf);
+		if (type == MakePlayAndDispAfterTalk.TypeOfMakePlay.PlayAfterTalk) {
+			Run(5);
+			Assert.True(maker.audio.isPlaying && maker.audio.loop);
+			Assert.True(npc.activeSelf);
+			talk.enabled = true;
+			Run(2);
+			TalkThrough(talk);
+		}
+		Assert.True(EngineLoop.RunUntil(() => !maker.activeSelf, 20));
+		NoErrors();
+		Assert.False(npc.activeSelf);
+		GameObject item = GameObject.Find("Key Fab(Clone)");
+		Assert.Equal(new Vector3(4, 1, -0.091f), item.transform.position);
+		bool both = extra == MakePlayAndDispAfterTalk.AdditionalActions.Both;
+		Assert.True(path.activeSelf == both && gate.activeSelf == !both);
+	}
 }

@@ -141,4 +141,105 @@ public class J14_MenusTests : SceneTest {
 		NoErrors();
 		Assert.Equal("Main Menu", Application.LoadedLevels[0]);
 	}
+
+	[Fact]
+	public void EndOfDemoWalksStitchesInTalksShowsTheThanksInTurnAndLeavesForTheMenuOnlyOnEscape () {
+		Rig.Player();
+		MusicBoxScript box = Rig.Wired("Music Box", "MusicBox", typeof(AudioSource), typeof(SpectrumDetektor), typeof(MusicBoxScript)).GetComponent<MusicBoxScript>();
+		box.CurrState = MusicBoxScript.BoxesState.Fighting;
+		box.audio.clip = new AudioClip { name = "End Theme", samples = 44100 * 120 };
+		GameObject roll = Obj("Demo Credits");
+		DemoCreditsManagerScr credits = Add<DemoCreditsManagerScr>(roll);
+		GameObject line = Obj("Credit");
+		line.transform.parent = roll.transform;
+		CreditsObjtsManagerScr credit = Rig.Fill(Add<CreditsObjtsManagerScr>(line, c => {
+			c.Texters = new[] { Add<TextMesh>(line) }; c.Speed = 0.1f; c.TargetY = 100; c.AlphaLerpSpeed = 0.2f; c.AlphaZeroOffset = 0.01f;
+		}));
+		line.SetActive(true);
+		GameObject stitches = Obj("Stitches");
+		GameObject go = Obj("End Demo");
+		DialogScript talk = J08_DialogTests.Talker(go, "Stitches", "Thanks for playing");
+		EndDemoScr end = Rig.Fill(Add<EndDemoScr>(go, e => { e.Stitches = stitches; e.StitchesPos = new Vector3(1, 2, 0); e.DemoCreditsScr = credits; }));
+		end.FloatVals[0].ParamValue = 0.5f;
+		end.FloatVals[1].ParamValue = 2;
+		end.FloatVals[2].ParamValue = 0.25f;
+		List<tk2dSprite> sprites = new List<tk2dSprite>();
+		foreach (GameObject s in new[] { end.GreenLightObjt, end.GreenInputObjt, end.KickerObjt, end.KickerInputObjt, end.PressEndObjt })
+			sprites.Add(Add<tk2dSprite>(s, k => k.color = new Color(1, 1, 1, 0)));
+		TextMesh[] texts = { end.TankYou, end.ArmyText, end.ArmyText2, end.MinionText, end.MinionText2 };
+		foreach (TextMesh t in texts)
+			t.color = new Color(1, 1, 1, 0);
+		foreach (GameObject o in new[] { roll, stitches, go })
+			o.SetActive(true);
+		Run(6);
+		Assert.Equal(EndDemoScr.States.WaitingStitches, end.CurrState);
+		Assert.Contains(GUI.DrawList, d => d.Texture == end.Filter && d.Color.a <= 0 && d.Rect.width == Screen.width);
+		Assert.True(EngineLoop.RunUntil(() => end.CurrState == EndDemoScr.States.Talking, 100));
+		NoErrors();
+		Assert.Equal(MusicBoxScript.BoxesState.Exploring, box.CurrState);
+		Assert.Equal(MusicBoxScript.SceneTypes.LowerNormal, box.SceneType);
+		Assert.True(stitches.transform.position.x >= 1 && stitches.transform.position.y >= 2 && stitches.transform.position.y < 2.1f);
+		Assert.True(talk.enabled);
+		for (int i = 0; i < 6 && talk.enabled; i++)
+			Press(KeyCode.Return);
+		Assert.False(talk.enabled);
+		Run(10);
+		Assert.Equal(EndDemoScr.States.WaitingCredits, end.CurrState);
+		Assert.Equal(CreditsObjtsManagerScr.Staters.Rising, credit.CurrState);
+		Press(KeyCode.Return);
+		Assert.NotEqual(CreditsObjtsManagerScr.Staters.Rising, credit.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => end.CurrState == EndDemoScr.States.Done, 100));
+		NoErrors();
+		Assert.All(sprites, k => Assert.Equal(1, k.color.a, 3));
+		Assert.All(texts, t => Assert.Equal(1, t.color.a, 3));
+		Press(KeyCode.Return);
+		Assert.Equal(EndDemoScr.States.Done, end.CurrState);
+		Press(KeyCode.Escape);
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Count > 0, 20));
+		NoErrors();
+		Assert.Equal("Main Menu", Application.LoadedLevels[0]);
+	}
+
+	[Fact]
+	public void MenuLogoBouncesInThenGlidesAndShrinksToTheMenuAndBackAndTheEarthBallTurnsOnlyWhileRotting () {
+		GameObject go = Obj("Logo");
+		tk2dSprite sprite = Add<tk2dSprite>(go);
+		MainMenuLogoScr logo = Rig.Fill(Add<MainMenuLogoScr>(go, l => {
+			l.LogoPos = new Vector3(0, 2, 0); l.MenuPos = new Vector3(-3, 4, 0);
+			l.LogoSizer = Vector3.one; l.MenuSizer = Vector3.one * 0.5f;
+			l.BounceCurve = AnimationCurve.Linear(0, 1, 1, 0);
+		}));
+		float[] vals = { 0, 0, 0, 0.5f, 1, 0.01f, 0.3f };
+		for (int i = 3; i < vals.Length; i++)
+			logo.Values[i].ParamValue = vals[i];
+		GameObject[] balls = { Obj("Earth Ball"), Obj("Still Ball") };
+		for (int i = 0; i < 2; i++)
+			Add<EarthBallMenuScr>(balls[i], b => { b.RottSpeed = 90; b.CurrState = (EarthBallMenuScr.Staters)(1 - i); }).gameObject.SetActive(true);
+		go.SetActive(true);
+		Run(1);
+		logo.StartMeM();
+		Run(2);
+		Assert.Equal(MainMenuLogoScr.Staters.Appearing, logo.CurrState);
+		Assert.InRange(go.transform.position.y, 2.8f, 3);
+		EngineLoop.RunSeconds(0.5f);
+		Assert.Equal(MainMenuLogoScr.Staters.StartPressHolding, logo.CurrState);
+		Assert.Equal(new Vector3(0, 2, 0), go.transform.position);
+		logo.CurrState = MainMenuLogoScr.Staters.TrasitioningToMenu;
+		Run(3);
+		Assert.InRange(go.transform.localScale.x, 0.51f, 0.99f);
+		Assert.True(EngineLoop.RunUntil(() => logo.CurrState == MainMenuLogoScr.Staters.MenuHolding, 40));
+		Assert.Equal(new Vector3(-3, 4, 0), go.transform.position);
+		Assert.True(go.transform.localScale.x < 0.52f);
+		logo.CurrState = MainMenuLogoScr.Staters.TrasitioningToLogo;
+		Assert.True(EngineLoop.RunUntil(() => logo.CurrState == MainMenuLogoScr.Staters.StartPressHolding, 40));
+		Assert.Equal(new Vector3(0, 2, 0), go.transform.position);
+		Assert.Equal(1, sprite.color.a);
+		logo.CurrState = MainMenuLogoScr.Staters.Faded;
+		Run(1);
+		Assert.Equal(0, sprite.color.a);
+		float turned = balls[0].transform.eulerAngles.z;
+		EngineLoop.RunSeconds(1);
+		Assert.Equal(-90, Mathf.DeltaAngle(turned, balls[0].transform.eulerAngles.z), 1);
+		Assert.Equal(Quaternion.identity, balls[1].transform.rotation);
+	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -290,5 +291,368 @@ public class J16_FieldCombatTests : SceneTest {
 		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
 		Assert.Equal(30, xp.LevelEXP);
 		Assert.Equal(150, xp.RequiredEXP);
+	}
+
+	static void Set (List<FloatsBuilder> v, params float[] pairs) {
+		for (int i = 0; i < pairs.Length; i += 2)
+			v[(int)pairs[i]].ParamValue = pairs[i + 1];
+	}
+
+	static GUI.DrawCall Glow (Texture filter) {
+		return GUI.DrawList.Last(d => d.Texture == filter);
+	}
+
+	[Fact]
+	public void TheDamageGlowShowsRedOnTheEnemysBlowSwordHitsSpasmTimeAndLowEnemyHealthBringsTheStandByEnemy () {
+		Explore_Movement m = Fighter();
+		m.Values[9].ParamValue = 0.3f;
+		GameObject cam = Camera.main.gameObject;
+		cam.SetActive(false);
+		CombatDamageHighlighterSCr glow = Rig.Fill(cam.AddComponent<CombatDamageHighlighterSCr>());
+		Set(glow.Values, 2, 0.2f, 3, 0.3f, 4, 0.2f);
+		glow.OnScreenRect = new Rect(0, 0, 1024, 768);
+		glow.OffScreenRect = new Rect(-100, -100, 1224, 968);
+		glow.DamageColor = Color.red;
+		glow.TargetOppacity = 0.5f;
+		glow.enabled = false;
+		cam.SetActive(true);
+		TimeManagerObjtScr clock = Rig.Wired("Time Manager", "Untagged", typeof(TimeManagerObjtScr)).GetComponent<TimeManagerObjtScr>();
+		Set(clock.Values, 3, 0.1f, 4, 0.3f);
+		EnemyHealthPointsScript en = Enemy(3, 10);
+		EnemyOnLowHealth low = Add<EnemyOnLowHealth>(Obj("Low Health Watch"), l => { l.MeasureEnemy = en; l.HealthMin = 3; l.EnemyOnStandBy = Obj("Stand By"); });
+		low.gameObject.SetActive(true);
+		Engage(en);
+		Assert.True(EngineLoop.RunUntil(() => glow.enabled, 10));
+		Run(5);
+		Assert.Equal(CombatDamageHighlighterSCr.Staters.Hidden, glow.CurrState);
+		Assert.Equal(0, Glow(glow.DamageFilter).Color.a);
+		Strike(m, en);
+		Assert.True(EngineLoop.RunUntil(() => Time.timeScale < 1, 3));
+		Assert.Equal(0.3f, Time.timeScale);
+		Assert.Equal(TimeManagerObjtScr.Staters.CombatSpasming, clock.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => Time.timeScale == 1, 30));
+		Assert.False(low.EnemyOnStandBy.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => glow.CurrState == CombatDamageHighlighterSCr.Staters.Unhidding, 400));
+		NoErrors();
+		Run(3);
+		Assert.Equal(new[] { 1f, 0f }, new[] { Glow(glow.DamageFilter).Color.r, Glow(glow.DamageFilter).Color.g });
+		Assert.InRange(Glow(glow.DamageFilter).Color.a, 0.01f, 0.49f);
+		Assert.True(EngineLoop.RunUntil(() => glow.CurrState == CombatDamageHighlighterSCr.Staters.Outside, 20));
+		Run(1);
+		Assert.Equal(glow.OnScreenRect, Glow(glow.DamageFilter).Rect);
+		Assert.Equal(0.5f, Glow(glow.DamageFilter).Color.a);
+		Assert.True(EngineLoop.RunUntil(() => glow.CurrState == CombatDamageHighlighterSCr.Staters.Hidden, 60));
+		Strike(m, en);
+		Run(2);
+		Assert.True(low.EnemyOnStandBy.activeSelf);
+		Assert.False(low.enabled);
+		Strike(m, en);
+		Assert.True(EngineLoop.RunUntil(() => !glow.enabled, 60));
+		NoErrors();
+	}
+
+	// the player as the HUD and the effects see him: in a fight, his own Update off (they only read him)
+	static Explore_Movement Still () {
+		Explore_Movement m = Rig.Player();
+		Run(2);
+		m.enabled = false;
+		m.Over_State = Explore_Movement.Player_States.Fighting;
+		return m;
+	}
+
+	static void Near (Vector3 expected, Vector3 actual, float within = 0.001f) {
+		Assert.True(Vector3.Distance(expected, actual) <= within, expected + " != " + actual);
+	}
+
+	static tk2dSprite Icon (string name, float x, float y) {
+		GameObject go = Obj(name, x: x, y: y);
+		tk2dSprite s = Add<tk2dSprite>(go);
+		s.SetSprite("blank");
+		go.SetActive(true);
+		return s;
+	}
+
+	[Fact]
+	public void HudPiecesSlideInOnTheFoesSideAndTheBeatMultiplierIconShowsTheNotesCountInAFight () {
+		Explore_Movement m = Still();
+		m.EnemyLeft = true;
+		m.EnemyRight = false;
+		CombatHudPieceMoverScr mine = Add<CombatHudPieceMoverScr>(Obj("Player Limiter"), p => { p.Explorer = m; p.StartPos = new Vector3(2, 1, 0); p.EndPos = new Vector3(1, 0.5f, 0); p.Speed = 0.5f; });
+		mine.gameObject.SetActive(true);
+		Near(new Vector3(-2, 1, 0), mine.transform.localPosition);
+		Run(20);
+		Near(new Vector3(-1, 0.5f, 0), mine.transform.localPosition, 0.006f);
+		EnemyHealthPointsScript en = Enemy(3, 10);
+		en.enabled = false;
+		en.PlayerLeft = true;
+		GameObject piece = Obj("Enemy Limiter");
+		piece.transform.parent = en.transform;
+		piece.transform.localPosition = new Vector3(0, 3, 0);
+		CombatHudPieceMoverScr theirs = Add<CombatHudPieceMoverScr>(piece, p => { p.CurrUser = CombatHudPieceMoverScr.Users.EnemyUsing; p.StartPos = new Vector3(2, 1, 0); p.EndPos = new Vector3(1, 0.5f, 0); p.Speed = 0.5f; });
+		piece.SetActive(true);
+		Near(new Vector3(0, 3, 0), piece.transform.localPosition);
+		Run(20);
+		Near(new Vector3(-1, 0.5f, 0), piece.transform.localPosition, 0.006f);
+		piece.SetActive(false);
+		en.PlayerLeft = false;
+		en.PlayerRight = true;
+		piece.SetActive(true);
+		Near(new Vector3(2, 1, 0), piece.transform.localPosition);
+		Run(20);
+		Near(new Vector3(1, 0.5f, 0), piece.transform.localPosition, 0.006f);
+		CombatMulGuiDisplay mul = Add<CombatMulGuiDisplay>(m.gameObject, d => { d.Icons = new[] { new Texture2D(1, 1) { name = "x1" }, new Texture2D(1, 1) { name = "x2" } }; d.DrawRect = new Rect(10, 10, 64, 64); });
+		Run(1);
+		Assert.DoesNotContain(GUI.DrawList, d => d.Rect == mul.DrawRect);
+		m.NotesCounter = 2;
+		Run(1);
+		Assert.Equal("x2", GUI.DrawList.Single(d => d.Rect == mul.DrawRect).Texture.name);
+		m.Over_State = Explore_Movement.Player_States.Exploring;
+		Run(1);
+		Assert.DoesNotContain(GUI.DrawList, d => d.Rect == mul.DrawRect);
+	}
+
+	[Fact]
+	public void TheFightHighlightSitsOnTheChosenIconAndTheIconsAndSupportPadShowTheKeysOfTheInputInUse () {
+		Explore_Movement m = Still();
+		string[] icons = { "Attack Icon", "Potion Icon", "Run Icon", "Talk Icon", "Sword Icon", "Hammer Icon", "Slingshot Icon" };
+		tk2dSprite[] s = icons.Select((n, i) => Icon(n, i, 10 - i)).ToArray();
+		GameObject go = Obj("Highlight");
+		Highlight_Mover h = Rig.Fill(Add<Highlight_Mover>(go));
+		h.Mover = m;
+		h.AttackIcon = s[0]; h.PotionIcon = s[1]; h.RunIcon = s[2]; h.TalkIcon = s[3]; h.SwordIcon = s[4]; h.HammerIcon = s[5]; h.SlingIcon = s[6];
+		h.KeyboardAttack = "K Attack"; h.ControllerSword = "C Sword"; h.ControllerPotionOff = "C Potion Off";
+		go.SetActive(true);
+		m.Fight_States = Explore_Movement.Fighting_States.Selecting;
+		m.Battle_HUD_Select = Explore_Movement.Battle_HUD_Objects.Potion;
+		m.CurrentInput = Explore_Movement.InputType.MouseAndKey;
+		Run(1);
+		Near(new Vector3(1, 9, 0), go.transform.position);
+		Assert.Equal(0.16f, go.transform.localScale.x);
+		Assert.Equal("K Attack", s[0].CurrentSprite.name);
+		m.Fight_States = Explore_Movement.Fighting_States.Attacking;
+		m.Attack_HUD_Select = Explore_Movement.Attack_HUD_Objects.Hammer;
+		m.CurrentInput = Explore_Movement.InputType.PcController;
+		Run(1);
+		Near(new Vector3(5, 5, 0), go.transform.position);
+		Assert.Equal(0.108f, go.transform.localScale.x);
+		Assert.Equal(new[] { "C Sword", "C Potion Off" }, new[] { s[4].CurrentSprite.name, s[1].CurrentSprite.name });
+		GameObject padGo = Obj("Support Pad");
+		tk2dSprite pad = Add<tk2dSprite>(padGo);
+		SupporHudSpriteChangerScr feed = Add<SupporHudSpriteChangerScr>(padGo, f => {
+			f.KeyboardSprittes = new SupportHudScrBuilder { BaseSprite = "K Base", LeftSprite = "K Left", RightSprite = "K Right", UpSprite = "K Up", DownSprite = "K Down" };
+			f.ControllerSprittes = new SupportHudScrBuilder { BaseSprite = "C Base", LeftSprite = "C Left", RightSprite = "C Right", UpSprite = "C Up", DownSprite = "C Down" }; });
+		typeof(SupporHudSpriteChangerScr).GetField("Explorer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(feed, m);
+		pad.SetSprite("blank");
+		m.CurrentInput = Explore_Movement.InputType.MouseAndKey;
+		padGo.SetActive(true);
+		Run(1);
+		Assert.Equal("K Base", pad.CurrentSprite.name);
+		Input.SetKey(KeyCode.DownArrow, true);
+		Run(2);
+		Assert.Equal("K Down", pad.CurrentSprite.name);
+		Input.SetKey(KeyCode.DownArrow, false);
+		Run(2);
+		Assert.Equal(SupporHudSpriteChangerScr.Staters.Idle, feed.CurrState);
+		m.CurrentInput = Explore_Movement.InputType.PcController;
+		Input.SetAxis("Combat X", -1);
+		Run(2);
+		Assert.Equal("C Left", pad.CurrentSprite.name);
+		Input.SetAxis("Combat X", 0);
+		Run(2);
+		Assert.Equal("C Base", pad.CurrentSprite.name);
+	}
+
+	[Fact]
+	public void HitLightsDieOutLevelUpSpritesTimeOutBeatNumbersFloatOrFallOnAResetAndShieldSparksFlyOnTheBlowsSide () {
+		Explore_Movement m = Still();
+		Light flash = Rig.Hold(new GameObject("Attack Light"), false, typeof(Light)).light;
+		flash.intensity = 1;
+		flash.gameObject.AddComponent<AttackLightKiller>().LightKillSpeed = 0.25f;
+		flash.gameObject.SetActive(true);
+		GameObject level = Obj("Level Up Sprite");
+		tk2dSpriteAnimator levelAnim = Add<tk2dSpriteAnimator>(level);
+		levelAnim.DefaultClip = new tk2dSpriteAnimationClip { name = "Level Up", frames = new tk2dSpriteAnimationFrame[8], wrapMode = tk2dSpriteAnimationClip.WrapMode.Loop };
+		Add<LevelUpSpriteDisabler>(level).Timer = 0.3f;
+		level.SetActive(true);
+		Assert.True(levelAnim.IsPlaying("Level Up"));
+		m.NotesCounter = 3;
+		m.BeatMultNumbers = new[] { "x2", "x3" }.Select(n => Add<BeatNumbersScr>(Obj(n, y: 2), b => { b.FloatTime = 0.5f; b.FloatSpeed = 1; b.FallingTime = 0.3f; b.FallingSpeed = 2; }).gameObject).ToArray();
+		m.BeatMultNumbers[0].SetActive(true);
+		Run(3);
+		Assert.Equal(0.25f, flash.intensity, 3);
+		Assert.True(m.BeatMultNumbers[0].transform.position.y > 2);
+		m.BeatMultNumbers[1].SetActive(true);
+		m.NoteSoundsResetter();
+		Assert.Equal(0, m.NotesCounter);
+		Assert.True(m.BeatMultNumbers.All(b => b.GetComponent<BeatNumbersScr>().CurrState == BeatNumbersScr.States.Failed));
+		float y = m.BeatMultNumbers[1].transform.position.y;
+		Run(5);
+		Assert.Equal(y - 0.2f, m.BeatMultNumbers[1].transform.position.y, 3);
+		Assert.False(flash.gameObject.activeSelf);
+		Run(8);
+		Assert.False(level.activeSelf);
+		Assert.True(m.BeatMultNumbers[0].activeSelf);
+		Run(3);
+		Assert.DoesNotContain(m.BeatMultNumbers, b => b.activeSelf);
+		GameObject spark = Obj("Shield Spark", x: 3, y: 1);
+		tk2dSpriteAnimator sparks = Add<tk2dSpriteAnimator>(spark);
+		Add<SparksScript>(spark);
+		spark.SetActive(true);
+		tk2dSpriteAnimator body = m.GetComponent<tk2dSpriteAnimator>();
+		body.Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "L Sword", frames = new tk2dSpriteAnimationFrame[6], wrapMode = tk2dSpriteAnimationClip.WrapMode.Loop } } };
+		Run(2);
+		Assert.Null(sparks.CurrentClip);
+		Assert.Equal(-0.3f, spark.transform.position.z, 4);
+		m.IsAttacking = true;
+		body.Play("L Sword");
+		Run(1);
+		Assert.True(sparks.IsPlaying("Sparks L"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AMissPopsUpBesideTheTouchedEnemyGrowsFloatsShrinksAndGoesBackToThePoolButNotWithoutAnEnemy () {
+		Explore_Movement m = Still();
+		GameObject foe = Obj("Foe", "Enemy", 3, 1);
+		foe.SetActive(true);
+		m.TouchedEnemy = foe;
+		GameObject fab = Obj("Miss");
+		MissTextScr miss = Add<MissTextScr>(fab, t => { t.MinPosOffset = new Vector2(0.5f, 0.2f); t.MaxPosOffset = new Vector2(1, 0.5f); t.MinSizer = Vector3.one * 0.1f; t.MaxSizer = Vector3.one;
+			t.FloatSpeed = 1; t.MinStartTime = 0.1f; t.MaxStartTime = 0.2f; t.MinFloatTime = 0.2f; t.MaxFloatTime = 0.3f; t.MinShrinkTime = 0.1f; t.MaxShrinkTime = 0.2f;
+			t.TypeOfObjt = MissTextScr.ObjtTypes.RecycleObjt; });
+		m.MissObjt = EngineLoop.MakeAsset(fab).transform;
+		m.MissShowingM();
+		MissTextScr shown = UnityEngine.Object.FindObjectOfType<MissTextScr>();
+		Vector3 at = shown.transform.position;
+		Assert.InRange(at.x, 3.5f, 4);
+		Assert.InRange(at.y, 1.2f, 1.5f);
+		Assert.InRange(at.z, -1, -0.5f);
+		Assert.Equal(Vector3.zero, shown.transform.localScale);
+		Assert.True(EngineLoop.RunUntil(() => shown.CurrState == MissTextScr.Staters.Floating, 15));
+		Assert.InRange(shown.transform.localScale.x, 0.9f, 1);
+		Assert.True(EngineLoop.RunUntil(() => shown.CurrState == MissTextScr.Staters.Shrinking, 20));
+		Assert.True(shown.transform.position.y > at.y + 0.15f);
+		Assert.True(EngineLoop.RunUntil(() => !shown.gameObject.activeSelf, 15));
+		NoErrors();
+		Assert.InRange(shown.transform.localScale.x, 0.1f, 0.2f);
+		m.TouchedEnemy = null;
+		Assert.Same(shown, ObjectPool.Spawn(m.MissObjt).GetComponent<MissTextScr>());
+		Assert.False(shown.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheSlingArrowSwingsAroundItsAnchorWithTheArrowKeysOnTheSideTheSlingFaces () {
+		Explore_Movement m = Still();
+		m.CurrentInput = Explore_Movement.InputType.MouseAndKey;
+		tk2dSprite anchor = Icon("Sling Anchor", 0, 1);
+		GameObject go = Obj("Sling Arrow");
+		tk2dSprite look = Add<tk2dSprite>(go);
+		TheSlingArrowScr arrow = Add<TheSlingArrowScr>(go, a => { a.AnchorSpritter = anchor; a.PerPressLerper = 1; a.OffsetValues = new Vector3(1, 1, 0);
+			a.DistanceFromCenter = 2; a.MaxRott = 90; a.RangeCenterOffsetX = 0.5f; a.RangeCenterOffsetY = 0.2f; a.Timer = 1; });
+		go.SetActive(true);
+		Assert.Equal(0, look.color.a);
+		Run(2);
+		Assert.Equal(1, look.color.a);
+		Near(new Vector3(0.5f, 1.2f, 0) + new Vector3(1, 1, 0).normalized * 2, go.transform.position);
+		Assert.Equal(315, go.transform.eulerAngles.z, 2);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Run(10);
+		Input.SetKey(KeyCode.RightArrow, false);
+		Run(1);
+		Assert.Equal(0.7f, arrow.Lerper1, 2);
+		Assert.Equal(0.3f, arrow.Lerper2, 2);
+		Near(new Vector3(0.5f, 1.2f, 0) + new Vector3(0.7f, 0.3f, 0).normalized * 2, go.transform.position, 0.01f);
+		anchor.FlipX = true;
+		Input.SetKey(KeyCode.RightArrow, true);
+		Run(5);
+		Input.SetKey(KeyCode.RightArrow, false);
+		Run(1);
+		Assert.Equal(0.6f, arrow.Lerper1, 2);
+		Assert.Equal(-1, arrow.OffsetValues.x);
+		Near(new Vector3(-0.5f, 1.2f, 0) + new Vector3(-0.6f, 0.4f, 0).normalized * 2, go.transform.position, 0.01f);
+		Assert.Equal(54, go.transform.eulerAngles.z, 1);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ADodgesStaminaFlashBurstsIntoPiecesThatFlyToTheStaminaBarThenItsChunkFillsTheBar () {
+		Explore_Movement m = Fighter();
+		PlayerStaminaManagerScr stamina = Rig.Fill(m.gameObject.AddComponent<PlayerStaminaManagerScr>(), typeof(StaminaBarAnimScr));
+		stamina.AddSpeed = 1;
+		stamina.SpawnPosOffset = new Vector3(0, 1, 0);
+		stamina.LetterFabs = new Component[] { EngineLoop.MakeAsset(new GameObject("Letter")).transform };
+		GameObject bar = Obj("Stamina Bar", "Stamina Bar", -3, 4);
+		bar.SetActive(true);
+		GameObject go = Obj("Flashy", "Stamina Counter");
+		go.AddComponent<Light>();
+		FlashyStaminaFabScr fab = Rig.Fill(Add<FlashyStaminaFabScr>(go));
+		Set(fab.Values, 2, 0.1f, 3, 0.2f, 4, 0.5f, 5, 1, 6, 0.2f, 7, 0.3f, 8, 0.05f, 9, 2);
+		fab.StaminaBarOffset = new Vector2(0.5f, 0);
+		fab.MinScale = Vector3.one * 0.2f;
+		fab.MaxScale = Vector3.one * 0.4f;
+		fab.Pieces = Enumerable.Range(0, 3).Select(i => {
+			GameObject p = Obj("Piece " + i);
+			p.transform.parent = go.transform;
+			p.AddComponent<tk2dSprite>();
+			Rig.Fill(p.AddComponent<FlashyStaminaFabPieceScr>());
+			return p;
+		}).ToArray();
+		stamina.FlashyFab = EngineLoop.MakeAsset(go).transform;
+		EnemyHealthPointsScript en = Enemy(3, 50);
+		Engage(en);
+		Assert.True(EngineLoop.RunUntil(() => m.Fight_States == Explore_Movement.Fighting_States.Selecting, 60));
+		m.CurrStamina = 50;
+		stamina.MakeChunkAddingM(10);
+		FlashyStaminaFabScr flash = GameObject.FindWithTag("Stamina Counter").GetComponent<FlashyStaminaFabScr>();
+		Near(m.transform.position + Vector3.up, flash.transform.position);
+		Assert.Equal(2, flash.light.intensity);
+		Assert.True(flash.Pieces.All(p => p.activeSelf && p.transform.parent == flash.transform));
+		Run(3);
+		Assert.True(flash.Pieces.All(p => p.transform.localScale.x > 0 && p.transform.localScale.x <= 0.4f));
+		bar.transform.position = new Vector3(-4, 5, 0);
+		Assert.True(EngineLoop.RunUntil(() => stamina.CurrState == PlayerStaminaManagerScr.Staters.AddingStamina, 100));
+		NoErrors();
+		Assert.False(flash.gameObject.activeSelf);
+		Assert.Equal(FlashyStaminaFabScr.Staters.InPool, flash.CurrState);
+		Assert.True(flash.Pieces.All(p => !p.activeSelf && Vector3.Distance(p.transform.position, new Vector3(-3.5f, 5, 0.01f)) <= 0.1f));
+		Assert.True(EngineLoop.RunUntil(() => stamina.Chunks.Count == 0, 30));
+		NoErrors();
+		Assert.True(m.CurrStamina >= 60);
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ALarvaOutOfHPDiesKamikazeStyleFacingThePlayerAndGivesItsEXPOrHandsOverToItsDeadEnemyScript (bool real) {
+		Explore_Movement m = Fighter();
+		PlayerExperienceTracker xp = m.GetComponent<PlayerExperienceTracker>();
+		EnemyHealthPointsScript en = Enemy(3, 4);
+		en.gameObject.SetActive(false);
+		KamikaseDeathScript death = Add<KamikaseDeathScript>(en.gameObject, k => { k.RealEnemy = real; k.DeathLeft = "Larva L Death"; k.DeathRight = "Larva R Death";
+			k.DeathSound = new AudioClip { name = "Pop" }; k.enabled = false; });
+		en.gameObject.SetActive(true);
+		Engage(en);
+		en.TypeOfEnemy = EnemyHealthPointsScript.TypesOfEnemies.Larvies;
+		en.HP = 0;
+		Assert.True(EngineLoop.RunUntil(() => death.enabled, 5));
+		Assert.True(death.Defeated);
+		DeadEnemyScript dead = en.GetComponent<DeadEnemyScript>();
+		Rigidbody body = en.rigidbody;
+		BoxCollider box = en.GetComponent<BoxCollider>();
+		Run(1);
+		Assert.Equal(30, xp.LevelEXP);
+		Assert.Equal(!real, dead.Defeated);
+		Assert.False(box.enabled);
+		if (real) {
+			Assert.Equal(RigidbodyConstraints.FreezeAll, body.constraints);
+			Assert.False(body.GetComponent<CapsuleCollider>().enabled);
+			Assert.True(body.GetComponent<tk2dSpriteAnimator>().IsPlaying("Larva L Death"));
+			Assert.Equal("Pop", body.audio.LastOneShot.name);
+			Assert.True(EngineLoop.RunUntil(() => !death.enabled, 10));
+		} else {
+			Assert.False(death.enabled);
+			Assert.True(EngineLoop.RunUntil(() => body == null, 3));
+		}
+		NoErrors();
 	}
 }

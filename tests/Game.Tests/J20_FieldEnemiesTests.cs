@@ -597,4 +597,60 @@ public class J20_FieldEnemiesTests : SceneTest {
 		}
 		Assert.Equal(2, seen.Count);
 	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ANewGhostFistHurtsAStandingPlayerOrFliesUnderHisJumpGivingStaminaThenFadesBackToThePool (bool jumping) {
+		Explore_Movement m = Fighter();
+		PlayerHeatlhScript hp = m.GetComponent<PlayerHeatlhScript>();
+		Input.SetKey(KeyCode.Space, jumping);
+		Run(3);
+		Assert.Equal(jumping ? Battle.Airborne : Battle.Grounded, m.CurrBattleState);
+		int life = hp.CurrentHealth;
+		NewGhostFistFabScr fist = Projectile<NewGhostFistFabScr>("New Ghost Fist", f => {
+			f.Damage = 4; f.StartSpeed = 5; f.LifeTime = 3; f.FadeTime = 0.2f; f.StatusChance = -1; f.StaminaRegen = 5;
+			f.GroundedDetectOffset = 0.2f; f.FlyingAnim = "Fist Fly"; f.ImpactAnim = "Fist Hit";
+		}, typeof(AudioSource));
+		NewGhostFistFabScr shot = ObjectPool.Spawn(fist, new Vector3(4, 1, 0));
+		Assert.False(shot.GetComponent<tk2dSprite>().FlipX);
+		Assert.Equal(NewGhostFistFabScr.Directions.GoingLeft, shot.CurrDir);
+		Assert.Equal("Fist Fly", shot.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.True(EngineLoop.RunUntil(() => !shot.collider.enabled, 200));
+		NoErrors();
+		Assert.Equal(jumping ? life : life - 4, hp.CurrentHealth);
+		Assert.Equal(jumping ? 1 : 0, m.GetComponent<PlayerStaminaManagerScr>().Chunks.Count);
+		Assert.Equal("Fist Hit", shot.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		if (jumping)
+			Assert.True(shot.transform.position.x < -2);
+		else
+			Assert.Equal(Explore_Movement.Fighting_States.Hurting, m.Fight_States);
+		Run(5);
+		Assert.InRange(shot.GetComponent<tk2dSprite>().color.a, 0.01f, 0.9f);
+		Assert.True(EngineLoop.RunUntil(() => !shot.gameObject.activeSelf, 20));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AnEnemysBackSmokePuffsDustBehindItTheWayItFaces () {
+		GameObject go = Obj("Smoky", "Enemy");
+		tk2dSpriteAnimator anim = Add<tk2dSpriteAnimator>(go);
+		EnemyBackSmoke smoke = Rig.Fill(Add<EnemyBackSmoke>(go));
+		smoke.LeftIdle = "L Idle"; smoke.LeftRun = "L Run"; smoke.RightIdle = "R Idle"; smoke.RightRun = "R Run";
+		tk2dSpriteAnimator left = Rig.Hold(smoke.LeftSmoke, true, typeof(tk2dSpriteAnimator)).GetComponent<tk2dSpriteAnimator>();
+		tk2dSpriteAnimator right = Rig.Hold(smoke.RightSmoke, true, typeof(tk2dSpriteAnimator)).GetComponent<tk2dSpriteAnimator>();
+		anim.Library = new tk2dSpriteAnimation { clips = new[] { "L Idle", "L Run", "R Idle", "R Run" }.Select(n => new tk2dSpriteAnimationClip {
+			name = n, frames = new tk2dSpriteAnimationFrame[4], wrapMode = tk2dSpriteAnimationClip.WrapMode.Loop }).ToArray() };
+		go.SetActive(true);
+		Run(2);
+		Assert.Null(left.CurrentClip);
+		Assert.Null(right.CurrentClip);
+		anim.Play("L Run");
+		Run(1);
+		Assert.True(right.IsPlaying("Door Dust L"));
+		Assert.Null(left.CurrentClip);
+		anim.Play("R Idle");
+		Run(1);
+		Assert.True(left.IsPlaying("Door Dust R"));
+	}
 }

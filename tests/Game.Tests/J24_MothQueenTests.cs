@@ -145,4 +145,115 @@ public class J24_MothQueenTests : SceneTest {
 		NoErrors();
 		Assert.Equal("End Demo Scene", Application.LoadedLevels[0]);
 	}
+
+	// a library of clips played once at 10 fps, the first played on start
+	static void Clips (tk2dSpriteAnimator a, params (string name, int frames)[] clips) {
+		a.Library = new tk2dSpriteAnimation { clips = System.Array.ConvertAll(clips, c => new tk2dSpriteAnimationClip { name = c.name, fps = 10,
+			wrapMode = tk2dSpriteAnimationClip.WrapMode.Once, frames = System.Array.ConvertAll(new int[c.frames], f => new tk2dSpriteAnimationFrame()) }) };
+		a.playAutomatically = true;
+	}
+
+	[Fact]
+	public void ALarvieFliesAtThePlayerBlowsUpHurtsAndTossesHimAndGoesBackToThePool () {
+		MoothQueenFightManager fight = Fight(out Explore_Movement m);
+		PlayerHeatlhScript hp = m.GetComponent<PlayerHeatlhScript>();
+		int full = hp.CurrentHealth;
+		fight.FlyingQueen.GetComponent<BossHealthPointsScript>().CurrentHp = 20;	// hurt enough (30 - 30/3): its larvies bounce
+		GameObject l = Obj("Larvie");
+		Add<SphereCollider>(l).radius = 0.2f;
+		Add<Rigidbody>(l).useGravity = false;
+		Add<AudioSource>(l);
+		Clips(Add<tk2dSpriteAnimator>(l), ("Larvie Falling", 20), ("Larvie Boom", 5));
+		ProjectileLarvieScript fab = Add<ProjectileLarvieScript>(l, c => { c.Speed = 1; c.MinLifeTime = c.MaxLifeTime = 30; c.ExplosionRadio = 1;
+			c.ExplosionPrower = 5; c.ExplosionDamage = 4; c.DisappTime = 0.2f; c.BounceFraction = 3; c.MinBounces = 2; c.MaxBounces = 3; });
+		EngineLoop.MakeAsset(l);
+		ObjectPool.CreatePool(fab);
+		Run(2);
+		ProjectileLarvieScript larvie = ObjectPool.Spawn(fab, new Vector3(3, 1, 0));
+		Assert.Equal(2, larvie.BouncesLeft);
+		Assert.True(EngineLoop.RunUntil(() => hp.CurrentHealth < full, 200));
+		NoErrors();
+		Assert.Equal(full - 4, hp.CurrentHealth);
+		Assert.Equal(Explore_Movement.Player_States.Tossed, m.Over_State);
+		Assert.Equal("Larvie Boom", larvie.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.Equal(Vector3.zero, larvie.rigidbody.velocity);
+		Run(20);
+		Assert.Equal(full - 4, hp.CurrentHealth);	// one blast
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		Run(30);
+		Assert.False(larvie.gameObject.activeSelf);
+		Assert.Same(larvie, ObjectPool.Spawn(fab, new Vector3(3, 1, 0)));
+	}
+
+	[Fact]
+	public void ABlastTossesThePlayerFlashesAndHidesOnlyOnceHeIsBack () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript hp = m.GetComponent<PlayerHeatlhScript>();
+		int full = hp.CurrentHealth;
+		GameObject b = Obj("Blast", "Untagged", 1.5f, 1);
+		Clips(Add<tk2dSpriteAnimator>(b), ("Boom", 5));
+		AnimExplosionOnEnable blast = Add<AnimExplosionOnEnable>(b, c => { c.ExplosionAnim = "Boom"; c.ExplosionRadius = 1; c.ExplosionForce = 3; c.Damage = 2;
+			c.Tosses = c.Flashes = true; c.FlashTime = 0.1f; c.NumberOfFlashes = 1; c.BoomLight = Add<Light>(b); c.BoomLightIntent = 4; });
+		Run(2);
+		b.SetActive(true);
+		Run(1);
+		Assert.Equal(full - 2, hp.CurrentHealth);
+		Assert.Equal(Explore_Movement.Player_States.Tossed, m.Over_State);
+		Assert.True(m.rigidbody.velocity.x < 0);
+		Assert.Equal(4, blast.BoomLight.intensity);
+		Assert.Contains(GUI.DrawList, d => d.Texture == Resources.Load<Texture2D>("GUI Elements/Fade to white"));
+		Run(12);
+		Assert.DoesNotContain(GUI.DrawList, d => d.Texture == Resources.Load<Texture2D>("GUI Elements/Fade to white"));
+		Run(8);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		Assert.True(b.activeSelf);	// till its clip is over
+		Run(10);
+		Assert.False(b.activeSelf);
+		m.transform.position = new Vector3(20, 1, 0);	// out of reach: the next blast only plays and hides
+		b.SetActive(true);
+		Run(30);
+		Assert.Equal(full - 2, hp.CurrentHealth);
+		Assert.False(b.activeSelf);
+	}
+
+	[Fact]
+	public void TheScreechPlaysOnceTheSlideParticlesFollowTheChargeAndElizabethsTalksFollowTheFight () {
+		MoothQueenFightManager fight = Fight(out Explore_Movement m);
+		GameObject s = Obj("Screech");
+		Clips(Add<tk2dSpriteAnimator>(s), ("Screech", 3));
+		s.GetComponent<tk2dSpriteAnimator>().playAutomatically = false;
+		ScreechPlayerScript screech = Add<ScreechPlayerScript>(s, c => c.PlayClip = "Screech");
+		GameObject p = Obj("Slide Particles");
+		ParticleSystem dust = Add<ParticleSystem>(p);
+		Add<ScriptParticulasSlidingQueenC>(p);
+		ChargingMothQueenScript charge = fight.SlidingQueen.GetComponent<ChargingMothQueenScript>();
+		charge.enabled = false;	// its charge flags only
+		PlayerPrefs.SetInt("MothQueenDown", 1);
+		AlexandriaElizabethDialogsScr[] talks = new AlexandriaElizabethDialogsScr[2];
+		for (int i = 0; i < 2; i++)
+			talks[i] = Rig.Fill(Add<AlexandriaElizabethDialogsScr>(Obj("Elizabeth Talks " + i), c => { c.CheckPref = new PrefsBuilderScript(i == 0 ? "MothQueenDown" : "MothQueenGone", 1); c.FlyingQueen = fight.FlyingQueen; }));
+		foreach (GameObject go in new[] { s, p, talks[0].gameObject, talks[1].gameObject })
+			go.SetActive(true);
+		Run(2);
+		Assert.True(s.GetComponent<tk2dSpriteAnimator>().IsPlaying("Screech"));
+		Assert.Equal(0, dust.startLifetime);
+		Assert.Equal(AlexandriaElizabethDialogsScr.Staters.PostFight, talks[0].CurrState);
+		Assert.True(talks[0].ThirdObjt.activeSelf && !talks[0].FirstObjt.activeSelf);
+		Assert.Equal(AlexandriaElizabethDialogsScr.Staters.Intro, talks[1].CurrState);
+		charge.Active = charge.LeftCharge = true;
+		fight.FlyingQueen.SetActive(true);
+		Run(15);
+		Assert.False(screech.enabled);
+		Assert.Equal(200, dust.startLifetime);
+		Assert.Equal(270, p.transform.eulerAngles.y, 2);
+		Assert.Equal(AlexandriaElizabethDialogsScr.Staters.InFight, talks[1].CurrState);
+		Assert.True(talks[1].SecondObjt.activeSelf && !talks[1].FirstObjt.activeSelf);
+		charge.LeftCharge = false;
+		charge.RightCharge = true;
+		fight.FlyingQueen.SetActive(false);
+		Run(2);
+		Assert.Equal(90, p.transform.eulerAngles.y, 2);
+		Assert.Equal(AlexandriaElizabethDialogsScr.Staters.PostFight, talks[1].CurrState);
+		Assert.True(talks[1].ThirdObjt.activeSelf && !talks[1].SecondObjt.activeSelf);
+	}
 }

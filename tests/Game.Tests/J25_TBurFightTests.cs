@@ -224,6 +224,221 @@ public class J25_TBurFightTests : SceneTest {
 		Assert.True(man.Frankie.GetComponent<NpcConversationScript>().enabled);
 		Assert.Equal(Explore_Movement.Player_States.Exploring, p.Over_State);
 	}
+
+	// a turret holder as the arena has them: its turret a child (anchor box, shot prefab), at (x, y), turned by angle
+	static GameObject TurretHolder (string name, float x, float y, float angle = 0) {
+		GameObject h = Obj(name, "Untagged", x, y);
+		h.transform.rotation = Quaternion.Euler(0, 0, angle);
+		GameObject t = new GameObject("Turret");
+		t.transform.parent = h.transform;
+		Rig.Hold(t, true, typeof(FactoryTurrestScr)).GetComponent<FactoryTurrestScr>().Anchor.gameObject.AddComponent<BoxCollider>();
+		return h;
+	}
+
+	[Fact]
+	public void TheManagersCallsRaiseAFloorTurretForItsTimeAndMoveAWallTurretBetweenItsEnds () {
+		TBurFloorTurretTimer floor = Add<TBurFloorTurretTimer>(TurretHolder("Floor Turret", 0, 0), c => c.Timer = 0.5f);
+		TBurWallTurretMover wall = Add<TBurWallTurretMover>(TurretHolder("Wall Turret", -8, 5, 90), c => { c.Side = TBurWallTurretMover.Siders.LeftTurret;
+			c.AtPos = TBurWallTurretMover.Poosers.Top; c.MinY = 2; c.MaxY = 5; c.Speed = 10; });
+		GameObject g = Obj("Glasses", "Untagged", 0, 4);
+		Add<Rigidbody>(g).useGravity = false;
+		TBurGlassesScr glasses = Add<TBurGlassesScr>(g, c => { c.BaseVect = new Vector3(1, 1, 0); c.BaseSpeed = 2; c.BaseTorque = 3; });
+		foreach (GameObject go in new[] { floor.gameObject, wall.gameObject, g })
+			go.SetActive(true);
+		Run(2);
+		FactoryTurrestScr floorGun = floor.GetComponentInChildren<FactoryTurrestScr>(), wallGun = wall.GetComponentInChildren<FactoryTurrestScr>();
+		Assert.Equal(FactoryTurrestScr.TurretStates.StandBy, floorGun.CurrTurretState);
+		Assert.Equal(FactoryTurrestScr.TurretStates.StandBy, wallGun.CurrTurretState);
+		Assert.False(glasses.enabled);	// thrown once, spinning
+		Assert.Equal(new Vector3(2, 2, 0), g.rigidbody.velocity);
+		Assert.True(g.rigidbody.angularVelocity.z > 0);
+		Assert.True(g.transform.position.x > 0);
+
+		floor.ActivateM();
+		wall.ActivateM();
+		Run(10);
+		Assert.Equal(FactoryTurrestScr.TurretStates.Waiting, floorGun.CurrTurretState);
+		Assert.Equal(TBurWallTurretMover.Staters.Active, wall.CurrState);
+		Assert.True(wall.transform.position.y < 5 && wall.transform.position.y > 2);
+		Assert.Equal(-8, wall.transform.position.x, 3);
+		Run(20);
+		Assert.Equal(FactoryTurrestScr.TurretStates.StandBy, floorGun.CurrTurretState);
+		Assert.Equal(TBurFloorTurretTimer.Staters.Inactive, floor.CurrState);
+		Assert.Equal(TBurWallTurretMover.Poosers.Bottom, wall.AtPos);
+		Assert.Equal(FactoryTurrestScr.TurretStates.StandBy, wallGun.CurrTurretState);
+		Assert.True(wall.transform.position.y <= 2);
+		wall.ActivateM();
+		Assert.True(EngineLoop.RunUntil(() => wall.CurrState == TBurWallTurretMover.Staters.Inactive, 40));
+		NoErrors();
+		Assert.Equal(TBurWallTurretMover.Poosers.Top, wall.AtPos);
+		Assert.True(wall.transform.position.y >= 5);
+	}
+
+	[Fact]
+	public void ASwitchAnchorSlidesOutToMakeItsSwitchesActiveAndBackToStopThem () {
+		GameObject a = Obj("Switches Anchor", "Untagged", 10, 0);
+		TburSwitchesAnchorScr anchor = Add<TburSwitchesAnchorScr>(a, c => { c.Speed = 10; c.OutsideX = 4; });
+		TBurFightWaterSwitch[] sws = new TBurFightWaterSwitch[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject s = new GameObject("Switch " + i);
+			s.transform.parent = a.transform;
+			s.AddComponent<tk2dSprite>();
+			Box(s, 1, true);
+			sws[i] = s.AddComponent<TBurFightWaterSwitch>();
+		}
+		a.SetActive(true);
+		Run(2);
+		Assert.Equal(TburSwitchesAnchorScr.Staters.Hidden, anchor.CurrState);
+		anchor.CurrState = TburSwitchesAnchorScr.Staters.Unhidding;	// as TBurFightManager.MakeUnhideM
+		Assert.True(EngineLoop.RunUntil(() => anchor.CurrState == TburSwitchesAnchorScr.Staters.Active, 200));
+		NoErrors();
+		Assert.Equal(4, a.transform.position.x, 2);
+		Assert.All(sws, w => Assert.Equal(TBurFightWaterSwitch.Staters.Active, w.CurrState));
+		anchor.CurrState = TburSwitchesAnchorScr.Staters.Hidding;	// MakeHideM
+		Run(1);
+		Assert.All(sws, w => Assert.Equal(TBurFightWaterSwitch.Staters.Inactive, w.CurrState));
+		Assert.True(EngineLoop.RunUntil(() => anchor.CurrState == TburSwitchesAnchorScr.Staters.Hidden, 200));
+		NoErrors();
+		Assert.Equal(10, a.transform.position.x, 2);
+	}
+
+	[Theory]
+	[InlineData(TBurFightManager.DamageLevels.FirstPhase2, false)]
+	[InlineData(TBurFightManager.DamageLevels.SecondPhase1, true)]
+	public void NickysAnchorSpinsItsRaysOnceTheyAreFullThenShrinksThemAndHides (TBurFightManager.DamageLevels phase, bool turns) {
+		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(Obj("Manager Holder")));
+		man.CurrDamageLevel = phase;
+		GameObject n = Obj("Little Nicky Anchor", "Untagged", 0, 5);
+		for (int i = 0; i < 2; i++) {
+			GameObject r = new GameObject("Ray " + i);
+			r.transform.parent = n.transform;
+			r.AddComponent<TBurElectricityScr>().MaxLength = 3;
+			r.GetComponent<TBurElectricityScr>().GrowSpeed = 10;
+		}
+		LittleNickyAnchorScr nicky = Rig.Fill(Add<LittleNickyAnchorScr>(n, c => { c.Manager = man; c.MinActiveTime = c.MaxActiveTime = 1;
+			c.MinRotatingSpeed = c.MaxRotatingSpeed = 90; c.MinTurners = 2; c.MaxTurners = 3; }));
+		n.SetActive(true);
+		Run(5);
+		Assert.Equal(turns, nicky.Turns);
+		Assert.Equal(2, nicky.ElecRays.Length);
+		Assert.Equal(LittleNickyAnchorScr.Staters.Starting, nicky.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => nicky.CurrState == LittleNickyAnchorScr.Staters.Active, 30));
+		Assert.All(nicky.ElecRays, r => Assert.Equal(3, r.transform.localScale.x, 3));
+		Run(5);
+		Assert.NotEqual(0, n.transform.eulerAngles.z);
+		Assert.Equal(turns, nicky.CurrRotter == LittleNickyAnchorScr.RottStaters.Static);	// a turn starts with a stop
+		Assert.True(EngineLoop.RunUntil(() => nicky.CurrState == LittleNickyAnchorScr.Staters.Ending, 60));
+		Assert.Equal(turns, nicky.Turnips[0] && nicky.Turnips[1]);
+		Assert.True(EngineLoop.RunUntil(() => !n.activeSelf, 60));
+		NoErrors();
+		Assert.All(nicky.ElecRays, r => Assert.Equal(TBurElectricityScr.Staters.Disabled, r.CurrState));
+	}
+
+	[Fact]
+	public void TheChattersTalkInTurnsAtThePlayerAndLeaveAfterTheLastOrWhenTBurIsBeaten () {
+		Explore_Movement p = Rig.Player();
+		TBurFightManager man = Rig.Fill(Add<TBurFightManager>(Obj("Manager Holder")));
+		man.PlayerS = p.gameObject;
+		GameObject d = Obj("Chatters Dialog");
+		Rig.Hold(d, false, typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript), typeof(AutoDialogScript));
+		AutoDialogScript auto = d.GetComponent<AutoDialogScript>();
+		d.GetComponent<DialogScript>().enabled = auto.enabled = false;
+		d.SetActive(true);
+		TheChattersBossScr[] chat = new TheChattersBossScr[2];
+		for (int i = 0; i < 2; i++) {
+			chat[i] = Rig.Fill(Add<TheChattersBossScr>(Obj("The Chatters " + i), c => c.DiagObjt = d));
+			BossRig.Set(chat[i], "Manager", i == 0 ? man : Rig.Fill(Add<TBurFightManager>(Obj("Beaten Manager"))));
+			chat[i].Vals[0].ParamValue = chat[i].Vals[1].ParamValue = 0.2f;
+			BossRig.OneLineEach(chat[i].Dialogs);
+			chat[i].Dialogs.RemoveRange(2, chat[i].Dialogs.Count - 2);
+		}
+		chat[1].GetComponent<TheChattersBossScr>().enabled = false;
+		chat[0].gameObject.SetActive(true);
+		Run(5);
+		Assert.Equal(TheChattersBossScr.States.Waiting, chat[0].CurrState);
+		Run(10);
+		Assert.Equal(TheChattersBossScr.States.Talking, chat[0].CurrState);
+		Assert.True(auto.enabled);
+		Assert.Equal(chat[0].Dialogs[0].Dialogs, auto.Dialogs);
+		Assert.Equal(p.transform.position, d.transform.position);
+		auto.enabled = false;	// the first chat is over
+		Run(20);
+		Assert.Equal(TheChattersBossScr.States.Talking, chat[0].CurrState);
+		Assert.Equal(chat[0].Dialogs[1].Dialogs, auto.Dialogs);
+		auto.enabled = false;
+		Run(2);
+		Assert.False(chat[0].gameObject.activeSelf);	// no more to say
+
+		chat[1].enabled = true;
+		BossRig.Set(chat[1], "Manager", man);
+		man.CurrDamageLevel = TBurFightManager.DamageLevels.Defeated;
+		chat[1].gameObject.SetActive(true);
+		Run(2);
+		Assert.False(chat[1].gameObject.activeSelf);
+	}
+
+	// the cheat drop of the heroes: a trigger at the player, the host above, the lever, the bridges (one tiled sprite) and the dialog
+	static HeroesDropManagerScr Drop () {
+		GameObject h = Obj("Heroes Drop", "Untagged", 0, 1);
+		Box(h, 2, true);
+		HeroesDropManagerScr drop = Rig.Fill(Add<HeroesDropManagerScr>(h, c => { c.Preffer = new PrefsBuilderScript("HeroesDropped", 1); c.ToPos = new Vector2(-6, 1); }));
+		drop.Host.transform.position = new Vector3(0, 2, 0);
+		Rig.Hold(drop.Lever, true, typeof(tk2dSprite), typeof(MovingPlatSwitchScr)).GetComponent<MovingPlatSwitchScr>().YellowSprite = "Lever Yellow";
+		GameObject b = Obj("Bridges");
+		drop.BridgesManager = Add<TburBridgesManager>(b, c => c.Speed = 1);
+		tk2dTiledSprite tile = Add<tk2dTiledSprite>(b);
+		tile.dimensions = new Vector2(100, 20);
+		BossRig.Set(drop.BridgesManager, "Spritters", new[] { tile });
+		b.SetActive(true);
+		BossRig.OneLineEach(drop.Dialogs, 2);
+		BossRig.Talker(drop.DialogObjt);
+		return drop;
+	}
+
+	[Fact]
+	public void TheHeroesDropTalksPullsTheLeverAndAfterTheFallFadesThePlayerOverOnce () {
+		Explore_Movement p = Rig.Player();
+		Rig.Floor(0, -4);
+		HeroesDropManagerScr drop = Drop();
+		DialogScript talk = drop.DialogObjt.GetComponent<DialogScript>();
+		Character_Follow cam = Camera.main.GetComponent<Character_Follow>();
+		drop.gameObject.SetActive(true);
+		Run(3);
+		Assert.Equal(HeroesDropManagerScr.Staters.Talking1, drop.CurrState);
+		Assert.True(talk.enabled);
+		Assert.Equal(Character_Follow.CameraStates.FollowingOther, cam.CurrentStates);
+		Assert.Equal("Lever Yellow", drop.Lever.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.Equal(TburBridgesManager.Staters.Receding, drop.BridgesManager.CurrState);
+		BossRig.End(talk);
+		Run(2);
+		Assert.Equal(HeroesDropManagerScr.Staters.Dropping, drop.CurrState);
+		p.transform.position = new Vector3(0, -3, 0);	// down the opened floor
+		Run(2);
+		Assert.Equal(HeroesDropManagerScr.Staters.Talking2, drop.CurrState);
+		Assert.True(talk.enabled);
+		BossRig.End(talk);
+		Assert.True(EngineLoop.RunUntil(() => drop.CurrState == HeroesDropManagerScr.Staters.Waiting, 40));
+		Run(2);
+		Assert.Contains(GUI.DrawList, d => d.Texture == drop.Filter && d.Rect.width == Screen.width);
+		Assert.Equal(new Vector3(-6, 1, 0), p.transform.position);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => !drop.gameObject.activeSelf, 100));
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("HeroesDropped"));
+		Assert.Equal(Explore_Movement.Player_States.Exploring, p.Over_State);
+	}
+
+	[Fact]
+	public void AfterTheDropTheLeverStaysPulledAndNothingHappens () {
+		Rig.Player();
+		PlayerPrefs.SetInt("HeroesDropped", 1);
+		HeroesDropManagerScr drop = Drop();
+		drop.gameObject.SetActive(true);
+		Run(3);
+		Assert.False(drop.gameObject.activeSelf);
+		Assert.Equal("Lever Yellow", drop.Lever.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.False(drop.DialogObjt.GetComponent<DialogScript>().enabled);
+	}
 }
 
 // Wiring shared by the boss scene tests (J25-J30): [SerializeField] private fields a scene sets, and the dialogs:

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -156,5 +157,65 @@ public class J26_GrayKidFightTests : SceneTest {
 		float x = t.transform.position.x;
 		Run(5);
 		Assert.True(t.transform.position.x < x);
+	}
+
+	[Fact]
+	public void TheNightNoteIsReadWithTheInteractKeyThenOpensTheDoorAndGoes () {
+		Explore_Movement p = Rig.Player(-10);
+		GameObject n = Obj("Night Note", "Untagged", 0, 1);
+		Box(n, 2, true);
+		Add<tk2dSprite>(n);
+		NightNoteScr note = Rig.Fill(Add<NightNoteScr>(n, c => c.DoorColl = Box(new GameObject("Door"))));
+		note.DoorColl.enabled = false;
+		DialogScript talk = BossRig.Talker(n);
+		talk.Dialogs = new List<DialogBuilder> { new DialogBuilder { Name = "Note", Line1 = "Come to the stage.", Line2 = "", Line3 = "" } };
+		Run(3);
+		Press(KeyCode.Return);	// not at the note
+		Assert.False(talk.enabled);
+		p.transform.position = new Vector3(0, 1, 0);
+		Run(3);
+		Assert.True(note.Icon.activeSelf);
+		Press(KeyCode.Return);
+		Assert.True(talk.enabled);
+		Assert.False(n.GetComponent<tk2dSprite>().enabled);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, p.Over_State);
+		Assert.False(note.DoorColl.enabled);
+		BossRig.End(talk);
+		Run(2);
+		Assert.True(note.DoorColl.enabled);
+		Assert.False(n.activeSelf);
+	}
+
+	[Fact]
+	public void TrullasGarbageIsThrownFromItsPoolBouncesOnTheFloorAndGoesBack () {
+		Rig.Player(-20);
+		Rig.Floor(0, 0);
+		GameObject g = Obj("Garbage");
+		Box(g, 0.4f);
+		Add<Rigidbody>(g);
+		TrullasGarbageFabScr fab = Rig.Fill(Add<TrullasGarbageFabScr>(g, c => c.Direction = TrullasGarbageFabScr.Dirs.Left));
+		float[] fv = { 0, 3, 3, 4, 4, 0.5f, 0.5f, 100, 1, 0, 2, 2, 0.5f };	// [1,2] life, [3,4] throw, [5,6] size, [7,8] slowing, [10,11] bounces, [12] bounce
+		for (int i = 0; i < fv.Length; i++)
+			fab.Values[i].ParamValue = fv[i];
+		EngineLoop.MakeAsset(g);
+		GameObject t = Obj("Trullas Garbage", "Untagged", 0, 1);
+		TrullasGarbageObjtScr thrower = Rig.Fill(Add<TrullasGarbageObjtScr>(t, c => c.ThrashFabs = new Component[] { g.transform }));
+		thrower.Values[0].ParamValue = 0.1f;
+		thrower.Values[3].ParamValue = thrower.Values[4].ParamValue = 10;	// then none for 10 s
+		t.SetActive(true);
+		Run(8);
+		GameObject piece = GameObject.FindObjectsOfType<TrullasGarbageFabScr>().Single(f => f.gameObject.activeInHierarchy).gameObject;
+		Assert.Equal(0.5f, piece.transform.localScale.x, 3);
+		Assert.True(piece.rigidbody.velocity.x <= 0);
+		TrullasGarbageFabScr fall = piece.GetComponent<TrullasGarbageFabScr>();
+		Assert.Equal(2, fall.Values[9].ParamValue);
+		float vx = 0;
+		Assert.True(EngineLoop.RunUntil(() => { if (fall.Values[9].ParamValue == 2) vx = piece.rigidbody.velocity.x; return fall.Values[9].ParamValue < 2; }, 120));	// hits the floor
+		NoErrors();
+		Assert.InRange(piece.rigidbody.velocity.x, vx / 2 - 0.01f, -0.01f);	// gentler, still away from Trulla
+		Assert.Equal(0.1f, piece.transform.position.y, 2);
+		Assert.True(EngineLoop.RunUntil(() => !piece.activeSelf, 150));
+		NoErrors();
+		Assert.DoesNotContain(GameObject.FindObjectsOfType<TrullasGarbageFabScr>(), f => f.gameObject.activeInHierarchy);
 	}
 }

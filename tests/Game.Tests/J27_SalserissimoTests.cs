@@ -110,4 +110,91 @@ public class J27_SalserissimoTests : SceneTest {
 		Run(150);
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Silver Key").Length);
 	}
+
+	// a thing hanging on a rope under the anchor at (0, 5), its trigger small: a pooled potion, or the bomb in the scene
+	static SalserissimoDropObjtScr Hanger (string name, SalserissimoDropObjtScr.Objects type, GameObject anchor, float x) {
+		GameObject h = Obj(name, "Untagged", x, 3);
+		Add<SphereCollider>(h, c => { c.radius = 0.1f; c.isTrigger = true; });
+		Add<Rigidbody>(h).useGravity = false;
+		SalserissimoDropObjtScr fab = Add<SalserissimoDropObjtScr>(h);
+		BossRig.Set(fab, "RottAnchor", anchor);
+		BossRig.Set(fab, "Timer", 0.4f);
+		BossRig.Set(fab, "RottSpeed", 45f);
+		BossRig.Set(fab, "ObjectType", type);
+		if (type == SalserissimoDropObjtScr.Objects.Bomb) {
+			h.SetActive(true);
+			return fab;
+		}
+		EngineLoop.MakeAsset(h);
+		ObjectPool.CreatePool(fab);
+		return ObjectPool.Spawn(fab, h.transform.position);
+	}
+
+	[Fact]
+	public void HangingThingsSwingBothWaysAPotionRidesTheLavaPlatItFallsOnAndTheBombGoesBackToThePool () {
+		GameObject anchor = new GameObject("Rope Anchor") { transform = { position = new Vector3(0, 5, 0) } };
+		SalserissimoDropObjtScr potion = Hanger("Potion", SalserissimoDropObjtScr.Objects.Potion, anchor, 0);
+		SalserissimoDropObjtScr bomb = Hanger("Bomb", SalserissimoDropObjtScr.Objects.Bomb, anchor, -4);
+		Assert.Equal(45, bomb.transform.eulerAngles.z, 2);
+		Run(10);
+		float left = potion.transform.position.x;
+		Assert.True(left < -0.1f);
+		Assert.Equal(2, Vector3.Distance(potion.transform.position, anchor.transform.position), 2);
+		Run(20);
+		Assert.True(potion.transform.position.x > left + 0.1f);	// swings back
+		GameObject plat = Obj("Lava Plat", "Floor", 0, 1.5f);
+		Box(plat);
+		Rig.Fill(Add<LavaPlatBeahaviour>(plat, c => c.CurrState = LavaPlatBeahaviour.LavaPlatStates.Grounded));
+		plat.SetActive(true);
+		potion.transform.position = new Vector3(0, 3, 0);
+		foreach (SalserissimoDropObjtScr d in new[] { potion, bomb }) {	// the rope cut
+			d.CurrState = SalserissimoDropObjtScr.DropperStates.Falling;
+			d.rigidbody.useGravity = true;
+		}
+		Assert.True(EngineLoop.RunUntil(() => potion.CurrState == SalserissimoDropObjtScr.DropperStates.Fell, 60));
+		NoErrors();
+		Assert.Equal(RigidbodyConstraints.FreezeAll, potion.rigidbody.constraints);
+		Assert.Equal(Vector3.zero, potion.rigidbody.velocity);
+		plat.transform.position = new Vector3(0, 2.5f, 0);
+		Run(2);
+		Assert.Equal(2.672f, potion.transform.position.y, 3);
+		Assert.True(potion.gameObject.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => bomb == null, 40));	// fell below y 1: no pool to go back to
+		NoErrors();
+	}
+
+	[Fact]
+	public void PassingRopesDropTheClimberAndRopesAndSwitchesGoBackToTheirPoolsAtTheirEnds () {
+		Explore_Movement p = Rig.Player();
+		GameObject r = Obj("Salsa Rope", "Untagged", 0, 3);
+		Box(r, 1, true);
+		Rig.Fill(Add<VineToClimbScript>(r));
+		SalsaRopesKillerScr rope = ObjectPool.Spawn(EngineLoop.MakeAsset(r).AddComponent<SalsaRopesKillerScr>(), new Vector3(0, 3, 0));
+		rope.DropPos = 5;
+		rope.KillPos = 10;
+		SalsaSwitchesKillerScr[] sws = new SalsaSwitchesKillerScr[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject s = Obj("Salsa Switch " + i);
+			Add<SalsaSwitchesKillerScr>(s, c => c.Cauldroner = i == 1);
+			sws[i] = ObjectPool.Spawn(EngineLoop.MakeAsset(s).GetComponent<SalsaSwitchesKillerScr>(), new Vector3(30, 0, 0));
+		}
+		Run(3);
+		VineToClimbScript vine = rope.GetComponent<VineToClimbScript>();
+		Assert.True(vine.enabled && rope.collider.enabled);
+		rope.transform.position = new Vector3(6, 3, 0);	// carried along by the belt
+		Run(1);
+		Assert.False(vine.enabled || rope.collider.enabled);
+		Assert.Equal(Explore_Movement.Exploring_States.Airborne, p.Exp_State);
+		Assert.True(rope.gameObject.activeSelf);
+		rope.transform.position = new Vector3(11, 3, 0);
+		sws[1].transform.position = sws[0].transform.position = new Vector3(40, 0, 0);
+		Run(1);
+		Assert.False(rope.gameObject.activeSelf);
+		Assert.True(sws[0].gameObject.activeSelf);
+		Assert.False(sws[1].gameObject.activeSelf);	// past the cauldron's end (33.56)
+		sws[0].transform.position = new Vector3(74, 0, 0);
+		Run(1);
+		NoErrors();
+		Assert.False(sws[0].gameObject.activeSelf);
+	}
 }

@@ -333,4 +333,50 @@ public class J31_SwitchPuzzlesTests : SceneTest {
 			Assert.True(EngineLoop.RunUntil(() => m.Over_State == Ps.Exploring, 100));
 		}
 	}
+
+	[Fact]
+	public void TheLabBeltsTakeTurnsOneSetAtATime () {
+		GameObject[][] sets = new GameObject[3][];
+		for (int i = 0; i < 3; i++)
+			sets[i] = new[] { "Top", "Bottom", "String" }.Select(n => new GameObject(n + " Belt " + i)).ToArray();
+		GameObject man = Obj("Belts Manager");
+		Add<BeltsManagerScr>(man, b => {
+			b.ChangeEveryScs = 0.5f;
+			b.TopBelts = sets.Select(s => s[0]).ToArray(); b.BottomBelts = sets.Select(s => s[1]).ToArray(); b.StringBelts = sets.Select(s => s[2]).ToArray();
+		});
+		man.SetActive(true);
+		foreach (int on in new[] { 1, 2, 0 }) {
+			Assert.True(EngineLoop.RunUntil(() => sets[on][0].activeSelf && !sets[(on + 2) % 3][0].activeSelf, 30));
+			NoErrors();
+			for (int i = 0; i < 3; i++)
+				Assert.All(sets[i], b => Assert.Equal(i == on, b.activeSelf));
+		}
+	}
+
+	[Fact]
+	public void TheMementoTalkOnEnableStopsThePlayerAndSaysTheLinesForTheMementosStillMissing () {
+		Explore_Movement m = Rig.Player(x: 2);
+		Run(5);
+		Assert.True(m.GroundBelow);
+		GameObject talk = Rig.Hold(new GameObject("Memento Dialog"), false, typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript));
+		talk.GetComponent<DialogScript>().enabled = false;
+		talk.SetActive(true);
+		PlayerPrefs.SetInt("HelmetPlaced", 1);
+		PlayerPrefs.SetInt("RingPlaced", 1);
+		GameObject fab = Obj("Memento Dialogs");
+		DialogPrefChooserScript[] lines = Enumerable.Range(1, 4).Select(i => new DialogPrefChooserScript { Dialogs = { new DialogBuilder { Name = "Portrait", Line1 = i + " missing", Line2 = "", Line3 = "" } } }).ToArray();
+		MementoDialogsFabScr f = Add<MementoDialogsFabScr>(fab, s => {
+			s.Mode = MementoDialogsFabScr.ACtivatingModes.OnEnable;
+			s.DialogObjt = talk;
+			s.HelmetPref = "HelmetPlaced"; s.RingPref = "RingPlaced"; s.HiltPref = "HiltPlaced"; s.AmuletPref = "AmuletPlaced";
+			s.FirstDialog = lines[0]; s.SecondDialog = lines[1]; s.ThirdDialog = lines[2]; s.FourthDialog = lines[3];
+		});
+		fab.SetActive(true);
+		NoErrors();
+		Assert.Equal(Ps.Interacting, m.Over_State);
+		Assert.Equal(MementoDialogsFabScr.Staters.Active, f.CurrState);
+		Assert.Equal(m.transform.position, talk.transform.position);
+		Assert.True(talk.GetComponent<DialogScript>().enabled);
+		Assert.Equal("2 missing", talk.GetComponent<DialogScript>().Dialogs[0].Line1);
+	}
 }

@@ -162,4 +162,21 @@ public class J33_RacesTests : SceneTest {
 		Assert.Equal(!closed, booth.collider.enabled);
 		Assert.Equal(closed ? "secretary brb" : "secretary", booth.GetComponent<tk2dSprite>().CurrentSprite.name);
 	}
+
+	[Fact]
+	public void TheCountdownStopperHaltsTheCameraCountdownOfTheScene () {
+		GameObject cam = Obj("Countdown Camera");
+		CameraCountDownScr counter = Add<CameraCountDownScr>(cam, c => c.CountdownTime = 30);
+		cam.SetActive(true);
+		Run(10);
+		float left = PlayerPrefs.GetFloat("CameraCountdownVal");
+		Assert.InRange(left, 29.7f, 29.9f);
+		GameObject stopper = Obj("Countdown Stopper");
+		Add<CountdownStopperScr>(stopper, s => s.Counter = counter);
+		stopper.SetActive(true);
+		Run(20);
+		Assert.False(counter.enabled);
+		Assert.Equal(left, PlayerPrefs.GetFloat("CameraCountdownVal"), 3);	// one frame at most before the stopper's Start
+		Assert.Equal(0, PlayerPrefs.GetInt("CameraCountdownDone"));
+	}
 }

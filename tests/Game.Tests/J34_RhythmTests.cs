@@ -146,4 +146,33 @@ public class J34_RhythmTests : SceneTest {
 		NoErrors();
 		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
 	}
+
+	[Fact]
+	public void TheRinkSceneryDriftsAgainstTheSkaterAndTheSkyFollowsHisHeight () {
+		Explore_Movement m = Rig.Player(y: 3);
+		GameObject cam = GameObject.FindWithTag("MainCamera");
+		GameObject sky = Obj("Skating Sky");
+		sky.transform.parent = cam.transform;
+		Add<SkatingSkyFollowScr>(sky, s => { s.MinOffset = -2; s.MaxOffset = 2; s.MinCharPosY = 0; s.MaxCharPosY = 4; });
+		sky.SetActive(true);
+		ButtonsSequenceManager seq = Add<ButtonsSequenceManager>(Obj("Ice Manager"), s => s.Going = ButtonsSequenceManager.Directions.Idle);
+		GameObject rink = Obj("Rink Trees", x: 5);
+		Add<RhytmObjectsMover>(rink, r => { r.Guider = seq; r.OffsetX = 1; r.MoveSpeed = 2; r.BaseObjt = Thing<Transform>("Rink Base", x: 5).gameObject; });
+		rink.SetActive(true);
+		Run(3);
+		Assert.Equal(new Vector3(0, Mathf.Lerp(-2, 2, m.transform.position.y / 4), 14), sky.transform.localPosition);
+		Assert.Equal(5, rink.transform.position.x, 3);
+		seq.Going = ButtonsSequenceManager.Directions.GoingRight;
+		Run(10);
+		Assert.Equal(5 - 10 * 2 * Time.deltaTime, rink.transform.position.x, 3);
+		Run(30);
+		Assert.InRange(rink.transform.position.x, 4 - 2 * Time.deltaTime, 4);	// no farther than OffsetX
+		seq.Going = ButtonsSequenceManager.Directions.GoingLeft;
+		Run(60);
+		Assert.InRange(rink.transform.position.x, 6, 6 + 2 * Time.deltaTime);
+		seq.Going = ButtonsSequenceManager.Directions.Idle;
+		Run(60);
+		NoErrors();
+		Assert.InRange(rink.transform.position.x, 4.98f - 2 * Time.deltaTime, 5.02f + 2 * Time.deltaTime);	// back at its base
+	}
 }

@@ -195,4 +195,33 @@ public class J36_FluidLevelsTests : SceneTest {
 		Assert.Equal("Forest Scene 4", PlayerPrefs.GetString("PastScene"));
 		Assert.Equal(17, PlayerPrefs.GetInt("TempCurrHealth"));
 	}
+
+	[Fact]
+	public void ASingleLavaSwitchSendsTheLavaToItsLevelAndRearmsTheSwitchesItActivates () {
+		Explore_Movement m = Rig.Player();
+		LocalLavaManager lm = LocalLava(0.2f, 8);
+		GameObject b = StompSwitch<LocalLavaSingleSwitchScr>("Lava Switch B", -8, "Local lava switch 2", lm, s => { s.LevelToMake = 1; s.Activates = new LocalLavaSingleSwitchScr[0]; });
+		GameObject a = StompSwitch<LocalLavaSingleSwitchScr>("Lava Switch A", 8, "Local lava switch 1", lm, s => { s.LevelToMake = 2; s.Activates = new[] { b.GetComponent<LocalLavaSingleSwitchScr>() }; });
+		Run(3);
+		LandOn(m, -8);	// B is spent
+		Run(40);
+		Assert.False(lm.Counting);
+		Assert.Equal(0, lm.CurrSalsaLevel);
+		LandOn(m, 8);
+		Assert.True(EngineLoop.RunUntil(() => lm.CurrSalsaState == LocalLavaManager.SalsaStates.Ascending, 100));
+		Assert.Equal(2, lm.CurrSalsaLevel);
+		Assert.Equal(States.Exploring, m.Over_State);
+		Assert.Equal("Local lava switch 2", a.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.Equal("Local lava switch 1", b.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.Equal(new[] { true, false }, b.GetComponents<BoxCollider>().Select(c => c.enabled));
+		Assert.True(EngineLoop.RunUntil(() => lm.CurrSalsaState == LocalLavaManager.SalsaStates.Idle, 100));
+		Assert.InRange(lm.LavaObject.transform.position.y, 1, 1.2f);
+		LandOn(m, -8);
+		Assert.True(EngineLoop.RunUntil(() => lm.CurrSalsaState == LocalLavaManager.SalsaStates.Descending, 100));
+		Assert.True(EngineLoop.RunUntil(() => lm.CurrSalsaState == LocalLavaManager.SalsaStates.Idle, 100));
+		NoErrors();
+		Assert.Equal(1, lm.CurrSalsaLevel);
+		Assert.InRange(lm.LavaObject.transform.position.y, -1.2f, -1);
+		Assert.Equal("Local lava switch 2", b.GetComponent<tk2dSprite>().CurrentSprite.name);
+	}
 }

@@ -142,4 +142,54 @@ public class J37_MovingPlatformsTests : SceneTest {
 		Assert.Equal(Color.blue, ghost.FrontLight.color);
 		Assert.Equal(1, ghost.FrontLight.intensity);
 	}
+
+	// a volcano platform at y 3 floating 1 above its lowest point, its platform and dropped colliders
+	static VolcanoPlatScr VolcanoPlat (float x, VolcanoPlatScr.States state) {
+		GameObject g = Obj("Volcano Platform", "Floor", x, 3);
+		BoxCollider plat = Box(g), dropped = Box(g);
+		plat.size = new Vector3(4, 0.2f, 1);
+		Add<Rigidbody>(g).useGravity = false;
+		VolcanoPlatScr v = Add<VolcanoPlatScr>(g, s => { s.PlatfColl = plat; s.DroppedColl = dropped; s.CurrState = state; });
+		foreach (string f in new[] { "HeighOffset", "IdleForce", "PlayerOnForce" })
+			typeof(VolcanoPlatScr).GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(v, f == "PlayerOnForce" ? 2f : 1f);
+		g.SetActive(true);
+		return v;
+	}
+
+	// The player's weight sinking it needs Unity's response between two moving bodies, which the stand-in lacks:
+	// the test pushes it down itself and sees it float back.
+	[Fact]
+	public void TheVolcanoPlatformIsSolidOnlyFromAboveAndFloatsBackUpWhenPushedDown () {
+		Explore_Movement m = Rig.Player();
+		VolcanoPlatScr v = VolcanoPlat(0, VolcanoPlatScr.States.Floating);
+		Run(3);
+		Assert.Equal(0.065f, v.PlatformOffset);
+		Assert.False(v.PlatfColl.enabled);	// the player on the ground below
+		Assert.False(v.DroppedColl.enabled);
+		m.transform.position = new Vector3(0, 5, 0);
+		Assert.True(EngineLoop.RunUntil(() => m.Exp_State == Explore_Movement.Exploring_States.Airborne && v.PlatfColl.enabled, 20));
+		Assert.True(EngineLoop.RunUntil(() => v.PlayerOnThis, 100));
+		m.transform.position = new Vector3(-8, 1, 0);
+		Run(5);
+		Assert.False(v.PlayerOnThis);
+		Assert.False(v.PlatfColl.enabled);
+		Assert.Equal(3, v.transform.position.y);
+		v.transform.position += Vector3.down * 0.7f;
+		Run(2);
+		Assert.Equal(Mathf.Lerp(2, 0, 0.3f), v.rigidbody.velocity.y, 2);	// the force set in the last Update
+		Run(100);
+		NoErrors();
+		Assert.InRange(v.transform.position.y, 2.95f, 3);	// slower the closer it gets
+	}
+
+	[Fact]
+	public void ADroppedVolcanoPlatformFallsWithItsCollidersOff () {
+		Rig.Player(x: -8);
+		VolcanoPlatScr v = VolcanoPlat(0, VolcanoPlatScr.States.Dropped);
+		Run(20);
+		NoErrors();
+		Assert.False(v.PlatfColl.enabled || v.DroppedColl.enabled);
+		Assert.True(v.rigidbody.useGravity);
+		Assert.True(v.transform.position.y < 3);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Stops = VolcanoInsideElevManager.Stoppers;
@@ -179,5 +180,122 @@ public class J38_ElevatorsTests : SceneTest {
 		Assert.InRange(elev.transform.position.y, 6, 6.1f);
 		Assert.False(mover.Active);
 		Assert.Equal(Vector3.zero, elev.rigidbody.velocity);
+	}
+
+	[Fact]
+	public void TheVolcanoTopElevatorBringsTheReturningPlayerUpWithItsChainsAndTakesHimDownOnTheInteractKey () {
+		PlayerPrefs.SetString("PastScene", "Volcano Inside");
+		Explore_Movement m = SaveablePlayer();
+		GameObject elev = Obj("Top Elevator");
+		elev.SetActive(true);
+		GameObject man = Zone("Volcano Top Elevator");
+		VolcanoTopElevManager v = Add<VolcanoTopElevManager>(man, c => {
+			Rig.Fill(c);
+			c.ElevatorObj = elev;
+			c.SceneToLoad = "Volcano Inside";
+			c.Values[0].ParamValue = 3; c.Values[1].ParamValue = -2; c.Values[2].ParamValue = 5;
+		});
+		man.SetActive(true);
+		VolcanoElevChainScrTop[] chains = new VolcanoElevChainScrTop.Directions[] { VolcanoElevChainScrTop.Directions.GoDown, VolcanoElevChainScrTop.Directions.GoUp }
+			.Select(d => Add<VolcanoElevChainScrTop>(Obj("Chain " + d), c => { c.Manager = v; c.Direction = d; })).ToArray();
+		foreach (VolcanoElevChainScrTop c in chains)
+			c.gameObject.SetActive(true);
+		Run(2);
+		Assert.Equal(VolcanoTopElevManager.Staters.Ascending, v.CurrState);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => v.CurrState == VolcanoTopElevManager.Staters.Idling, 100));
+		NoErrors();
+		Assert.Equal(3, elev.transform.position.y);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		Assert.InRange(chains[0].transform.position.y, 4.8f, 5.2f);	// up as far as the elevator went
+		Assert.InRange(chains[1].transform.position.y, -5.2f, -4.8f);
+		Run(60);
+		Assert.InRange(chains[0].transform.position.y, 4.8f, 5.2f);	// still while it idles
+		Press(KeyCode.Return);
+		Assert.Equal(VolcanoTopElevManager.Staters.Descending, v.CurrState);
+		float[] y = new float[2];
+		Assert.True(EngineLoop.RunUntil(() => {
+			if (chains[0])
+				y = chains.Select(c => c.transform.position.y).ToArray();
+			return Application.LoadedLevels.Count > 0;
+		}, 100));
+		NoErrors();
+		Assert.Equal(new[] { "Volcano Inside" }, Application.LoadedLevels);
+		Assert.All(y, c => Assert.InRange(c, -0.2f, 0.2f));	// back down with it
+	}
+
+	[Fact]
+	public void TheVolcanoDoorsElevatorShrinksItsDoorsPutsThePlayerBetweenThemAndFadesToItsScene () {
+		Explore_Movement m = SaveablePlayer();
+		GameObject e = Zone("Volcano Doors Elevator");
+		Rig.Hold(e, false, typeof(AudioSource), typeof(MenuBlackScreenScript), typeof(CastleElevatorManagerScript));
+		e.GetComponent<CastleElevatorManagerScript>().enabled = false;	// lends its sounds
+		VolcanoElevatorManagerScr lift = Add<VolcanoElevatorManagerScr>(e, c => {
+			Rig.Fill(c);
+			c.SceneToLoad = "Volcano Top";
+			c.LeftDoor.transform.position = new Vector3(-0.5f, 1, 1);
+			c.RightDoor.transform.position = new Vector3(0.7f, 1, 1);
+			c.ReSizeSpeed = 0.1f; c.DoorsMinScale = 0.2f; c.ShinkerOffset = 0.5f; c.FadeFraction = 10;
+		});
+		e.SetActive(true);
+		Run(6);
+		Assert.Equal(VolcanoElevatorManagerScr.ElevatorStates.Idling, lift.CurrElevatorState);
+		Press(KeyCode.Return);
+		Assert.Equal(VolcanoElevatorManagerScr.ElevatorStates.Changing, lift.CurrElevatorState);
+		Assert.Equal(Explore_Movement.Player_States.Other, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => lift.LeftDoor.transform.localScale.x <= 0.2f, 20));
+		Assert.Equal(-1, lift.LeftDoor.transform.position.x, 2);
+		Assert.True(EngineLoop.RunUntil(() => lift.CurrChangingState == VolcanoElevatorManagerScr.ChangingStates.Normalizing, 100));
+		Assert.Equal(0.1f, m.transform.position.x, 3);
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Count > 0, 100));
+		NoErrors();
+		Assert.Equal(-0.5f, lift.LeftDoor.transform.position.x, 2);
+		Assert.Equal(new[] { "Volcano Top" }, Application.LoadedLevels);
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void TheBossPlatformComesDownThenRisesOnTheInteractKeyOrFirstLetsTheBossTalk (int firstTalk) {
+		PlayerPrefs.SetInt("BossPlatTalk", firstTalk);
+		Explore_Movement m = Rig.Player(x: -6);
+		GameObject plat = Obj("Boss Platform", y: 8);
+		Add<Rigidbody>(plat).useGravity = false;
+		plat.SetActive(true);
+		GameObject dust = Obj("Dust");
+		tk2dSpriteAnimator duster = Add<tk2dSpriteAnimator>(dust);
+		dust.SetActive(true);
+		GameObject man = Zone("Boss Platform Manager");
+		Rig.Hold(man, false, typeof(AudioSource), typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript));
+		man.GetComponent<DialogScript>().enabled = false;
+		BossPlatformManagerScript b = Add<BossPlatformManagerScript>(man, c => {
+			Rig.Fill(c);
+			c.Platform = plat; c.PlatformBody = plat.rigidbody; c.Dusters = new[] { duster };
+			c.LowPos = new Vector3(0, 2, 0); c.DownSpeed = 5; c.UpSpeed = 3;
+			c.FirstTalkPref = "BossPlatTalk"; c.ToState = BossPlatformManagerScript.BossPlatformStates.Ascending;
+		});
+		man.SetActive(true);
+		Run(3);
+		Assert.Equal(-5, plat.rigidbody.velocity.y);
+		m.transform.position = new Vector3(0, 1, 0);	// rides it down into its zone
+		Assert.Equal(firstTalk == 1 ? Explore_Movement.Player_States.Paused : Explore_Movement.Player_States.Exploring, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => b.CurrBossPlatformState == BossPlatformManagerScript.BossPlatformStates.StandingBy, 100));
+		NoErrors();
+		Assert.InRange(plat.transform.position.y, 1.8f, 2);
+		Assert.Equal(Vector3.zero, plat.rigidbody.velocity);
+		Assert.Equal(firstTalk == 1, man.GetComponent<DialogScript>().enabled);
+		Assert.Equal(0, PlayerPrefs.GetInt("BossPlatTalk"));
+		if (firstTalk == 1) {
+			Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+			return;
+		}
+		Run(3);
+		Assert.True(b.ActionSprite.activeSelf);
+		Press(KeyCode.Return);
+		Run(2);
+		NoErrors();
+		Assert.Equal(BossPlatformManagerScript.BossPlatformStates.Ascending, b.CurrBossPlatformState);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Assert.Equal(3, plat.rigidbody.velocity.y);
 	}
 }

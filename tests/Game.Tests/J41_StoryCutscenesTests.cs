@@ -777,4 +777,243 @@ public class J41_StoryCutscenesTests : SceneTest {
 		Assert.Equal(MainLabSecondSceneManager.Staters.AwaitingPlayer, lab.CurrState);
 		Assert.False(talk.enabled);
 	}
+	// The factory's first door: the player lands by the gray kid and talks, Tim shows up and walks to his console, works, talks,
+	// the door opens, Tim walks off and fades, the kid talks, walks off and fades, and the door closes during the last talk.
+	static FactoryFirstDoorCutsceneManager FirstDoor (out DialogScript talk) {
+		GameObject talker = Obj("Door Dialog");
+		talk = J40_IntroCutscenesTests.Talker(talker, "-");
+		talker.SetActive(true);
+		GameObject door = Obj("First Door", x: 9);
+		Box(door, 2, trigger: true);
+		Add<tk2dSpriteAnimator>(door);
+		Add<LabDoorsScr>(door, d => { Rig.Fill(d); d.DoorPref = "FirstDoorOpen"; });
+		door.SetActive(true);
+		GameObject man = Obj("First Door Scene", y: 1);
+		Box(man, 2, trigger: true);
+		FactoryFirstDoorCutsceneManager first = Add<FactoryFirstDoorCutsceneManager>(man, f => {
+			Rig.Fill(f);
+			f.CutscenePref = new PrefsBuilderScript("FirstDoorScene", 1);
+			f.CameraMan = Camera.main.GetComponent<Character_Follow>();
+			f.DialogObjt = talker;
+			f.DoorObjt = door;
+			f.Timothy = Npc("Timothy", 1, false, typeof(TheTimsAnimsScr));
+			f.GrayKid = Npc("Gray Kid", 3, true);
+			for (int i = 0; i < 6; i++)
+				f.Anims[i].Text = new[] { "Gray Idle", "-", "Tim Walk", "Door Open", "Gray Walk", "Door Close" }[i];
+			f.Dialogs = new List<DialogPrefChooserScript>(System.Array.ConvertAll(new[] { "Here we are.", "Let me work.", "Go on.", "Bye." },
+				l => new DialogPrefChooserScript { Dialogs = J40_IntroCutscenesTests.Pages(l) }));
+			float[] v = { 0, 0, 0, 6, 1, 0, 0, 0, 4, 5, 0.2f, 8, 4, 6, 5 };	// 8 console x, 9 Tim speed, 10 work time, 11 leave x, 12 fade, 13 kid's x, 14 his speed
+			for (int i = 0; i < v.Length; i++)
+				f.Values[i].ParamValue = v[i];
+		});
+		man.SetActive(true);
+		return first;
+	}
+
+	[Fact]
+	public void TheFactoryFirstDoorSceneBringsTimToHisConsoleOpensTheDoorSendsBothOffAndClosesItWritingItsPrefs () {
+		Explore_Movement m = Rig.Player();
+		FactoryFirstDoorCutsceneManager first = FirstDoor(out DialogScript talk);
+		Character_Follow cam = Camera.main.GetComponent<Character_Follow>();
+		TalkTo(talk, "Here we are.");
+		Assert.Equal(6, cam.OtherDistance);
+		Assert.True(first.Timothy.activeSelf);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => first.CurrState == FactoryFirstDoorCutsceneManager.Staters.TimAtWork, 100));
+		Assert.True(first.Timothy.transform.position.x >= 4);
+		Assert.Same(first.Timothy, cam.OtherToFollow);
+		TalkTo(talk, "Let me work.");
+		Assert.True(EngineLoop.RunUntil(() => first.CurrState == FactoryFirstDoorCutsceneManager.Staters.TimFading, 100));
+		Assert.Equal("Tim Walk", first.Timothy.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.False(first.Timothy.GetComponent<TheTimsAnimsScr>().enabled);
+		Assert.True(first.Timothy.transform.position.x >= 8);
+		TalkTo(talk, "Go on.");
+		Assert.False(first.Timothy.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => first.CurrState == FactoryFirstDoorCutsceneManager.Staters.GreyFading, 100));
+		Assert.True(first.GrayKid.transform.position.x >= 6);
+		TalkTo(talk, "Bye.");
+		Assert.False(first.GrayKid.activeSelf);
+		Run(3);
+		Assert.False(first.enabled);
+		Assert.Equal(1, PlayerPrefs.GetInt("FirstDoorOpen"));
+		Assert.Equal(1, PlayerPrefs.GetInt("FirstDoorScene"));
+		Assert.True(first.DoorObjt.GetComponent<LabDoorsScr>().enabled);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		Assert.Equal(Character_Follow.CameraStates.FollowingPlayer, cam.CurrentStates);
+	}
+
+	[Fact]
+	public void ASeenFactoryFirstDoorSceneHidesItselfAndTheKid () {
+		PlayerPrefs.SetInt("FirstDoorScene", 1);
+		Explore_Movement m = Rig.Player();
+		FactoryFirstDoorCutsceneManager first = FirstDoor(out DialogScript talk);
+		Run(5);
+		Assert.False(first.gameObject.activeSelf || first.GrayKid.activeSelf || talk.enabled);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+	}
+
+	// Tim talks, walks off unseen and comes back further along for a second talk; then the scene's prefs are written.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TimsReturnAfterHisTalkComesBackAheadTalksAgainAndWritesItsPrefsUnlessSeen (bool seen) {
+		PlayerPrefs.SetInt("TimsBack", seen ? 1 : 0);
+		Explore_Movement m = Rig.Player();
+		GameObject tim = Npc("Tim", 0.5f, true);
+		tim.GetComponent<NpcConversationScript>().DialogsArray.ForEach(d => d.Dialogs = J40_IntroCutscenesTests.Pages("I must go."));
+		GameObject other = Obj("Second Dialog");
+		DialogScript talk2 = J40_IntroCutscenesTests.Talker(other, "-");
+		other.SetActive(true);
+		GameObject g = Obj("Tims Returning");
+		TimsReturningManagerScr back = Add<TimsReturningManagerScr>(g, t => {
+			Rig.Fill(t);
+			t.CutscenePref = new PrefsBuilderScript("TimsBack", 1);
+			t.Dialogger = tim.GetComponent<DialogScript>();
+			t.Dialogger2 = talk2;
+			t.TheTims = tim;
+			t.AfterTimDialog = new DialogPrefChooserScript { Dialogs = J40_IntroCutscenesTests.Pages("I'm back.") };
+			t.PrefOnDone = new List<PrefsBuilderScript> { new PrefsBuilderScript("TimsBack", 1), new PrefsBuilderScript("TimAway", 2) };
+			t.Values[0].ParamValue = 10;
+			t.Values[1].ParamValue = 3;
+		});
+		g.SetActive(true);
+		Run(3);
+		Assert.Equal(!seen, g.activeSelf);
+		if (seen)
+			return;
+		Press(KeyCode.Return);
+		Assert.True(tim.GetComponent<DialogScript>().enabled);
+		Assert.Equal(TimsReturningManagerScr.Staters.FirstTalking, back.CurrState);
+		J40_IntroCutscenesTests.Play(() => back.CurrState == TimsReturningManagerScr.Staters.TimGoing, tim.GetComponent<DialogScript>());
+		Assert.False(tim.activeSelf);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => back.CurrState == TimsReturningManagerScr.Staters.SecondTalking, 100));
+		Assert.True(tim.activeSelf && tim.transform.position.x >= 3 && m.right);
+		Assert.Equal("I'm back.", talk2.Dialogs[0].Line1);
+		J40_IntroCutscenesTests.Play(() => back.CurrState == TimsReturningManagerScr.Staters.Done, talk2);
+		Assert.Equal(1, PlayerPrefs.GetInt("TimsBack"));
+		Assert.Equal(2, PlayerPrefs.GetInt("TimAway"));
+	}
+
+	// The cheering: from black, a wait, the talk (the camera turning to the one cheering), a wait, to white, the prefs, the next scene.
+	[Fact]
+	public void TheCheeringFadesInTalksTurnsTheCameraFadesOutWritesItsPrefsAndLoadsTheNextScene () {
+		Rig.Player();
+		GameObject talker = Obj("Cheer Dialog");
+		DialogScript talk = J40_IntroCutscenesTests.Talker(talker, "Hooray!", "Again!");
+		talker.SetActive(true);
+		GameObject fan = Obj("Fan", x: 5);
+		fan.SetActive(true);
+		GameObject g = Obj("Cheering");
+		CheeringDialogManagerScr cheer = Add<CheeringDialogManagerScr>(g, c => {
+			Rig.Fill(c);
+			c.DialogObjt = talker;
+			c.CameraMan = Camera.main.GetComponent<Character_Follow>();
+			c.NextScene = new GameObject("Next Town");
+			c.Preffers = new List<PrefsBuilderScript> { new PrefsBuilderScript("Cheered", 1) };
+			c.DialogMovers = new List<DialogSwitcherAdditBuilder> { new DialogSwitcherAdditBuilder { DialogNumber = 1, SwitchToObjt = fan } };
+			c.Values[3].ParamValue = 0.1f;	// wait before the talk
+			c.Values[4].ParamValue = 5;		// fade speed
+			c.Values[5].ParamValue = 0.1f;	// wait after it
+		});
+		g.SetActive(true);
+		Run(2);
+		Assert.Contains(GUI.DrawList, d => d.Texture == cheer.Filter && d.Color.a > 0.5f);
+		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 60));
+		Assert.True(cheer.GuiColor.a <= 0);
+		Assert.NotEqual(Character_Follow.CameraStates.FollowingOther, cheer.CameraMan.CurrentStates);
+		J40_IntroCutscenesTests.Play(() => talk.CurrentDialog == 1, talk);
+		Run(1);
+		Assert.Equal(Character_Follow.CameraStates.FollowingOther, cheer.CameraMan.CurrentStates);
+		Assert.Same(fan, cheer.CameraMan.OtherToFollow);
+		J40_IntroCutscenesTests.Play(() => cheer.CurrState == CheeringDialogManagerScr.Staters.FadingIn, talk);
+		Assert.Equal(Color.white.r, cheer.GuiColor.r);
+		Assert.Empty(Application.LoadedLevels);
+		Assert.Equal(0, PlayerPrefs.GetInt("Cheered"));
+		Assert.True(EngineLoop.RunUntil(() => Application.LoadedLevels.Count > 0, 60));
+		NoErrors();
+		Assert.Equal(new[] { "Next Town" }, Application.LoadedLevels);
+		Assert.Equal(1, PlayerPrefs.GetInt("Cheered"));
+	}
+
+	[Fact]
+	public void TheFinalGlitchWallGrowsToItsSizeAndStops () {
+		GameObject g = Obj("Glitch Wall");
+		g.transform.localScale = new Vector3(0.1f, 0.1f, 1);
+		FinalGlitchWallScr wall = Add<FinalGlitchWallScr>(g, w => {
+			w.FinalSizer = new Vector3(4, 10, 1); w.WidthLerpSpeed = 5; w.HeighLerpSpeed = 5; w.DetectOffset = 0.05f; });
+		g.SetActive(true);
+		Run(5);
+		Assert.Equal(FinalGlitchWallScr.Staters.Growing, wall.CurrState);
+		Assert.InRange(g.transform.localScale.y, 1, 9);
+		Assert.True(EngineLoop.RunUntil(() => wall.CurrState == FinalGlitchWallScr.Staters.Done, 300));
+		Vector3 done = g.transform.localScale;
+		Run(5);
+		Assert.Equal(done, g.transform.localScale);
+		Assert.InRange(done.y, 9.95f, 10.05f);
+	}
+	// The glitched transition: a white hold, the world zooms out, slows and glitches (screenshots torn into coloured pieces and
+	// binary strings), beats twice, turns 3D behind the spinning player, then Puzzle Man talks, walks off and everyone talks.
+	[Fact]
+	public void TheGlitchedTransitionGlitchesTheSlowedWorldTurnsIt3DAroundTheSpinningPlayerThenPuzzleManTalksAndLeaves () {
+		Explore_Movement m = Rig.Player();
+		Rig.Fill(Add<PlayerExperienceTracker>(m.gameObject, e => e.RequiredEXP = 1000));
+		foreach (System.Type t in new[] { typeof(HudAlphaManager), typeof(GuiCharacterElements2), typeof(GuiCharacterElements3) })
+			Rig.Fill((MonoBehaviour)m.gameObject.AddComponent(t));
+		GameObject main = Camera.main.gameObject;
+		Rig.Fill(Add<GlitchCutsceneCameraScr>(main)).PlayerObjt = null;
+		GameObject talker = Obj("Glitch Dialog");
+		DialogScript talk = J40_IntroCutscenesTests.Talker(talker, "-");
+		talker.SetActive(true);
+		GameObject g = Obj("Glitched Transition");
+		TheGlitchedTransitionScr glitch = Add<TheGlitchedTransitionScr>(g, c => {
+			Rig.Fill(c);
+			c.PlayerS = m.gameObject;
+			c.MainCamera = main;
+			c.DialogObjt = talker;
+			c.PuzzleMan = Thing("Puzzle Man", 5, 1, typeof(tk2dSpriteAnimator));
+			c.MrStitches = Thing("Mr Stitches", -3, 1);
+			c.CameraCopier = Thing("Camera Copy", 0, 0, typeof(Camera)).camera;
+			c.CameraPooser = new Vector3(0, 2, -8);
+			c.Dialogs = new List<DialogPrefChooserScript> {
+				new DialogPrefChooserScript { Dialogs = J40_IntroCutscenesTests.Pages("What was that?") },
+				new DialogPrefChooserScript { Dialogs = J40_IntroCutscenesTests.Pages("Everyone, look!") } };
+			float[] v = { 0, 0, 0, 0.1f, 0.1f, 20, 0.1f, 0, 0.5f, 2, 4, 0, 0, 10, 10, 0.2f, 0, 1, 3, 5, 2, 4, 1, 2, 2, 1, 3,
+				0.05f, 0.1f, 0.1f, 0.2f, 2, 100, 50, 0.1f, 0, 720, 3600, 0.1f, 0.05f, 0.1f, 0, 0.2f, 100, 5, 0.1f, 0, 10, 3 };
+			for (int i = 0; i < v.Length; i++)
+				c.Values[i].ParamValue = v[i];
+		});
+		g.SetActive(true);
+		Run(1);
+		Assert.False(m.GetComponent<HudAlphaManager>().enabled);
+		Assert.Equal(0, m.GetComponent<GuiCharacterElements2>().ActColor.a);
+		Assert.Contains(GUI.DrawList, d => d.Texture == glitch.WhiteFilter && d.Color.a >= 1);
+		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.BigWorldHolding, 30));
+		Assert.Equal(20, main.GetComponent<Character_Follow>().OtherDistance);
+		Assert.True(EngineLoop.RunUntil(() => GUI.DrawList.Exists(d => d.Text != null && System.Text.RegularExpressions.Regex.IsMatch(d.Text, "^[01]{8}$")), 60));
+		Assert.Equal(0.5f, Time.timeScale);
+		Assert.Contains("Assets/Resources/GlitchShot.png", Application.Screenshots);
+		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.HeartBeatWorld, 200));
+		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.FinalHeartBeat, 300));
+		Run(1);
+		Assert.False(glitch.SecondCamera.activeSelf || glitch.ThirdCamera.activeSelf || main.GetComponent<Character_Follow>().enabled);
+		Assert.False(main.camera.orthographic);
+		Assert.Equal(glitch.CameraPooser, main.transform.position);
+		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.PlayerSpinHolding, 300));
+		Assert.NotEqual(Quaternion.identity, m.transform.rotation);
+		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.PuzzlemanTalking, 1000));
+		NoErrors();
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Quaternion.Angle(Quaternion.Euler(0, 90, 0), m.transform.rotation) < 1);
+		Assert.Equal(m.transform.position.x, glitch.PuzzleMan.transform.position.x, 3);
+		TalkTo(talk, "What was that?");
+		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.EveryOneTalking, 100));
+		Assert.True(Vector3.Distance(m.transform.position, glitch.PuzzleMan.transform.position) > 3);
+		Assert.True(m.Moving3D);
+		Assert.Equal(Explore_Movement.PlayerRotts.Left90, m.CurrRott);
+		TalkTo(talk, "Everyone, look!");
+		Run(1);
+		Assert.Equal(TheGlitchedTransitionScr.Staters.Done, glitch.CurrState);
+		Assert.Equal(GlitchCutsceneCameraScr.CameraStaters.FollowingPlayer, main.GetComponent<GlitchCutsceneCameraScr>().CameraFollow);
+	}
 }

@@ -117,4 +117,87 @@ public class J42_MrHandyTests : SceneTest {
 		J40_IntroCutscenesTests.Play(() => !man.activeSelf, talk);
 		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
 	}
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheStopperBlowsOutTheChasingHandyThenItsTalkGivesItemFiveAndBringsBackMrHandy (bool blownBefore) {
+		PlayerPrefs.SetInt("ChaseLight", blownBefore ? 1 : 0);
+		PlayerPrefs.SetInt("HandyChase", 1);
+		Explore_Movement m = Rig.Player();
+		GameObject.FindWithTag("Item Database").GetComponent<ItemDatabase>().ItemsCompendium[5].ItemID = 5;
+		Handy home = MrHandy(0, 0);
+		GameObject chase = Obj("Chase Handy", x: blownBefore ? 8 : 3, y: 2);
+		Box(chase, 0.5f);
+		Add<Rigidbody>(chase).isKinematic = true;
+		Handy chaser = Add<Handy>(chase, h => { h.CandleLifeTime = 100; h.FollowOffset = Vector3.one; });
+		chase.SetActive(true);
+		GameObject g = Obj("Handy Stopper", x: 3, y: 1.5f);
+		Box(g, 2, trigger: true);
+		DialogScript talk = J40_IntroCutscenesTests.Talker(g, "You blew me out!");
+		GameObject shown = Obj("Shown On Talk");
+		HandyStopperScript stop = Rig.Fill(Add<HandyStopperScript>(g, s => {
+			s.ChaseHandyObject = chase; s.ChaseLightOff = "ChaseLight"; s.ChasePref = "HandyChase"; s.MrHandyUsePref = "CanUseMrHandy"; }));
+		stop.Enables = new[] { shown };
+		g.SetActive(true);
+		Run(3);
+		Assert.Equal(HandyStopperScript.TriggerStates.WaitingPlayer, stop.CurrTriggerState);
+		Assert.Equal(Handy.MrHandyStates.Still, chaser.CurrHandyState);
+		Assert.Equal(0, chaser.CandleLifeTime);
+		Assert.Equal(1, PlayerPrefs.GetInt("ChaseLight"));
+		Assert.Equal(3, chase.transform.position.x, 3);
+		Press(KeyCode.Return);
+		Assert.False(talk.enabled);	// the player is not there yet
+		m.transform.position = new Vector3(2.5f, 1, 0);
+		Run(2);
+		Assert.True(stop.TalkIcon.activeSelf);
+		Press(KeyCode.Return);
+		Assert.True(talk.enabled && shown.activeSelf && m.right);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		J40_IntroCutscenesTests.Play(() => stop.CurrTriggerState == HandyStopperScript.TriggerStates.Off, talk);
+		Assert.True(m.GetComponent<PlayerInventory>().CheckIfInventoryContains(5));
+		Assert.Equal(0, PlayerPrefs.GetInt("HandyChase"));
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseMrHandy"));
+		Assert.False(chase.activeSelf);
+		Assert.True(home.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BlowerParticlesPutOutOnlyMrHandyAndTheRoomChangeEffectGlowsDimsAndGoesBackToThePool () {
+		Handy handy = MrHandy(300);
+		GameObject other = Obj("Not Handy");
+		Handy notHandy = Add<Handy>(other, h => h.CurrHandyState = Handy.MrHandyStates.Still);
+		GameObject b = Obj("Blower");
+		avidBlowirParticlesScript blow = Add<avidBlowirParticlesScript>(b);
+		b.SetActive(true);
+		Run(1);
+		notHandy.CandleLifeTime = 50;
+		EngineLoop.CallMessage(blow, "OnParticleCollision", other);
+		EngineLoop.CallMessage(blow, "OnParticleCollision", handy.gameObject);
+		Assert.Equal(50, notHandy.CandleLifeTime);
+		Assert.Equal(0, handy.CandleLifeTime);
+
+		GameObject fab = Obj("Room Change");
+		Add<Light>(fab);
+		ParticleSystem ps = Add<ParticleSystem>(fab, p => { p.loop = false; p.duration = 0.5f; p.startLifetime = 0.5f; });
+		Add<AttackLightKiller2>(fab, k => k.LightKillSpeed = 0.1f);
+		HandyRoomChangeFabScr room = Add<HandyRoomChangeFabScr>(fab, r => r.LughtIntent = 2);
+		EngineLoop.MakeAsset(fab);
+		GameObject h = Obj("Handy Chase Parts");
+		HandyChasePartsHolder parts = Add<HandyChasePartsHolder>(h, c => c.MoverFab = room);
+		h.SetActive(true);
+		Run(1);
+		parts.SpawnThemAtM(new Vector3(2, 3, 0));
+		HandyRoomChangeFabScr made = Object.FindObjectOfType<HandyRoomChangeFabScr>();
+		Assert.Equal(new Vector3(2, 3, 0), made.transform.position);
+		Assert.Equal(2, made.light.intensity, 3);
+		Assert.True(made.particleSystem.isPlaying);
+		Run(5);
+		Assert.Equal(1.5f, made.light.intensity, 3);
+		Assert.True(EngineLoop.RunUntil(() => !made.gameObject.activeSelf, 100));
+		NoErrors();
+		Assert.False(made.particleSystem.IsAlive());
+		parts.SpawnThemAtM(Vector3.zero);
+		Assert.True(made.gameObject.activeSelf);	// the same one, back from the pool, glowing again
+		Assert.Equal(2, made.light.intensity, 3);
+	}
 }

@@ -110,4 +110,59 @@ public class J43_PoolingTests : SceneTest {
 		balloon.SetActive(true);
 		Assert.Equal("Balloon More", balloon.GetComponent<tk2dSprite>().CurrentSprite.name);
 	}
+
+	[Fact]
+	public void AFlashDimsAndRecyclesOnlyIfItDiesSpentSparksHideAndAnExclamationJoinsItsOwner () {
+		Rig.Player();
+		GameObject[] flashes = new GameObject[2];
+		for (int i = 0; i < 2; i++) {
+			bool dies = i == 0;
+			flashes[i] = ObjectPool.Spawn(Fab("Flash " + i, go => go.GetComponent<AttackLightKiller2>().LightKillSpeed = 0.25f, typeof(Light), typeof(AttackLightKiller2))
+				.GetComponent<AttackLightKiller2>(), Vector3.zero).gameObject;
+			flashes[i].GetComponent<AttackLightKiller2>().Dies = dies;
+		}
+		GameObject sparks = Obj("Sparks");
+		Add<ParticleSystem>(sparks, p => { p.loop = false; p.duration = p.startLifetime = 0.2f; });
+		Add<ObjectDisablerOnParticlerDead>(sparks);
+		sparks.SetActive(true);
+		Run(2);
+		Assert.Equal(0.5f, flashes[0].light.intensity, 3);
+		Assert.True(sparks.activeSelf);
+		Run(20);
+		Assert.False(flashes[0].activeSelf);
+		Assert.True(flashes[1].activeSelf && flashes[1].light.intensity <= 0);
+		Assert.False(sparks.activeSelf);
+		GameObject enemy = Obj("Enemy", x: 3, y: 1);
+		enemy.SetActive(true);
+		NumberersSpawnerScr spawner = GameObject.FindWithTag("Item Database").GetComponent<NumberersSpawnerScr>();
+		spawner.ExclamationFab = Fab("Exclamation", go => { }, typeof(InstaParentSetterScr)).transform;
+		new PlayerTrackingFunctions().MakeExclamation(enemy, Vector3.up);
+		Transform mark = Live("Exclamation").Single().transform;
+		Assert.Same(enemy.transform, mark.parent);
+		Assert.Equal(new Vector3(3, 2, 0), mark.position);
+		spawner.Parenter = null;
+		mark.gameObject.SetActive(false);
+		mark.gameObject.SetActive(true);
+		Assert.Null(mark.parent);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AnHpNumberSitsAboveItsOwnerUntilWrittenThenRisesAndBlanksAfterItsDelay () {
+		GameObject owner = Obj("Enemy", x: 2, y: 1);
+		owner.SetActive(true);
+		GameObject number = Obj("Hp Number");
+		TextMesh text = Add<TextMesh>(number);
+		Add<HpNumberFloatScript>(number, h => { h.Recipient = owner; h.DispDisper = 0; });
+		number.SetActive(true);
+		Run(2);
+		Near(new Vector3(2, 1.2f, -0.1f), number.transform.position);
+		text.text = "12";
+		Run(5);
+		Assert.True(number.transform.position.y > 1.2f);
+		Assert.Equal("12", text.text);
+		Run(6);
+		Assert.Equal("", text.text);
+		Near(new Vector3(2, 1.2f, -0.1f), number.transform.position);
+	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -660,5 +662,99 @@ public class J44_SceneryEffectsTests : SceneTest {
 			most = Mathf.Max(most, heart.scale.x);
 		}
 		Assert.True(least < 0.85f && least > 0.7f && most > 1.15f && most < 1.3f, least + " " + most);
+	}
+
+	[Fact]
+	public void ABossFireFollowsItsSpritesOffsetsOnTheSideItFacesLightsOnFirstMatchAndDiesOutWithTheBoss () {
+		Rig.Player(x: -5);
+		GameObject boss = Obj("Dragon", x: 2, y: 1);
+		tk2dSprite sprite = Add<tk2dSprite>(boss);
+		sprite.SetSprite("Dragon Idle");
+		Add<tk2dSpriteAnimator>(boss);
+		BossHealthPointsScript life = Rig.Fill(Add<BossHealthPointsScript>(boss, b => { b.Boss = BossHealthPointsScript.TypesOfBosses.ZombieKnight; b.MaxHp = 10; }));
+		GameObject fire = Obj("Fire");
+		fire.transform.parent = boss.transform;
+		fire.transform.localPosition = Vector3.zero;
+		Add<ParticleSystem>(fire);
+		LightBackPositionerScript backer = Add<LightBackPositionerScript>(fire, l => { l.LightObject = new GameObject("Back Glow"); l.enabled = false; });
+		LightStarterScript[] lamps = new LightStarterScript[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject lamp = Obj("Lamp " + i);
+			Add<Light>(lamp).intensity = 2;
+			lamps[i] = Add<LightStarterScript>(lamp, l => l.RiseIntent = 0.5f);
+			lamp.SetActive(true);
+		}
+		ObjectLightOnSpritte tracker = Add<ObjectLightOnSpritte>(boss, o => {
+			o.Tracker = fire; o.FrontLight = lamps[0].gameObject; o.BackLight = lamps[1].gameObject; o.OffsetZ = 0.3f;
+			o.TrackingMode = ObjectLightOnSpritte.Modes.FrontOnNormal;
+			o.OffsetsX = new List<FloatsBuilder> { new FloatsBuilder { ParamName = "Dragon Breath", ParamValue = 1.5f } };
+			o.OffsetsY = new List<FloatsBuilder> { new FloatsBuilder { ParamValue = 0.5f } };
+		});
+		fire.SetActive(true);
+		boss.SetActive(true);
+		Run(3);
+		Assert.Equal(Vector3.zero, fire.transform.localPosition);
+		Assert.False(backer.enabled || lamps[0].Litting);
+		sprite.SetSprite("Dragon Breath");
+		Run(6);
+		Assert.Equal(new Vector3(3.5f, 1.5f, -0.3f), fire.transform.position);
+		Assert.True(backer.enabled && lamps[0].Litting && lamps[1].Litting);
+		Assert.Equal(2, lamps[1].LightBulb.intensity, 3);
+		sprite.FlipX = true;
+		Run(1);
+		Assert.Equal(0.3f, fire.transform.position.z, 3);
+		life.CurrentHp = 0;
+		Run(6);
+		Assert.False(tracker.enabled);
+		Assert.True(lamps[0].Killing && lamps[1].Killing);
+		Assert.True(lamps[0].LightBulb.intensity < 2);
+		Assert.False(fire.particleSystem.isPlaying);
+	}
+
+	[Fact]
+	public void MitsCubesSpawnAroundTheArenaUpToTheirMaxThenFloatAwayBackIntoThePoolAndAClickedTestObjectFreesThePlayer () {
+		Explore_Movement m = Rig.Player();
+		GameObject cube = Obj("Mit Cube", "Counting 1");
+		Add<RandomitCubeScr>(cube, c => {
+			c.MinTransTime = c.MaxTransTime = c.MinFloatTime = c.MaxFloatTime = 0.2f;
+			c.MinTransDist = c.MaxTransDist = 1;
+			c.MinTransSize = c.MaxTransSize = 1;
+			c.FloatCurve = AnimationCurve.Linear(0, 0, 1, 1);
+			c.FloatOffset = 0.5f;
+		});
+		EngineLoop.MakeAsset(cube);
+		GameObject arena = Obj("Arena");
+		Add<RandomMitsCubeSpawner>(arena, s => {
+			s.MitCube = cube.transform; s.ArenaPlat = Box(arena, 10);
+			s.CloseOffset = 2; s.FarOffset = 4; s.SmallOffsetY = 1; s.BigOffsetY = 3; s.MaxCubes = 3; s.WaitTime = 0.1f;
+		});
+		arena.SetActive(true);
+		HashSet<RandomitCubeScr> seen = new HashSet<RandomitCubeScr>();
+		for (int f = 0; f < 100; f++) {
+			EngineLoop.RunFrame();
+			List<RandomitCubeScr> live = EngineLoop.Active<RandomitCubeScr>().ToList();
+			Assert.InRange(live.Count, 0, 3);
+			foreach (RandomitCubeScr c in live) {
+				seen.Add(c);
+				Vector3 p = c.transform.position;
+				Assert.True(Mathf.Abs(p.x) >= 6 || Mathf.Abs(p.z) >= 6, p.ToString());
+				Assert.InRange(p.y, 0, 4.5f);
+			}
+		}
+		NoErrors();
+		Assert.Equal(3, EngineLoop.Active<RandomitCubeScr>().Count());
+		Assert.InRange(seen.Count, 3, 4);
+		Assert.Contains(seen, c => c.CurrState == RandomitCubeScr.Staters.Floating && c.transform.localScale == Vector3.one);
+		m.Over_State = Explore_Movement.Player_States.Other;
+		GameObject test = Obj("Test Destroy");
+		Add<Test_Destroy>(test).Vuelve = m;
+		test.SetActive(true);
+		EngineLoop.CallMessage(test.GetComponent<Test_Destroy>(), "OnMouseDown", null);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		EngineLoop.RunSeconds(0.96f);
+		Assert.True(test != null);
+		EngineLoop.RunSeconds(0.06f);
+		NoErrors();
+		Assert.True(test == null);
 	}
 }

@@ -558,6 +558,7 @@ public class TheGlitchedTransitionScr : MonoBehaviour
 		if(Time.frameCount>ScreenFrame+3)
 		{
 			ScreenImager=Resources.Load<Texture2D>("GlitchShot");
+			GlitchPrepM();
 			ScreenFrame=Time.frameCount;
 			CurrState=Staters.GlitchState;
 		}
