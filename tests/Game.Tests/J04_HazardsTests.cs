@@ -395,4 +395,28 @@ public class J04_HazardsTests : SceneTest {
 		NoErrors();
 		Assert.InRange(before - life.CurrentHealth, 5, 7);	// one hit every ShotsTime
 	}
+	[Fact]
+	public void AFallingChandelierShakesWhenThePlayerTouchesItThenFallsAndIsGoneBelowItsDisappearY () {
+		Rig.Player();
+		FallingChandellierScr lamp = Hazard<FallingChandellierScr>(3, 1.5f, 1, false, c => {
+			c.gameObject.AddComponent<Rigidbody>().useGravity = false;
+			c.ShakeOffset = 0.1f;
+			c.ShakeCurveX = c.ShakeCurveY = AnimationCurve.Linear(0, 1, 1, 1);
+			c.ShakeTime = 0.5f;
+			c.DisappearY = 1;
+		});
+		Run(3);
+		Assert.Equal(FallingChandellierScr.Staters.Idle, lamp.CurrState);
+		Assert.Equal(1.5f, lamp.transform.position.y, 3);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => lamp.CurrState == FallingChandellierScr.Staters.Shaking, 100));
+		Input.SetKey(KeyCode.RightArrow, false);
+		Run(2);
+		Assert.Equal(1.6f, lamp.transform.position.y, 3);
+		Assert.True(EngineLoop.RunUntil(() => lamp.CurrState == FallingChandellierScr.Staters.Falling, 40));
+		Assert.True(lamp.rigidbody.useGravity);
+		Assert.True(EngineLoop.RunUntil(() => !lamp.gameObject.activeSelf, 200));
+		NoErrors();
+		Assert.True(lamp.transform.position.y < 1);
+	}
 }
