@@ -10,11 +10,8 @@ public class J08_DialogTests : SceneTest {
 
 	// Wires the talking parts onto an inactive object: DialogScript (off until its caller enables it) with its icon and box.
 	internal static DialogScript Talker (GameObject go, string name, params string[] lines) {
-		Rig.Fill(Add<DialogIconScript>(go)).enabled = false;
-		Rig.Fill(Add<DialogBoxScript>(go)).enabled = false;
-		DialogScript talk = Rig.Fill(Add<DialogScript>(go));
+		DialogScript talk = Rig.Talker(go);
 		talk.Dialogs = Pages(name, lines);
-		talk.enabled = false;
 		return talk;
 	}
 

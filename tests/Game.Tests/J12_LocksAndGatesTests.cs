@@ -38,12 +38,7 @@ public class J12_LocksAndGatesTests : SceneTest {
 
 	// a dialog as a scene wires it (icon, box, one page), off until its caller enables it
 	static DialogScript Talk (GameObject go) {
-		Rig.Fill(Add<DialogIconScript>(go)).enabled = false;
-		Rig.Fill(Add<DialogBoxScript>(go)).enabled = false;
-		DialogScript talk = Rig.Fill(Add<DialogScript>(go));
-		talk.Dialogs = new List<DialogBuilder> { new DialogBuilder { Name = "Gate", Line1 = "Locked.", Line2 = "", Line3 = "", Sounds = new AudioClip[0] } };
-		talk.enabled = false;
-		return talk;
+		return J08_DialogTests.Talker(go, "Gate", "Locked.");
 	}
 
 	[Fact]

@@ -32,13 +32,9 @@ public class J19_CombatTutorialsTests : SceneTest {
 
 	// a DialogScript of the fight (the player stays fighting after it) with its icon and box, off until a lesson gives it lines
 	internal static DialogScript Talker () {
-		GameObject go = Obj("Tutorial Dialog");
-		Rig.Fill(Add<DialogIconScript>(go)).enabled = false;
-		Rig.Fill(Add<DialogBoxScript>(go)).enabled = false;
-		DialogScript talk = Rig.Fill(Add<DialogScript>(go));
+		DialogScript talk = Rig.Talker(Obj("Tutorial Dialog"));
 		talk.CombatDialog = true;
-		talk.enabled = false;
-		go.SetActive(true);
+		talk.gameObject.SetActive(true);
 		return talk;
 	}
 

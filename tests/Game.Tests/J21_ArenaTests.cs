@@ -7,10 +7,7 @@ public class J21_ArenaTests : SceneTest {
 	// A talking object as the scenes have it: DialogScript with its icon and box, off until a script turns it on;
 	// every chooser of the list gets one line to say. (Used by the boss fight tests too.)
 	internal static DialogScript Talker (GameObject go, List<DialogPrefChooserScript> says) {
-		Add<DialogIconScript>(go, d => Rig.Fill(d));
-		Add<DialogBoxScript>(go, d => Rig.Fill(d));
-		DialogScript talk = Add<DialogScript>(go, d => Rig.Fill(d));
-		talk.enabled = false;
+		DialogScript talk = Rig.Talker(go);
 		foreach (DialogPrefChooserScript say in says)
 			say.Dialogs.Add(new DialogBuilder { Name = "Someone", Line1 = "Hey", Line2 = "", Line3 = "", Sounds = new AudioClip[0] });
 		return talk;

@@ -449,9 +449,8 @@ static class BossRig {
 	}
 
 	public static DialogScript Talker (GameObject go) {
-		Rig.Hold(go, false, typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript));
-		DialogScript d = go.GetComponent<DialogScript>();
-		d.enabled = false;
+		go.SetActive(false);
+		DialogScript d = Rig.Talker(go);
 		go.SetActive(true);
 		return d;
 	}

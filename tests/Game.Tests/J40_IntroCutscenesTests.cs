@@ -5,16 +5,11 @@ using Xunit;
 public class J40_IntroCutscenesTests : SceneTest {
 	// A dialog wired on an inactive object as the cutscenes hold it: icon, box and DialogScript, off until the cutscene enables it.
 	internal static DialogScript Talker (GameObject go, params string[] lines) {
-		Rig.Fill(Add<DialogIconScript>(go)).enabled = false;
-		Rig.Fill(Add<DialogBoxScript>(go)).enabled = false;
-		DialogScript talk = Rig.Fill(Add<DialogScript>(go));
-		talk.Dialogs = Pages(lines);
-		talk.enabled = false;
-		return talk;
+		return J08_DialogTests.Talker(go, "Talker", lines);
 	}
 
 	internal static List<DialogBuilder> Pages (params string[] lines) {
-		return new List<DialogBuilder>(System.Array.ConvertAll(lines, l => new DialogBuilder { Name = "Talker", Line1 = l, Line2 = "", Line3 = "", Sounds = new AudioClip[0] }));
+		return J08_DialogTests.Pages("Talker", lines);
 	}
 
 	// runs a cutscene until done, the player reading with Return every dialog it opens

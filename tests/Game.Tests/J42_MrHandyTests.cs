@@ -50,9 +50,6 @@ public class J42_MrHandyTests : SceneTest {
 		for (int i = 1; i <= 10; i++)
 			PlayerPrefs.SetInt("GhostLamp" + i, othersLit && i != 4 ? 1 : 0);
 		Explore_Movement m = Rig.Player();
-		Rig.Fill(m.gameObject.AddComponent<DialogIconScript>()).enabled = false;	// the player's talk parts the Rig lacks,
-		Rig.Fill(m.gameObject.AddComponent<DialogBoxScript>()).enabled = false;
-		EngineLoop.CallMessage(m.GetComponent<DialogScript>(), "Awake", null);		// there when his DialogScript woke
 		Handy handy = MrHandy(100);
 		GameObject lamp = Obj("Ghost Lamp", x: 4, y: 1.5f);
 		Box(lamp, 2, trigger: true);

@@ -206,6 +206,16 @@ public static class Rig {
 		return follow;
 	}
 
+	/// <summary>A talking object as the scenes hold one: DialogIconScript and DialogBoxScript beside a DialogScript, all filled
+	/// and off until a script turns the dialog on.</summary>
+	public static DialogScript Talker (GameObject go) {
+		Fill(go.AddComponent<DialogIconScript>()).enabled = false;
+		Fill(go.AddComponent<DialogBoxScript>()).enabled = false;
+		DialogScript talk = Fill(go.AddComponent<DialogScript>());
+		talk.enabled = false;
+		return talk;
+	}
+
 	/// <summary>A scene object wired as a scene loads it: Hold(new object named and tagged, active, components).</summary>
 	public static GameObject Wired (string name, string tag, params Type[] components) {
 		return Hold(new GameObject(name) { tag = tag }, true, components);
