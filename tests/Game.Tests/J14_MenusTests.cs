@@ -242,4 +242,82 @@ public class J14_MenusTests : SceneTest {
 		Assert.Equal(-90, Mathf.DeltaAngle(turned, balls[0].transform.eulerAngles.z), 1);
 		Assert.Equal(Quaternion.identity, balls[1].transform.rotation);
 	}
+
+	// the "Main Menu" scene: the menu character, the Data Manager, the logo and the Menu Manager; runs until the file list shows
+	static MainMenuScript MainMenu () {
+		Application.LoadLevel("Main Menu");
+		EngineLoop.RunFrame();
+		GameObject hero = Obj("Menu Character");
+		Add<tk2dSprite>(hero);
+		Add<tk2dSpriteAnimator>(hero);
+		Add<MainMenuCharacterScript>(hero, c => { c.HeroIdle = "Hero Idle"; c.HeroRun = "Hero Run"; });
+		GamePlayerPrefList data = Add<GamePlayerPrefList>(Obj("Data Manager"), d => d.Character = hero);
+		GameObject go = Obj("Logo");
+		Add<tk2dSprite>(go);
+		MainMenuLogoScr logo = Rig.Fill(Add<MainMenuLogoScr>(go, l => {
+			l.LogoPos = new Vector3(0, 2, 0); l.MenuPos = new Vector3(-3, 4, 0);
+			l.LogoSizer = Vector3.one; l.MenuSizer = Vector3.one * 0.5f;
+			l.BounceCurve = AnimationCurve.Linear(0, 1, 1, 0);
+		}));
+		logo.Values[3].ParamValue = 0.2f;
+		logo.Values[5].ParamValue = 0.01f;
+		logo.Values[6].ParamValue = 0.3f;
+		MainMenuScript menu = Rig.Fill(Add<MainMenuScript>(Obj("Menu Manager"), m => { m.DataManager = data; m.Logo = logo; }));
+		foreach (GameObject o in new[] { hero, data.gameObject, go, menu.gameObject })
+			o.SetActive(true);
+		Assert.True(EngineLoop.RunUntil(() => logo.CurrState == MainMenuLogoScr.Staters.StartPressHolding, 100));
+		Press(KeyCode.Return);
+		Assert.True(EngineLoop.RunUntil(() => logo.CurrState == MainMenuLogoScr.Staters.MenuHolding, 100));
+		Run(1);
+		return menu;
+	}
+
+	[Fact]
+	public void MainMenuNamesANewGameInAnEmptyFileAndStartsThePrologue () {
+		MainMenuScript menu = MainMenu();
+		Assert.Equal(3, GUI.DrawList.FindAll(d => d.Text == "Empty File").Count);
+		Press(KeyCode.DownArrow);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentFilePref"));
+		Press(KeyCode.Return);
+		Assert.Equal(MainMenuLogoScr.Staters.MenuHolding, menu.Logo.CurrState);
+		Input.SetInputString("Annx");
+		Run(1);
+		Press(KeyCode.Backspace);
+		Assert.Contains(GUI.DrawList, d => d.Text == "Ann");
+		Press(KeyCode.Return);
+		Assert.Equal(MainMenuLogoScr.Staters.Faded, menu.Logo.CurrState);
+		Press(KeyCode.UpArrow);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentFilePref"));
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "Prologue Scene", 200));
+		NoErrors();
+		Assert.Equal("Ann", PlayerPrefs.GetString("FileName2"));
+		Assert.Equal("", PlayerPrefs.GetString("FileName1"));
+	}
+
+	[Fact]
+	public void MainMenuDeletesASavedFileGoesBackToTheLogoAndLoadsAnotherSavedFile () {
+		PlayerPrefs.SetString("File1SaveScene", "Castle Tower");
+		PlayerPrefs.SetString("FileName1", "Old");
+		PlayerPrefs.SetString("File3SaveScene", "Forest Scene 3");
+		PlayerPrefs.SetString("FileName3", "Kid");
+		PlayerPrefs.SetInt("CanUseJumpFile3", 1);
+		MainMenuScript menu = MainMenu();
+		Assert.Contains(GUI.DrawList, d => d.Text == "Old");
+		Assert.Contains(GUI.DrawList, d => d.Text == "Kid");
+		Press(KeyCode.Delete);
+		Assert.Equal("", PlayerPrefs.GetString("File1SaveScene"));
+		Assert.Equal("Empty File", GUI.DrawList.Find(d => d.Rect == menu.FileRects[0]).Text);
+		Press(KeyCode.Backspace);
+		Assert.True(EngineLoop.RunUntil(() => menu.Logo.CurrState == MainMenuLogoScr.Staters.StartPressHolding, 100));
+		Press(KeyCode.Return);
+		Assert.True(EngineLoop.RunUntil(() => menu.Logo.CurrState == MainMenuLogoScr.Staters.MenuHolding, 100));
+		Press(KeyCode.UpArrow);
+		Assert.Equal(3, PlayerPrefs.GetInt("CurrentFilePref"));
+		Press(KeyCode.Return);
+		Assert.Equal(MainMenuLogoScr.Staters.Faded, menu.Logo.CurrState);
+		Assert.True(GameObject.Find("Menu Character").GetComponent<tk2dSpriteAnimator>().CurrentClip.name == "Hero Run");
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "Forest Scene 3", 200));
+		NoErrors();
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseJump"));
+	}
 }
