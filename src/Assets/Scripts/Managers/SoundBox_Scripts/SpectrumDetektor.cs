@@ -1,3 +1,4 @@
+// Plain stand-in for the game's beat box, written for this project: the engine stand-in has no sound data to analyse, so it gives a fixed beat.
 using UnityEngine;
 
 public class SpectrumDetektor : MonoBehaviour
