@@ -120,6 +120,7 @@ public class J23_MrStitchesTests : SceneTest {
 	}
 
 	// the final fight, paused at its scripted start (StartWaiting), with the masked kids waiting off screen at x = 5
+	// and El Salserissimo off, his script holding Mr Stitches
 	static StitchesFinalFightManager FinalFight (out DialogScript talk, out GameObject[] kids) {
 		Rig.Player();
 		GameObject go = Obj("Stitches Final Fight");
@@ -130,6 +131,7 @@ public class J23_MrStitchesTests : SceneTest {
 		fight.MinionsPrefs = new[] { "SavedA", "SavedB" };
 		talk = J21_ArenaTests.Talker(fight.DialogObjt, fight.Dialogs);
 		Stitches(fight.MrStitches, 2);
+		Add<FinalFightSalseroScr>(fight.ElSalserissimo, s => s.MrStitches = fight.MrStitches).gameObject.SetActive(false);
 		Rig.Hold(fight.FinalAttackBall, true, typeof(FinalAttackSphereScr)).GetComponent<FinalAttackSphereScr>().FinalRecedeTime = 5;
 		Box(fight.FinalBlock, 2, trigger: true);
 		Rig.Hold(fight.FinalBlock, false, typeof(FinalFightBlockerScr)).GetComponent<FinalFightBlockerScr>().Manager = fight;
@@ -321,52 +323,58 @@ public class J23_MrStitchesTests : SceneTest {
 	}
 
 	[Fact]
-	public void SalseroRisesBlowsMrStitchesAwayAndDefeatsHimThenSinksAndTheBackSalseroRises () {
-		Explore_Movement m = Rig.Player(-2, 1);
-		GameObject mr = Obj("Mr Stitches", x: 1, y: 1);
-		Add<tk2dSprite>(mr);
-		MrStitchesSackFigthScr sack = Add<MrStitchesSackFigthScr>(mr);
+	public void InTheFourthCloseFightTheManagerHandsSalserosBlowMrStitchesThenAfterSalserosTalkTheFinalTriggerIsOn () {
+		StitchesFinalFightManager fight = FinalFight(out DialogScript talk, out _);
+		Explore_Movement m = GameObject.FindWithTag("Player").GetComponent<Explore_Movement>();
+		GameObject mr = fight.MrStitches;
+		MrStitchesSackFigthScr sack = mr.GetComponent<MrStitchesSackFigthScr>();
+		FinalFightSalseroScr salsa = fight.ElSalserissimo.GetComponent<FinalFightSalseroScr>();
 		GameObject side = Obj("Side Salsero", x: 3, y: 0), back = Obj("Back Salsero", x: 0, y: -2);
+		salsa.SideSalsero = side;
+		salsa.BackSalsero = back;
 		Add<tk2dSprite>(side);
 		Add<tk2dSpriteAnimator>(side);
 		ParticleSystem puff = Add<ParticleSystem>(side);
-		GameObject man = Obj("Salseros");
-		FinalFightSalseroScr salsa = Add<FinalFightSalseroScr>(man, s => { s.MrStitches = mr; s.SideSalsero = side; s.BackSalsero = back; });
 		FinalSideSalseroScr blower = Add<FinalSideSalseroScr>(side, s => { s.Manager = salsa; s.Particler = puff;
 			s.Anims = Names("Salsero Idle", "Salsero Raise", "Salsero Blow"); s.Values = Vals(0, 0, 5, 1, 0.2f, 0.4f, 0, 6, 0.2f); });
 		Loop(blower, "Salsero Idle", "Salsero Blow");
 		FinalBackSalseroScr riser = Add<FinalBackSalseroScr>(back, s => s.Values = Vals(0, 0, 5, 0, -3));
-		man.SetActive(true);
-		Run(2);
-		Assert.True(side.activeSelf);
-		Assert.Equal(FinalFightSalseroScr.Staters.SideSalseroOn, salsa.CurrState);
-		Assert.False(puff.isPlaying);
-		Run(30);
-		Assert.Equal(FinalSideSalseroScr.Staters.AttackHolding, blower.CurrState);
-		Assert.InRange(side.transform.position.y, 1, 1.2f);
+		fight.FinalTrigger.SetActive(false);
+		mr.SetActive(true);
 		m.Over_State = Explore_Movement.Player_States.Fighting;
-		Assert.True(EngineLoop.RunUntil(() => blower.CurrState == FinalSideSalseroScr.Staters.Blowing, 10));
+		fight.CurrState = StitchesFinalFightManager.Staters.OutsideFighting4;
+		Run(2);
+		Assert.Equal(StitchesFinalFightManager.Staters.CloseFighting4, fight.CurrState);
+		Assert.True(side.activeSelf);
+		Assert.False(puff.isPlaying);
+		// once he blows, the manager hands him Mr Stitches
+		Assert.True(EngineLoop.RunUntil(() => fight.CurrState == StitchesFinalFightManager.Staters.SalseroAttacking, 60));
 		NoErrors();
+		Assert.Equal(FinalSideSalseroScr.Staters.Blowing, blower.CurrState);
+		Assert.True(blower.Hitted);
+		Assert.Equal(Sack.BeingPushed, sack.CurrState);
+		Assert.Equal(Explore_Movement.Player_States.Other, m.Over_State);
 		Assert.True(puff.isPlaying);
 		Assert.Equal("Salsero Blow", Clip(blower));
-		blower.MrStitchesHitM();
-		Assert.Equal(MrStitchesSackFigthScr.Staters.BeingPushed, sack.CurrState);
-		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
 		Run(10);
 		Assert.InRange(mr.transform.position.x, 2, 5);
 		Assert.True(EngineLoop.RunUntil(() => blower.CurrState == FinalSideSalseroScr.Staters.AfterAttackHold, 20));
-		Assert.Equal(MrStitchesSackFigthScr.Staters.FinalDefeated, sack.CurrState);
+		NoErrors();
+		Assert.Equal(Sack.FinalDefeated, sack.CurrState);
 		Assert.True(mr.GetComponent<tk2dSprite>().FlipX);
 		Assert.InRange(mr.transform.position.x, 5.7f, 6);
-		Assert.True(m.left && !m.right);
 		Assert.False(puff.isPlaying);
-		Assert.True(EngineLoop.RunUntil(() => !side.activeSelf, 60));
-		Assert.Equal(FinalSideSalseroScr.Staters.Done, blower.CurrState);
-		Run(2);
-		Assert.True(back.activeSelf);
-		Assert.Equal(FinalFightSalseroScr.Staters.BackSalseroOn, salsa.CurrState);
-		Assert.True(EngineLoop.RunUntil(() => salsa.CurrState == FinalFightSalseroScr.Staters.Done, 60));
+		Assert.True(EngineLoop.RunUntil(() => fight.CurrState == StitchesFinalFightManager.Staters.SalseroTalking, 200));
+		NoErrors();
+		Assert.False(side.activeSelf);
 		Assert.Equal(FinalBackSalseroScr.Staters.AtTop, riser.CurrState);
+		Assert.Equal(Explore_Movement.Player_States.Interacting, m.Over_State);
+		Assert.Same(fight.Dialogs[10].Dialogs, talk.Dialogs);
+		Assert.False(fight.FinalTrigger.activeSelf);
+		J21_ArenaTests.ReadOut(talk);
+		Run(2);
+		Assert.Equal(StitchesFinalFightManager.Staters.AwaitingFinalPlayer, fight.CurrState);
+		Assert.True(fight.FinalTrigger.activeSelf);
 		riser.CurrState = FinalBackSalseroScr.Staters.Descending;
 		Assert.True(EngineLoop.RunUntil(() => !back.activeSelf, 60));
 		NoErrors();

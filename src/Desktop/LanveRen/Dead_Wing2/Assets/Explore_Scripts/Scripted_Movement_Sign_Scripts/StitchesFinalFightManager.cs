@@ -862,6 +862,10 @@ public class StitchesFinalFightManager : MonoBehaviour {
 					CameraMan.OtherToFollow = MrStitches;
 				}
 			}
+			if(SalseroScr.SideSalseroScr.CurrState == FinalSideSalseroScr.Staters.Blowing && !SalseroScr.SideSalseroScr.Hitted)
+			{
+				SalseroScr.SideSalseroScr.MrStitchesHitM();
+			}
 			if(MrStitchesScr.CurrState == MrStitchesSackFigthScr.Staters.BeingPushed)
 			{
 				Explorer.Over_State = Explore_Movement.Player_States.Other;
