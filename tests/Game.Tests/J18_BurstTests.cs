@@ -8,14 +8,13 @@ using Xunit;
 using Battle = Explore_Movement.PlayerBattleStates;
 
 public class J18_BurstTests : SceneTest {
-	// a fight-ready player (J16 Fighter) allowed to burst (pref "CanUseBurst") with the burst prompt's sprite, 100 burst energy at most, a hit on the enemy
+	// a fight-ready player (J16 Fighter) allowed to burst (pref "CanUseBurst"), 100 burst energy at most, a hit on the enemy
 	// worth 12.5 times its share of the enemy's HP; the burst meter (an Image with BurstMeterFillerScr) and the burst start
 	// prefab (PlayerBurstFlashFabScr slowing time to 0.25 for 0.3 s), wired as the scene holds them
 	static Explore_Movement BurstFighter (out Image meter) {
 		PlayerPrefs.SetInt("CanUseBurst", 1);
 		Explore_Movement m = J16_FieldCombatTests.Fighter();
 		m.MaxBurstEnergy = 100;
-		m.BurstInputObjt.AddComponent<tk2dSprite>();
 		m.Values[46].ParamValue = 0.3f;
 		PlayerBurstEnergyManagerScr energy = m.GetComponent<PlayerBurstEnergyManagerScr>();
 		energy.BurstAddingSpeed = 5;

@@ -178,6 +178,9 @@ public class J19_CombatTutorialsTests : SceneTest {
 		Assert.Equal(SixthTutorialManagerScr.Staters.BurstAppearing, lesson.CurrState);
 		Assert.Equal(1, PlayerPrefs.GetInt("CanUseBurst"));
 		Assert.True(m.CanBurstUse && m.BurstInputObjt.activeSelf);
+		Run(5);
+		Assert.Equal(SixthTutorialManagerScr.Staters.BurstTalking1, lesson.CurrState);
+		Assert.True(m.BurstInputObjt.activeSelf && talk.enabled);
 	}
 
 	// idle clips that loop, as the scenes' libraries hold them

@@ -115,7 +115,7 @@ public static class Rig {
 	/// GameOverPlayerScript (its PlayerDataManager the "Data Manager"), LowHealthScript, MenuBlackScreenScript and DialogScript
 	/// (with its DialogIconScript and DialogBoxScript) disabled until the game enables them. All filled (Fill, own scripts wired),
 	/// the bag empty, the inventory's WhiteScreen a child "White Screen" (disabled); the objects Explore_Movement's fields hold
-	/// carry the components it reads (dusts, lights, shield, battle HUD ...); PlayerValues/PlayerAnims and a few speeds are set
+	/// carry the components their scripts read (dusts, lights, shield, battle HUD, burst input ...); PlayerValues/PlayerAnims and a few speeds are set
 	/// so that it stands, runs, jumps and climbs. Returns the Explore_Movement, active (Awake done, Start comes with the
 	/// first frame, so a test may still set fields).</summary>
 	public static Explore_Movement Player (float x = 0, float y = 1) {
@@ -161,7 +161,7 @@ public static class Rig {
 		Hold(m.Battle_HUD, false, typeof(FixInY));
 		Hold(m.Poisontier, false, typeof(AmountOfPotionsGetter));
 		Hold(m.Dialog, false, typeof(CombatTalkIconScr));
-		Hold(m.BurstInputObjt, false, typeof(BurstInputOppacityScr));
+		Hold(m.BurstInputObjt, false, typeof(tk2dSprite), typeof(BurstInputOppacityScr), typeof(CombatHudPieceMoverScr)).GetComponent<CombatHudPieceMoverScr>().Explorer = m;
 		Hold(m.SlingObjts, false, typeof(SlingObjtsAnchorScr));
 		p.GetComponent<GameOverPlayerScript>().PlayerDataManager = GameObject.Find("Data Manager");
 		PlayerInventory bag = p.GetComponent<PlayerInventory>();
