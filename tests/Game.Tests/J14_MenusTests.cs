@@ -202,16 +202,9 @@ public class J14_MenusTests : SceneTest {
 
 	[Fact]
 	public void MenuLogoBouncesInThenGlidesAndShrinksToTheMenuAndBackAndTheEarthBallTurnsOnlyWhileRotting () {
-		GameObject go = Obj("Logo");
-		tk2dSprite sprite = Add<tk2dSprite>(go);
-		MainMenuLogoScr logo = Rig.Fill(Add<MainMenuLogoScr>(go, l => {
-			l.LogoPos = new Vector3(0, 2, 0); l.MenuPos = new Vector3(-3, 4, 0);
-			l.LogoSizer = Vector3.one; l.MenuSizer = Vector3.one * 0.5f;
-			l.BounceCurve = AnimationCurve.Linear(0, 1, 1, 0);
-		}));
-		float[] vals = { 0, 0, 0, 0.5f, 1, 0.01f, 0.3f };
-		for (int i = 3; i < vals.Length; i++)
-			logo.Values[i].ParamValue = vals[i];
+		MainMenuLogoScr logo = Logo();
+		GameObject go = logo.gameObject;
+		tk2dSprite sprite = go.GetComponent<tk2dSprite>();
 		GameObject[] balls = { Obj("Earth Ball"), Obj("Still Ball") };
 		for (int i = 0; i < 2; i++)
 			Add<EarthBallMenuScr>(balls[i], b => { b.RottSpeed = 90; b.CurrState = (EarthBallMenuScr.Staters)(1 - i); }).gameObject.SetActive(true);
@@ -243,6 +236,21 @@ public class J14_MenusTests : SceneTest {
 		Assert.Equal(Quaternion.identity, balls[1].transform.rotation);
 	}
 
+	// the menu logo, off: it bounces in for 0.5 s from 1 above (0, 2), and glides to (-3, 4) at half size
+	static MainMenuLogoScr Logo () {
+		GameObject go = Obj("Logo");
+		Add<tk2dSprite>(go);
+		MainMenuLogoScr logo = Rig.Fill(Add<MainMenuLogoScr>(go, l => {
+			l.LogoPos = new Vector3(0, 2, 0); l.MenuPos = new Vector3(-3, 4, 0);
+			l.LogoSizer = Vector3.one; l.MenuSizer = Vector3.one * 0.5f;
+			l.BounceCurve = AnimationCurve.Linear(0, 1, 1, 0);
+		}));
+		float[] vals = { 0, 0, 0, 0.5f, 1, 0.01f, 0.3f };
+		for (int i = 3; i < vals.Length; i++)
+			logo.Values[i].ParamValue = vals[i];
+		return logo;
+	}
+
 	// the "Main Menu" scene: the menu character, the Data Manager, the logo and the Menu Manager; runs until the file list shows
 	static MainMenuScript MainMenu () {
 		Application.LoadLevel("Main Menu");
@@ -252,16 +260,8 @@ public class J14_MenusTests : SceneTest {
 		Add<tk2dSpriteAnimator>(hero);
 		Add<MainMenuCharacterScript>(hero, c => { c.HeroIdle = "Hero Idle"; c.HeroRun = "Hero Run"; });
 		GamePlayerPrefList data = Add<GamePlayerPrefList>(Obj("Data Manager"), d => d.Character = hero);
-		GameObject go = Obj("Logo");
-		Add<tk2dSprite>(go);
-		MainMenuLogoScr logo = Rig.Fill(Add<MainMenuLogoScr>(go, l => {
-			l.LogoPos = new Vector3(0, 2, 0); l.MenuPos = new Vector3(-3, 4, 0);
-			l.LogoSizer = Vector3.one; l.MenuSizer = Vector3.one * 0.5f;
-			l.BounceCurve = AnimationCurve.Linear(0, 1, 1, 0);
-		}));
-		logo.Values[3].ParamValue = 0.2f;
-		logo.Values[5].ParamValue = 0.01f;
-		logo.Values[6].ParamValue = 0.3f;
+		MainMenuLogoScr logo = Logo();
+		GameObject go = logo.gameObject;
 		MainMenuScript menu = Rig.Fill(Add<MainMenuScript>(Obj("Menu Manager"), m => { m.DataManager = data; m.Logo = logo; }));
 		foreach (GameObject o in new[] { hero, data.gameObject, go, menu.gameObject })
 			o.SetActive(true);
