@@ -84,7 +84,8 @@ public class SalseroSmokeManagerScr : MonoBehaviour {
 			SmokeFabs[Chooser].GetComponent<SalseroSmokeScr>().Direction = SalseroSmokeScr.Directions.GoingRight;
 		}
 		//Spawns the Smoke
-		ObjectPool.Spawn(SmokeFabs[Chooser] ,SpawnPos);
+		Component SpawnedSmoke = ObjectPool.Spawn(SmokeFabs[Chooser] ,SpawnPos);
+		SpawnedSmoke.GetComponent<SalseroSmokeScr>().Direction = SmokeFabs[Chooser].GetComponent<SalseroSmokeScr>().Direction;
 	}
 		
 	void Update()
@@ -109,7 +110,8 @@ public class SalseroSmokeManagerScr : MonoBehaviour {
 					SmokeFabs[Chooser].GetComponent<SalseroSmokeScr>().Direction = SalseroSmokeScr.Directions.GoingRight;
 				}
 				//Spawn the destined smoke
-				ObjectPool.Spawn(SmokeFabs[Chooser] ,SpawnPos);
+				Component SpawnedSmoke = ObjectPool.Spawn(SmokeFabs[Chooser] ,SpawnPos);
+				SpawnedSmoke.GetComponent<SalseroSmokeScr>().Direction = SmokeFabs[Chooser].GetComponent<SalseroSmokeScr>().Direction;
 				MaxTimeHolder = Time.time + UnityEngine.Random.Range(MinWaitTime,MaxWaitTime);
 			}
 		}
