@@ -401,7 +401,7 @@ StartFightM(Swinmer.gameObject);
 							}
 							if(Animatrix.IsPlaying(Anims[24].Text) || Animatrix.IsPlaying(Anims[25].Text) || Animatrix.IsPlaying(Anims[20].Text) || Animatrix.IsPlaying(Anims[21].Text))
 							{
-								if(Input.GetButtonDown("joystick button 0") || !Input.GetKeyDown (KeyCode.Space))
+								if(Input.GetButtonDown("joystick button 0") || Input.GetKeyDown (KeyCode.Space))
 								{
 									GroundTouched = true;
 								}
