@@ -15,6 +15,13 @@ public class FinaleSceneManagerScr : MonoBehaviour {
 	
 	
 	public Object	NextScene;
+	[SerializeField, HideInInspector] private string NextSceneName;
+	
+	void OnValidate(){
+		if(NextScene != null){
+			NextSceneName = NextScene.name;
+		}
+	}
 	public GameObject	PlayerS;	//	The one player I want to interact with
 	Explore_Movement	Explorer;
 	public GameObject	DialogObjt;
@@ -112,7 +119,7 @@ public class FinaleSceneManagerScr : MonoBehaviour {
 	
 	void FinFadingM(){
 		if(GuiColor2.a <= 0.0f){
-			Application.LoadLevel(NextScene.name);
+			Application.LoadLevel(NextScene != null ? NextScene.name : NextSceneName);
 		}else{
 			GuiColor2.a -= Values[5].ParamValue * Time.deltaTime;
 		}
