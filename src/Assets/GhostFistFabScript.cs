@@ -72,6 +72,7 @@ public class GhostFistFabScript : MonoBehaviour {
     	rigidbody.velocity = Vector3.zero;
     	DirectionVector = Vector3.zero;
     	Impacted = false;
+    	GetComponent<MeshRenderer>().enabled = true;
     	Trackingtong.TrySinglePlayOnObjtOrSecond(gameObject,SpawnSound);
     	if(Spriter == null)
     		{
@@ -192,7 +193,7 @@ public class GhostFistFabScript : MonoBehaviour {
     			Explore_Movement.Player_States Restore = PlayerExplore.Over_State;
     			PlayerExplore.Over_State = Explore_Movement.Player_States.Tossed;
     			PlayerS.rigidbody.AddForce((PlayerS.transform.position - ObjectTransform.position) * ImpactForce, ForceMode.Impulse);
-    			StartCoroutine(ExploreRestorer(PlayerExplore,Restore));
+    			PlayerExplore.StartCoroutine(ExploreRestorer(PlayerExplore,Restore));
     			}
     		Trackingtong.PlayOneShotOnSpecific(audio,ImpactSound);
     		if(!ProjectileDies)
@@ -266,10 +267,10 @@ public class GhostFistFabScript : MonoBehaviour {
     		else if(_angle >= 180 && _angle < 270){Spriter.FlipX = true;Spriter.FlipY = true;}
     		else if(_angle >= 270 && _angle < 360){Spriter.FlipX = true;Spriter.FlipY = false;}
     		}else if(SpriteLooksRight == RightOrOtherGoodGuess){
-    		if(_angle >= 0 && _angle < 90){}
+    		if(_angle >= 0 && _angle < 90){Spriter.FlipY = false;}
     		else if(_angle >= 90 && _angle < 180){Spriter.FlipY = true;}
     		else if(_angle >= 180 && _angle < 270){Spriter.FlipY = true;}
-    		else if(_angle >= 270 && _angle < 360){}
+    		else if(_angle >= 270 && _angle < 360){Spriter.FlipY = false;}
     		}
     	
     	
