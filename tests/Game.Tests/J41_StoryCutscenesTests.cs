@@ -305,7 +305,12 @@ public class J41_StoryCutscenesTests : SceneTest {
 		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Flash(Clone)" && t.gameObject.activeSelf);
 		Assert.Contains(ice.Sounds[0].Clip, second.audio.OneShots);
 		Assert.True(stone.transform.position.x < 7);
-		J40_IntroCutscenesTests.Play(() => ice.CurrState == IceStoneCutsceneManagerScr.Staters.FinalFading, talk);
+		J40_IntroCutscenesTests.Play(() => !talk.enabled, talk);
+		Run(10);
+		Assert.Equal(IceStoneCutsceneManagerScr.Staters.AwaitingStone, ice.CurrState);
+		stone.SetActive(false);	// the player takes it
+		Run(2);
+		Assert.Equal(IceStoneCutsceneManagerScr.Staters.FinalFading, ice.CurrState);
 		Assert.Equal(1, PlayerPrefs.GetInt("GotIceStone"));
 		foreach (GameObject npc in new[] { ice.AfterStitches, ice.AfterTBur }) {
 			NpcConversationScript conv = npc.GetComponent<NpcConversationScript>();

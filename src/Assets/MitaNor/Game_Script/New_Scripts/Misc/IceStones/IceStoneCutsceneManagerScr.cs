@@ -100,7 +100,7 @@ public class IceStoneCutsceneManagerScr : MonoBehaviour
 	
 	void AwaitingStoneM ()
 	{
-		bool OKSignal = true;
+		bool OKSignal = false;
 		
 		if (TheStoneObjt != null)
 		{
