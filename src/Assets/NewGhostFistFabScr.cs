@@ -500,6 +500,9 @@ public class NewGhostFistFabScr : MonoBehaviour
 
         SpriteLooksRightIsIt = SpriteLooksRight;
 
+        Spritter.FlipX = false;
+        Spritter.FlipY = false;
+
         if (SpriteLooksRightIsIt == false)
         {
             if (angle >= 0f && angle < 90f)
