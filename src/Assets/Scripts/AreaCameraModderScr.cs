@@ -59,7 +59,7 @@ public class AreaCameraModderScr : MonoBehaviour
 			{
 				CameraMan = GameObject.FindWithTag("MainCamera").GetComponent<Character_Follow>();
 			}
-			if(CameraMan.Explore_Distance != ExpSizeHolder)
+			if(Setted && CameraMan.Explore_Distance != ExpSizeHolder)
 			{
 				CameraMan.MakeHeighHolder1(ExpHeighHolder);
 				CameraMan.Explore_Distance = ExpSizeHolder;
