@@ -95,10 +95,11 @@ public class ArenaCageManager : MonoBehaviour
 			Trackingtong.PlayLoopedOnSpecific(GateSource, AuClips[1].Clip);
 			Gate.transform.Translate(Vector3.up * Values[3].ParamValue * Time.deltaTime);
 		}
-		else
+		else if(!GateStopped)
 		{
 			Trackingtong.AuSourceStopper(GateSource);
 			Trackingtong.PlayOneShotOnSpecific(GateSource, AuClips[0].Clip);
+			GateStopped = true;
 		}
 	}
 
@@ -143,4 +144,5 @@ public class ArenaCageManager : MonoBehaviour
 
 	bool Setted;
 	bool AddedCounter;
+	bool GateStopped;
 }
