@@ -135,6 +135,14 @@ public class ButtonsSequenceManager : MonoBehaviour {
 		AuxBeatter.ComplexCompuation = true;
 		
 		BeatAction = false;
+		BeatAction2 = false;
+		HitAmount = 0;
+		AccumulatedTricks = 0;
+		SongBeats = 0;
+		AccumulatedBeats = 0;
+		CurrPlayerState = PlayerStates.Skating;
+		PrePlayerState = PlayerStates.Tricking;
+		JumpTrick = false;
 		Setted = false;
 		ValuesSet = false;
 		StartedRutine = false;
