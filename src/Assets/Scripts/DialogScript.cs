@@ -1123,6 +1123,7 @@ public class DialogScript : MonoBehaviour
                     ThirdLineComplete = true;
                     NextDialog = true;
                     CheckPlayingSoundsM(SoundDetectTypes.AtEnd);
+                    CheckIfSpawnItemM(SoundDetectTypes.AtEnd);
                     CheckExpressionIconsM(SoundDetectTypes.AtEnd);
                     CheckBellaStateM(DialogBellaModes.AtEndAppear);
                     CheckBellaStateM(DialogBellaModes.AtEndHide);
