@@ -12,6 +12,7 @@ public class AnimExplosionOnEnable : MonoBehaviour
     private tk2dSpriteAnimator Amminator;
     private bool HittedPlayer;
     private bool RestoredPlayer;
+    private bool AnimCompleted;
 
     public bool Flashes;
     public float FlashTime;
@@ -32,6 +33,7 @@ public class AnimExplosionOnEnable : MonoBehaviour
         }
         HittedPlayer = false;
         RestoredPlayer = false;
+        AnimCompleted = false;
         Amminator.Play(ExplosionAnim);
 
         Collider[] CollidersHitted = Physics.OverlapSphere(transform.position, ExplosionRadius);
@@ -76,6 +78,7 @@ public class AnimExplosionOnEnable : MonoBehaviour
     #region Anim Functions
     private void AnimOffer(tk2dSpriteAnimator Minator, tk2dSpriteAnimationClip Clipper)
     {
+        AnimCompleted = true;
         if (HittedPlayer == true)
         {
             if(RestoredPlayer == true)
@@ -113,6 +116,10 @@ public class AnimExplosionOnEnable : MonoBehaviour
         yield return new WaitForSeconds(0.35f);
         PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
         RestoredPlayer = true;
+        if (AnimCompleted)
+        {
+            gameObject.SetActive(false);
+        }
     }
     private IEnumerator FlashesRutine()
     {
