@@ -326,7 +326,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 				if(base.transform.position.x<=TargetVector.x+0.1f){
 					if(base.transform.position.x>=TargetVector.x-0.1f){
 						if(base.transform.position.y<=TargetVector.y+0.1f){
-							if(base.transform.position.x<=TargetVector.x+0.1f){
+							if(base.transform.position.y>=TargetVector.y-0.1f){
 								CurrTackle=TacklingStates.StandingBy;
 								MovementVector = Vector3.zero;
 								Arrived=true;
