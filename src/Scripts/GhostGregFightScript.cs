@@ -1507,14 +1507,15 @@ public class GhostGregFightScript : MonoBehaviour
 		Explorer.Over_State = Explore_Movement.Player_States.Tossed;
 
 		Player.rigidbody.AddForce (PushVector * PushForce, ForceMode.Impulse);
-		StartCoroutine (PlayerResetter (Explorer));
+		Explorer.StartCoroutine (PlayerResetter (Explorer));
 	}
 
 	IEnumerator PlayerResetter (Explore_Movement PlayerStater)
 	{
 		yield return new WaitForSeconds (0.35f);
 
-		PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
+		if (PlayerStater.Over_State == Explore_Movement.Player_States.Tossed)
+			PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
 	}
 
 	void MakeEnder ()

@@ -173,7 +173,7 @@ public class GrayKidFightScript : MonoBehaviour {
 				ProcessedDamage = true;
 			}
 			else if(Detektor.gameObject.tag == "Floor" || Detektor.gameObject.tag == "ForestLeaves"){
-				if(AttacksCounter < Mathf.FloorToInt (Values[17].ParamValue)){
+				if(AttacksCounter < Mathf.CeilToInt (Values[17].ParamValue)){
 					FlipperUnflipper2(false);
 					CurrMode = AttackModes.PogoJump;
 					Trackingtong.PlayOneShotOnSpecific(GetComponent<AudioSource>(),AuClips[10].Clip);
@@ -319,7 +319,7 @@ public class GrayKidFightScript : MonoBehaviour {
 				ProcessedDamage = true;
 			}
 			else if(Detektor.gameObject.tag == "Floor" || Detektor.gameObject.tag == "ForestLeaves"){
-				if(AttacksCounter < Mathf.FloorToInt (Values[17].ParamValue)){
+				if(AttacksCounter < Mathf.CeilToInt (Values[17].ParamValue)){
 					FlipperUnflipper2(false);
 					CurrMode = AttackModes.PogoJump;
 					Trackingtong.PlayOneShotOnSpecific(GetComponent<AudioSource>(),AuClips[10].Clip);
@@ -439,7 +439,7 @@ public class GrayKidFightScript : MonoBehaviour {
 			
 		case AttackModes.PogoThrust:
 			if(Detektor.gameObject.tag == "Floor" || Detektor.gameObject.tag == "ForestLeaves"){
-				if(AttacksCounter < Mathf.FloorToInt (Values[17].ParamValue)){
+				if(AttacksCounter < Mathf.CeilToInt (Values[17].ParamValue)){
 					FlipperUnflipper2(false);
 					CurrMode = AttackModes.PogoJump;
 					Trackingtong.PlayOneShotOnSpecific(GetComponent<AudioSource>(),AuClips[10].Clip);
@@ -528,7 +528,7 @@ public class GrayKidFightScript : MonoBehaviour {
 			
 		case AttackModes.PogoThrust:
 			if(Detektor.gameObject.tag == "Floor" || Detektor.gameObject.tag == "ForestLeaves"){
-				if(AttacksCounter < Mathf.FloorToInt (Values[17].ParamValue)){
+				if(AttacksCounter < Mathf.CeilToInt (Values[17].ParamValue)){
 					FlipperUnflipper2(false);
 					CurrMode = AttackModes.PogoJump;
 					Trackingtong.PlayOneShotOnSpecific(GetComponent<AudioSource>(),AuClips[10].Clip);
@@ -1737,18 +1737,19 @@ public class GrayKidFightScript : MonoBehaviour {
 			Explorer.PlayerShield.GetComponent<PlayerShieldScr>().ShieldDuability -= Mathf.RoundToInt (Damage * 3);
 			Explorer.Over_State = Explore_Movement.Player_States.Tossed;
 			PlayerS.rigidbody.AddForce(PushVector * PushForce, ForceMode.Impulse);
-			StartCoroutine(PlayerResetter(Explorer));
+			Explorer.StartCoroutine(PlayerResetter(Explorer));
 		} 
 		else {
 			PlayerHealth.CurrentHealth -= Damage;
 			Explorer.Over_State = Explore_Movement.Player_States.Tossed;
 			PlayerS.rigidbody.AddForce(PushVector * PushForce, ForceMode.Impulse);
-			StartCoroutine(PlayerResetter(Explorer));
+			Explorer.StartCoroutine(PlayerResetter(Explorer));
 		}
 	}
 	IEnumerator PlayerResetter(Explore_Movement PlayerStater){
 		yield return new WaitForSeconds(0.35f);
-		PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
+		if(PlayerStater.Over_State == Explore_Movement.Player_States.Tossed)
+			PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
 	}
 	void StartChargeTime(){
 		Values[34].ParamValue = Time.time;
