@@ -348,6 +348,7 @@ public class EvilStoreManagerScript : MonoBehaviour {
 					if(PlayPurse.PlayerMoney > Returner)
 					{
 						Inventory.InventoryAdderMethod(44);
+						PlayPurse.PlayerMoney-= Returner;
 						Trackington.PlayOneShotOnSpecific(audio, AuClips[3].Clip);
 					}
 					else
@@ -388,9 +389,9 @@ public class EvilStoreManagerScript : MonoBehaviour {
 				{
 					if(PlayPurse.PlayerMoney > Returner)
 					{
-						PlayerPrefs.SetInt("CanUseShield"+AmountOfShieldsAble,1);
+						PlayerPrefs.SetInt("CanUseShield"+(AmountOfShieldsAble+1),1);
 						
-						Inputter.PlayerShield.GetComponent<PlayerShieldScr>().ShieldMaxDura=Mathf.RoundToInt(Inputter.PlayerShield.GetComponent<PlayerShieldScr>().ShieldLevelsDarability[AmountOfShieldsAble-1].ParamValue);
+						Inputter.PlayerShield.GetComponent<PlayerShieldScr>().ShieldMaxDura=Mathf.RoundToInt(Inputter.PlayerShield.GetComponent<PlayerShieldScr>().ShieldLevelsDarability[AmountOfShieldsAble].ParamValue);
 						Inputter.PlayerShield.GetComponent<PlayerShieldScr>().ShieldDuability=Inputter.PlayerShield.GetComponent<PlayerShieldScr>().ShieldMaxDura;
 						Inputter.PlayerShield.GetComponent<PlayerShieldScr>().OverState=PlayerShieldScr.OverStates.Useable;
 						PlayerPrefs.SetInt("UnbrokenShield",1);
@@ -628,6 +629,7 @@ public class EvilStoreManagerScript : MonoBehaviour {
 						{
 							Pinventory.InventoryAdderMethod(2);
 						}
+						EscapesInInventory+=ItemCanBuy;
 						PlayPurse.PlayerMoney-= Returner;
 						Trackington.PlayOneShotOnSpecific(audio, AuClips[3].Clip);
 					}
@@ -692,6 +694,7 @@ public class EvilStoreManagerScript : MonoBehaviour {
 						{
 							Pinventory.InventoryAdderMethod(0);
 						}
+						PotionsInInventory+=ItemCanBuy;
 						PlayPurse.PlayerMoney-= Returner;
 						Trackington.PlayOneShotOnSpecific(audio, AuClips[3].Clip);
 					}
