@@ -244,10 +244,10 @@ public partial class Explore_Movement : MonoBehaviour {
 			currPower = PlayerPower;
 			switch (FoundType) {
 			case CombatRayFoundType.Enemy:
-				BurstEnemyHittingMethod (hit.collider.gameObject.GetComponent<EnemyHealthPointsScript>(), CharacterSounds[5].Clip, currPower);
+				BurstEnemyHittingMethod (TouchedEnemy.GetComponent<EnemyHealthPointsScript>(), CharacterSounds[5].Clip, currPower);
 				break;
 			case CombatRayFoundType.Boss:
-				BurstBossHittingMethod (hit.collider.gameObject.GetComponent<BossHealthPointsScript> (), CharacterSounds[5].Clip);
+				BurstBossHittingMethod (TouchedEnemy.GetComponent<BossHealthPointsScript> (), CharacterSounds[5].Clip);
 				break;
 			case CombatRayFoundType.Shield:
 				ShieldHittingMethod (hit.collider.gameObject, CharacterSounds[6].Clip ,currPower);
