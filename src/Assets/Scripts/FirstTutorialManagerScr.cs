@@ -133,6 +133,7 @@ public class FirstTutorialManagerScr : MonoBehaviour {
     }
 
     private void DuckDodgingDelgator(tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper) {
+        EnemMinator.AnimationCompleted = null;
         Explorer.CurrBattleState = Explore_Movement.PlayerBattleStates.ManualControl;
         PlayerMinator.Play(Explorer.Anims[1].Text);
         EnemMinator.Play(EnemScr.Anims[1].Text);
@@ -314,6 +315,7 @@ public class FirstTutorialManagerScr : MonoBehaviour {
     }
 
     private void SwordAttackingDelgator(tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper) {
+        PlayerMinator.AnimationCompleted = null;
         PlayerMinator.Play(Explorer.Anims[1].Text);
         Dialogger.Dialogs = Dialogs[2].Dialogs;
         Dialogger.enabled = true;
