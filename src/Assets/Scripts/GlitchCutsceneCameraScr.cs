@@ -92,7 +92,7 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 			
 		case LookingAtStates.Controlled:
 			
-			Vector3 PosPosPosPosPos = Vector3.zero;
+			Vector3 PosPosPosPosPos = transform.position;
 			
 			switch (LookingDir) {
 				
@@ -148,7 +148,7 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 			
 		case LookingAtStates.Controlled:
 			
-			Vector3 PosPosPosPosPos = Vector3.zero;
+			Vector3 PosPosPosPosPos = transform.position;
 			
 			switch (LookingDir) {
 				
