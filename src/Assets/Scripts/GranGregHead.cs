@@ -94,7 +94,7 @@ public class GranGregHead : MonoBehaviour
 							rigidbody.useGravity = false;
 							Trackingtong.AuSourceStopper(audio);
 							Trackingtong.PlayOneShotOnSpecific(audio,AuClips[2].Clip); // Damage noise
-							CurrAttaState = AttackStates.Landing;
+							CurrState = GrandGregFightScript.PieceStates.Vulnerable;
 						}
 					break;
 			}
@@ -207,7 +207,8 @@ public class GranGregHead : MonoBehaviour
 	void LandingMethod()
 		// Plays when this part has landed on the ground, this is meant to deal with a problem where this doesn't stop when it lands on front of the boss
 	{
-		GrandGreg.MakeAnimPlay(Amminator,Anims[0].Text);
+		if(!Amminator.IsPlaying(Anims[1].Text))
+		{GrandGreg.MakeAnimPlay(Amminator,Anims[0].Text);}
 		if(rigidbody.velocity.x >0.005f || rigidbody.velocity.x < -0.005f)
 		{
 			if(rigidbody.angularVelocity.z < -0.01f)
