@@ -47,10 +47,11 @@ public class GuiCharacterElements : MonoBehaviour {
 		GUI.depth = GuiLayerDepth;
 		GUI.matrix = matrix;
 		if(HealthChecker.CurrentHealth > 0){
-			GUI.color = ActColor;
 			ActColor = new Color(ColorSelectOnStatus(ActColor).r, ColorSelectOnStatus(ActColor).g, ColorSelectOnStatus(ActColor).b, ActColor.a);
+			GUI.color = ActColor;
 			GUI.DrawTexture( new Rect( MaskX, MaskY, MaskSizeX, MaskSizeY), DisplayMask);
 			ActColor = new Color(StatusColors[0].r, StatusColors[0].g, StatusColors[0].b, ActColor.a);
+			GUI.color = ActColor;
 			GUI.DrawTexture( new Rect( HealthBarBackX, HealthBarBackY, HealthBarBackSizeX, HealthBarBackSizeY), HealthBarBack);
 		}
 	}
