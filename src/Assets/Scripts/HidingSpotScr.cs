@@ -163,7 +163,7 @@ public class HidingSpotScr : MonoBehaviour {
 	void DetectionM(){
 		if (LightImpeeder != null) {
 			if (LightImpeeder.activeInHierarchy) {
-				if(CurrState != Staters.UnUseable){
+				if(CurrState != Staters.UnUseable && CurrState != Staters.Using){
 					CurrState = Staters.UnUseable;
 				}
 			} else {
