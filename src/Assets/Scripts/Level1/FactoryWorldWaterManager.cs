@@ -229,7 +229,7 @@ public class FactoryWorldWaterManager : MonoBehaviour { public enum SalsaStates{
 			LavaSetterM(1);
 		}
 		if(Transporter){
-			Explorer.Over_State	= Explore_Movement.Player_States.Interacting;
+			Explorer.Over_State	= Explore_Movement.Player_States.Exploring;
 		}
 	}
 	#endregion
