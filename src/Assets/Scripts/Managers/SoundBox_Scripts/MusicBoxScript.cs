@@ -157,8 +157,6 @@ public class MusicBoxScript : MonoBehaviour {
         BeatSoul.bypassReverbZones = true;
         BeatSoul.bypassListenerEffects = true;
 
-        BeatSoul = GetComponentInChildren<AudioSource>();
-
         audio.priority = 10;
         BattleSoul.priority = 15;
         BeatSoul.priority = 20;
@@ -847,6 +845,9 @@ public class MusicBoxScript : MonoBehaviour {
                 case SceneTypes.DualTrack:
                     DualPlayM();
                     break;
+                case SceneTypes.LowerNormal:
+                    NormalPlayM();
+                    break;
                 case SceneTypes.Starting:
                     switch (TargetType) {
                         case SceneTypes.Action:
@@ -866,6 +867,9 @@ public class MusicBoxScript : MonoBehaviour {
                             break;
                         case SceneTypes.DualTrack:
                             DualPlayM();
+                            break;
+                        case SceneTypes.LowerNormal:
+                            NormalPlayM();
                             break;
                     }
                     break;
@@ -1008,7 +1012,7 @@ public class MusicBoxScript : MonoBehaviour {
             audio.PlayDelayed(BeatDealy);
             BeatSoul.Play();
             BattleSoul.PlayDelayed(BeatDealy);
-            DualSoul.Play();
+            DualSoul.PlayDelayed(BeatDealy);
             DualSoul.timeSamples = audio.timeSamples;
             audio.loop = true;
             BeatSoul.loop = true;
