@@ -29,6 +29,7 @@ public class ContinousDamageHazard : MonoBehaviour {
     private void OnCollisionEnter(Collision Tracker) {
         if (Tracker.gameObject.tag == "Player") {
             HealthToHit = Tracker.gameObject.GetComponent<PlayerHeatlhScript>();
+            StopAllCoroutines();
             StartCoroutine(DamagePoints());
         }
     }
