@@ -4,6 +4,7 @@ public class CheeringDialogManagerScr : MonoBehaviour
 {
 	//Variables
 	public Object NextScene;
+	[SerializeField, HideInInspector] private string NextSceneName;
 	public Character_Follow CameraMan;
 	
 	//System Variables
@@ -29,6 +30,13 @@ public class CheeringDialogManagerScr : MonoBehaviour
 	public System.Collections.Generic.List<FloatsBuilder> Values = 
 		new System.Collections.Generic.List<FloatsBuilder>();
 	
+#if UNITY_EDITOR
+	void OnValidate()
+	{
+		if(NextScene != null) NextSceneName = NextScene.name;
+	}
+#endif
+
 	void Awake()
 	{
 		Dialogger = DialogObjt.GetComponent<DialogScript>();
@@ -89,7 +97,7 @@ public class CheeringDialogManagerScr : MonoBehaviour
 				}
 			}
 				
-			Application.LoadLevel(NextScene.name);
+			Application.LoadLevel(NextScene != null ? NextScene.name : NextSceneName);
 		}
 		else
 		{

@@ -6,6 +6,7 @@ public class MrStitchesFightManagerScr : MonoBehaviour {
 	public List<DialogPrefChooserScript> Dialogs = new List<DialogPrefChooserScript>();
 	public List<FloatsBuilder> Values = new List<FloatsBuilder>();
 	public UnityEngine.Object LoadScene;
+	[SerializeField, HideInInspector] private string LoadSceneName;
 	public GameObject EntranceDoor;
 	public GameObject SatStitches;
 	public GameObject MrStitches;
@@ -74,6 +75,11 @@ public class MrStitchesFightManagerScr : MonoBehaviour {
 		LastMrShadowAppear,
 		FinalFading
 	}
+#if UNITY_EDITOR
+	void OnValidate() {
+		if(LoadScene != null) LoadSceneName = LoadScene.name;
+	}
+#endif
 	void OnTriggerEnter(Collider Detektor) {
 		switch(CurrFightState) {
 			case(Staters.AwaitingPlayer):
@@ -219,7 +225,7 @@ public class MrStitchesFightManagerScr : MonoBehaviour {
 		}
 		else {
 			PlayerTempprefSaver.PrefSaver();
-			Application.LoadLevel(LoadScene.name);
+			Application.LoadLevel(LoadScene != null ? LoadScene.name : LoadSceneName);
 		}
 	}
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 public class CreditsSceneScr : MonoBehaviour {
     public Object TheEndScene;
+    [SerializeField, HideInInspector] private string TheEndSceneName;
     public TextMesh[] OurNames;
     public DemoCreditsManagerScr DemoCreditsScr;
     private DialogScript Dialogger;
@@ -17,6 +18,12 @@ public class CreditsSceneScr : MonoBehaviour {
     public bool Restict;
     private float MaxTimer;
     private bool Started;
+
+#if UNITY_EDITOR
+    void OnValidate() {
+        if (TheEndScene != null) TheEndSceneName = TheEndScene.name;
+    }
+#endif
 
     void Start() {
         GuiColorer.a = 1;
@@ -57,7 +64,7 @@ public class CreditsSceneScr : MonoBehaviour {
         if (GuiColorer.a < 1) {
             GuiColorer = MakeAlpha1M(GuiColorer);
         } else {
-            Application.LoadLevel(TheEndScene.name);
+            Application.LoadLevel(TheEndScene != null ? TheEndScene.name : TheEndSceneName);
         }
     }
 

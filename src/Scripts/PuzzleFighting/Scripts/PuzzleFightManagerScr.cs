@@ -3,6 +3,7 @@ using UnityEngine;
 public class PuzzleFightManagerScr : MonoBehaviour
 {
 	public Object FinalTalkScene;
+	[SerializeField, HideInInspector] private string FinalTalkSceneName;
 	public TheEndsFightManagerScr SceneManager;
 
 	public BossHealthPointsScript HeadHealthScr;
@@ -91,6 +92,13 @@ public class PuzzleFightManagerScr : MonoBehaviour
 		FinalTalk,
 		FinalTalkPrep
 	};
+
+#if UNITY_EDITOR
+	private void OnValidate ()
+	{
+		if (FinalTalkScene != null) FinalTalkSceneName = FinalTalkScene.name;
+	}
+#endif
 
 	private void Start ()
 	{
@@ -215,7 +223,7 @@ public class PuzzleFightManagerScr : MonoBehaviour
 		if (GuiColorMakerM (true, Values [9].ParamValue * 0.75f))
 		{
 			FinalBoomer.GetComponent <FinalPuzzleSphereScr> ().SlowGrowSpeed = 0f;
-			Application.LoadLevel (FinalTalkScene.name);
+			Application.LoadLevel (FinalTalkScene != null ? FinalTalkScene.name : FinalTalkSceneName);
 		}
 	}
 
