@@ -132,6 +132,7 @@ public class MoothQueenFightManager:MonoBehaviour
 		public AudioClip StartVictoryLoop;
 		public AudioClip VictoryLoop;
 		private bool WoonMusic;
+		private bool DefeatTimerStarted;
 		
 		public GameObject Shadow;
 		
@@ -646,7 +647,11 @@ public class MoothQueenFightManager:MonoBehaviour
 				}
 				if(FlyingQueen.transform.position.x >= FinalVector.x - 0.05f && FlyingQueen.transform.position.x <= FinalVector.x + 0.05f)
 				{
-					StartCoroutine(DefeatTimeAtCenter());
+					if(DefeatTimerStarted == false)
+					{
+						DefeatTimerStarted = true;
+						StartCoroutine(DefeatTimeAtCenter());
+					}
 				}
 				else
 				{
