@@ -211,6 +211,9 @@ public class NpcConversationScript : MonoBehaviour
 		if (PrefListToCheck.Length == 0) {
 			DialogToSet = 0;
 		}
+		if (DialogToSet > DialogsArray.Count - 1) {
+			DialogToSet = DialogsArray.Count - 1;
+		}
 		GetComponent <DialogScript> ().Dialogs = DialogsArray [DialogToSet].Dialogs;
 		if (!LeadsToBattle) {	//other wise if it's over it otuts this on because off PDA implementation probably
 			GetComponent <DialogScript> ().CombatDialog = false;
