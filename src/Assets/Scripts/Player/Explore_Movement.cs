@@ -1034,7 +1034,10 @@ public partial class Explore_Movement : MonoBehaviour
 
     public void MissShowingM()
     {
-        ObjectPool.Spawn(MissObjt, TouchedEnemy.transform.position);
+        if (TouchedEnemy != null)
+        {
+            ObjectPool.Spawn(MissObjt, TouchedEnemy.transform.position);
+        }
         Trackingtong.PlayOneShotOnSecondary(CharacterSounds[30].Clip);
         if (TouchedEnemy != null && TouchedEnemy.GetComponent<EnemyHealthPointsScript>())
         {
