@@ -44,6 +44,7 @@ public class ZombGregFightScript : MonoBehaviour
   private bool StartedFlip;
   public System.Collections.Generic.List <AudioClipsBuilder> AuClips = new System.Collections.Generic.List<AudioClipsBuilder>();
   IEnumerator Temper;
+  private string LastDustSprite;
   void OnCollisionEnter(Collision Detektor)
   {
     const bool IsFlipped = true;
@@ -753,12 +754,13 @@ public class ZombGregFightScript : MonoBehaviour
     Health.CurrentHealth -= Damage;
     Explorer.Over_State = Explore_Movement.Player_States.Tossed;
     Player.rigidbody.AddForce(PushVector * PushForce , ForceMode.Impulse);
-    StartCoroutine(PlayerResetter(Explorer));
+    Explorer.StartCoroutine(PlayerResetter(Explorer));
   }
   IEnumerator PlayerResetter(Explore_Movement PlayerStater)
   {
     yield return new WaitForSeconds(0.35f);
-    PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
+    if (PlayerStater.Over_State == Explore_Movement.Player_States.Tossed)
+      PlayerStater.Over_State = Explore_Movement.Player_States.Exploring;
   }
   void MakeEnder()
   {
@@ -783,6 +785,11 @@ public class ZombGregFightScript : MonoBehaviour
   void DustPlayerMethod(string Sprite1, string Sprite2)
   {
     const bool IsFlipped = true;
+    if (Spritter.CurrentSprite.name == LastDustSprite)
+    {
+      return;
+    }
+    LastDustSprite = Spritter.CurrentSprite.name;
     if (Spritter.CurrentSprite.name == Sprite1)
     {
       if (Spritter.FlipX == false)
