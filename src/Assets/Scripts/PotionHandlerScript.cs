@@ -69,13 +69,13 @@ public class PotionHandlerScript : MonoBehaviour {
 			SecondaryAudio.PlayOneShot(PickUpSound);
 			Picker.gameObject.SetActive(false);
 		}
-		if(Picker.gameObject.tag == "Silver Key") {
+		if(Picker.gameObject.tag == "Silver Key" && PInventory.Inventory.Count < PInventory.MaxItemsPosible) {
 			TestAddItemMethod(1);
 			SecondaryAudio.PlayOneShot(PickUpSound);
 			Picker.gameObject.SetActive(false);
 			SetOverheadSprite(1);
 		}
-		if(Picker.gameObject.tag == "Key Item") {
+		if(Picker.gameObject.tag == "Key Item" && PInventory.Inventory.Count < PInventory.MaxItemsPosible) {
 			TestAddItemMethod(Picker.gameObject.GetComponent<ItemIdHolderScript>().ItemId);
 			OverheadSprite.GetComponent<tk2dSprite>().SetSprite(Picker.gameObject.GetComponent<tk2dSprite>().CurrentSprite.name);
 			OverheadSprite.GetComponent<tk2dSprite>().scale = new Vector3(0.05f, 0.05f, 0.05f);
