@@ -275,13 +275,13 @@ public class PuzzleHandFightScr : MonoBehaviour {
     public void MakeRocketM()
     {
         Damaged = false;
+        Manager.ReduceMomory(Values[36].ParamValue);
         if(OtherHandScr.CurrState == Staters.RocketPrepping)
         {
             CurrState = Staters.RocketWait;
         }
         else
         {
-            Manager.ReduceMomory(Values[36].ParamValue);
             CurrState = Staters.RocketPrepping;
         }
     }
@@ -744,7 +744,6 @@ public class PuzzleHandFightScr : MonoBehaviour {
         Values[1].ParamValue = Time.time;
         Values[0].ParamValue = Values[1].ParamValue + Random.Range(Values[8].ParamValue, Values[9].ParamValue);
         Values[13].ParamValue = Random.Range(Values[10].ParamValue, Values[11].ParamValue);
-        Manager.ReduceMomory(Values[36].ParamValue);
         CurrState = Staters.Rocketting;
     }
 
