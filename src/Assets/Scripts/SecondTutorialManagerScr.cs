@@ -315,7 +315,7 @@ public class SecondTutorialManagerScr : MonoBehaviour
 			}
 			else if (HealthPointer.CurrentHealth <= DamTaken)
 			{
-				HealthPointer.CurrentHealth -= (DamTaken - HealthPointer.CurrentHealth);
+				HealthPointer.CurrentHealth = 0;
 			}
 			Trackingtong.PlayOneShotOnSecondary(EnemScr.Attacks[0].AttackSound);
 			PlayerMinator.Play(Explorer.Anims[39].Text);
