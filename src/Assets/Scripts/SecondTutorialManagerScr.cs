@@ -183,6 +183,7 @@ public class SecondTutorialManagerScr : MonoBehaviour
 
 	private void BribbingDelgator(tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper)
 	{
+		PlayerMinator.AnimationCompleted = null;
 		KeepPlayerStateM(Explore_Movement.PlayerBattleStates.ManualControl);
 		PlayerMinator.Play(Explorer.Anims[1].Text);
 		EnemMinator.Play(EnemScr.Anims[1].Text);

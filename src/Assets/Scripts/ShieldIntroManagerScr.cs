@@ -331,6 +331,7 @@ public class ShieldIntroManagerScr : MonoBehaviour
     }
     private void SwordAttackingDelgator(tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper)
     {
+        PlayerMinator.AnimationCompleted = null;
         PlayerMinator.Play(Explorer.Anims[(int)Explore_Movement.Animations.Player_Idle_Right].Text);
         Dialogger.Dialogs = Dialogs[2].Dialogs;
         Dialogger.enabled = true;

@@ -163,6 +163,7 @@ public class SixthTutorialManagerScr : MonoBehaviour
 		}
 		void BurstAttackingDelgator(tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper)
 		{
+			PlayerMinator.AnimationCompleted = null;
 			KeepPlayerStateM(Explore_Movement.PlayerBattleStates.ManualControl);
 			PlayerMinator.Play(Explorer.Anims[85].Text);
 			

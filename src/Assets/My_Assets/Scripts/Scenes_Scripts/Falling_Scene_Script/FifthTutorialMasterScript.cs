@@ -139,6 +139,7 @@ public class FifthTutorialManagerScr : MonoBehaviour {
 	}
 
 	private void HammerAttackingDelgator(tk2dSpriteAnimator Amminator,tk2dSpriteAnimationClip Clipper){
+		PlayerMinator.AnimationCompleted = null;
 		PlayerMinator.Play(Explorer.Anims[0].Text);
 		CurrState = Staters.EnemyHurting;
 	}
