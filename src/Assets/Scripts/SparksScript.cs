@@ -37,10 +37,10 @@ public class SparksScript : MonoBehaviour
 		{
 			TriggerTot2 = GameObject.Find("Main Character(Clone)").GetComponent<tk2dSpriteAnimator>();
 		}
-		ShieldPos = GameObject.Find(GetComponentInParent<Transform>().name).transform.position;
+		ShieldPos = transform.parent != null ? transform.parent.position : ShieldPos;
 		if(ShieldPos == Vector3.zero)
 		{
-			ShieldPos = GameObject.Find(GetComponentInParent<Transform>().name).transform.position;
+			ShieldPos = transform.parent != null ? transform.parent.position : transform.position;
 		}
 		if(PlayerLeft)
 		{
