@@ -446,6 +446,11 @@ public class MrShadowManagerScr : MonoBehaviour
                 SortedPillars.Add(Jk);
             }
         }
+        if (SortedPillars.Count == 0)
+        {
+            MakeFullRowPillarsCheckerM();
+            return;
+        }
         Values[0].ParamValue = Tir + Random.Range(Values[11].ParamValue, Values[12].ParamValue);
         TurnOns = SortedPillars.ToArray();
         MrBack.SetActive(false);
@@ -489,6 +494,11 @@ public class MrShadowManagerScr : MonoBehaviour
             {
                 OrgCenters.Add(Jk);
             }
+        }
+        if (OrgCenters.Count == 0)
+        {
+            MakeFullRowsCenterCheckerM();
+            return;
         }
         Values[0].ParamValue = Tir + Random.Range(Values[7].ParamValue, Values[8].ParamValue);
         TurnOns = OrgCenters.ToArray();
