@@ -228,7 +228,7 @@ public class ButtomPrompScript : MonoBehaviour
 
     void OverPressingMethod(KeyCode WasdKey,KeyCode ArrowsKey, int ButtonNumber)
     {
-        if (Input.GetKeyDown(WasdKey) || Input.GetKeyDown(ArrowsKey) || Input.GetButton("joystick button " + ButtonNumber))
+        if (Input.GetKeyDown(WasdKey) || Input.GetKeyDown(ArrowsKey) || Input.GetKeyDown("joystick button " + ButtonNumber))
         {
             if (transform.position.y <= (TargetPromp.transform.position.y + HitOffset))
             {
@@ -329,7 +329,7 @@ public class ButtomPrompScript : MonoBehaviour
         if (CurrState == ButtomPrompStates.Going)
         {
             if (Amount < 0){
-                if (TargetManager.HitAmount >= 0 + Amount)
+                if (TargetManager.HitAmount >= 0 - Amount)
                 {
                     TargetManager.HitAmount += Amount;
                 }
