@@ -188,7 +188,7 @@ public class StoryIceCompManager : MonoBehaviour {
 	}
 	void DoneMethod(){
 		if (Dialogger.enabled){
-			if ((Dialogger.Dialogs != Dialogs[3].Dialogs)||
+			if ((Dialogger.Dialogs != Dialogs[3].Dialogs)&&
 				(Dialogger.Dialogs != Dialogs[4].Dialogs)
 			) {
 				GoingDone = true;
