@@ -199,7 +199,7 @@ public class NeddleRoOmIntroManager : MonoBehaviour {
             Dialogger.Dialogs = LordDialogs[5].Dialogs;
             Dialogger.CurrentDialog = 0;
             Dialogger.enabled = true;
-            Trackingtong.PlayLoopedOnSpecific(KillerLord.audio, AuClips[10].Clip);
+            Trackingtong.PlayLoopedOnSpecific(SittingLord.audio, AuClips[10].Clip);
             CurrState = ManagerStates.SittingTalk;
         }
     }
