@@ -509,7 +509,7 @@ public class TBurFightManager : MonoBehaviour
 								switch (CurrDamageLevel) {
 
 								case DamageLevels.FirstPhase1:
-										CurrDamageLevel = DamageLevels.Defeated;
+										CurrDamageLevel = DamageLevels.FirstPhase2;
 										break;
 								case DamageLevels.FirstPhase2:
 										CurrDamageLevel = DamageLevels.SecondPhase1;
@@ -884,6 +884,7 @@ public class TBurFightManager : MonoBehaviour
 
 		void IntroAnimDelgator (tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper)
 		{
+				Minator.AnimationCompleted = null;
 				StartPos = Tbur.transform.position;
 				Values [6].ParamValue += Tbur.transform.position.x;
 				Values [7].ParamValue += Tbur.transform.position.y;
