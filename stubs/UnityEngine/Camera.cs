@@ -15,6 +15,16 @@ namespace UnityEngine
 
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 
+		// the other camera's settings, transform and layer
+		public void CopyFrom (Camera other)
+		{
+			orthographic = other.orthographic; orthographicSize = other.orthographicSize; fieldOfView = other.fieldOfView;
+			nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; depth = other.depth;
+			backgroundColor = other.backgroundColor; rect = other.rect; cullingMask = other.cullingMask;
+			transform.position = other.transform.position; transform.rotation = other.transform.rotation;
+			gameObject.layer = other.gameObject.layer;
+		}
+
 		public static Camera main {
 			get {
 				GameObject go = GameObject.FindWithTag ("MainCamera");

@@ -11,6 +11,8 @@ namespace UnityEngine
 		public virtual int height { get { return m_Height; } set { m_Height = value; } }
 	}
 
+	public enum TextureFormat { RGB24 = 3 }
+
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
@@ -20,6 +22,9 @@ namespace UnityEngine
 			pixels = new Color[width * height];
 			for (int i = 0; i < pixels.Length; i++) pixels[i] = Color.white;
 		}
+		public Texture2D (int width, int height, TextureFormat format, bool mipmap) : this (width, height) { }
+		// nothing is rendered here: the screen reads back blank
+		public void ReadPixels (Rect source, int destX, int destY) { }
 		public Color GetPixel (int x, int y) { return pixels[Mathf.Clamp (y, 0, m_Height - 1) * m_Width + Mathf.Clamp (x, 0, m_Width - 1)]; }
 		public void SetPixel (int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) pixels[y * m_Width + x] = c; }
 		public Color[] GetPixels () { return (Color[])pixels.Clone (); }

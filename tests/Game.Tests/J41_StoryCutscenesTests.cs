@@ -997,7 +997,7 @@ public class J41_StoryCutscenesTests : SceneTest {
 		Assert.Equal(20, main.GetComponent<Character_Follow>().OtherDistance);
 		Assert.True(EngineLoop.RunUntil(() => GUI.DrawList.Exists(d => d.Text != null && System.Text.RegularExpressions.Regex.IsMatch(d.Text, "^[01]{8}$")), 60));
 		Assert.Equal(0.5f, Time.timeScale);
-		Assert.Contains("Assets/Resources/GlitchShot.png", Application.Screenshots);
+		Assert.Equal(Screen.width, glitch.ScreenImager.width);	// the screen read back, not a file
 		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.HeartBeatWorld, 200));
 		Assert.True(EngineLoop.RunUntil(() => glitch.CurrState == TheGlitchedTransitionScr.Staters.FinalHeartBeat, 300));
 		Run(1);

@@ -412,8 +412,8 @@ public class TheGlitchedTransitionScr : MonoBehaviour
 				SecondCamera.SetActive(false);
 				MainCamera.GetComponent<Character_Follow>().enabled=false;
 				CameraMan.isOrthoGraphic=false;
+				CameraMan.CopyFrom(CameraCopier);
 				MainCamera.transform.position= CameraPooser;
-				CameraMan=CameraCopier;
 				Destroy(CameraCopier);
 				CameraMan.enabled=true;
 			}
@@ -557,7 +557,6 @@ public class TheGlitchedTransitionScr : MonoBehaviour
 	{
 		if(Time.frameCount>ScreenFrame+3)
 		{
-			ScreenImager=Resources.Load<Texture2D>("GlitchShot");
 			GlitchPrepM();
 			ScreenFrame=Time.frameCount;
 			CurrState=Staters.GlitchState;
@@ -575,9 +574,17 @@ public class TheGlitchedTransitionScr : MonoBehaviour
 	}
 	void TakeScreenshotM()
 	{
-		Application.CaptureScreenshot("Assets/Resources/GlitchShot.png");
+		StartCoroutine(CaptureGlitchShotM());
 		ScreenFrame=Time.frameCount;
 		CurrState=Staters.FrameState;
+	}
+	System.Collections.IEnumerator CaptureGlitchShotM()
+	{
+		yield return new WaitForEndOfFrame();
+		Texture2D Shot=new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
+		Shot.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0);
+		Shot.Apply();
+		ScreenImager=Shot;
 	}
 	void NormalWorldHoldingM()
 	{
