@@ -415,8 +415,9 @@ public partial class EnemyHealthPointsScript : MonoBehaviour {
 			EnemyAnimator.Play(Attacks[AttackNumber].AttackAnimRight);
 		}
 		
-		if(EnemyAnimator.CurrentFrame == Attacks[AttackNumber].AnimDamageFrame){
+		if(AttackLimiter == 0 && EnemyAnimator.CurrentFrame == Attacks[AttackNumber].AnimDamageFrame){
 			AntRoverAttackM();	
+			AttackLimiter = 1;
 		}
 		
 		EnemyAnimator.AnimationCompleted = AntRoverAttackDelgatingM;
