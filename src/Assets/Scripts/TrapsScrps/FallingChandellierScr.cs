@@ -16,7 +16,7 @@ public class FallingChandellierScr : MonoBehaviour { public enum Staters{ Idle, 
 	public float DisappearY;
 	
 	private void OnCollisionEnter(Collision Detektor){
-		if(Detektor.gameObject.tag == "Player"){
+		if(Detektor.gameObject.tag == "Player" && CurrState == Staters.Idle){
 			StartTime	= Time.time;
 			MaxTime		= StartTime + ShakeTime;
 			CurrState	= Staters.Shaking;
