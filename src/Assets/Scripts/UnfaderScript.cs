@@ -25,7 +25,7 @@ public class UnfaderScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(!Active){
-			if(TargetSprite.color.b <255){
+			if(TargetSprite.color.b <1){
 				TargetSprite.color = new Color(TargetSprite.color.r + FadeSpeed,TargetSprite.color.g + FadeSpeed,TargetSprite.color.b + FadeSpeed,1);
 			}
 			else{
