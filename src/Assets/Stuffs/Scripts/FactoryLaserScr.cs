@@ -58,6 +58,11 @@ public class FactoryLaserScr : MonoBehaviour
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.drag = 0;
 		rigidbody.velocity = new Vector3(MoveVect.x * Speed, MoveVect.y * Speed, 0);
+		HittedPlayer = false;
+		for(int i = 0; i < IgnoredCollisions.Length; ++i)
+		{
+			IgnoredCollisions[i] = false;
+		}
 		CurrState = LaserStates.Moving;
 	}
 	
