@@ -454,7 +454,7 @@ public class DuritoScr : MonoBehaviour {
 		
 		else
 		{
-			rigidbody.transform.Translate(MoveVect * Velocity * Time.deltaTime);	
+			rigidbody.transform.Translate(MoveVect * Mathf.Min(Velocity * Time.deltaTime, Mathf.Abs(TargPos.x - transform.position.x)));	
 		}
 	}
 	
