@@ -306,7 +306,11 @@ public class ShieldScript : MonoBehaviour
         }
         else 
         {
-            KillMeM();
+            if (CurrState != Staters.Dead)
+            {
+                KillMeM();
+                BreakingM();
+            }
         }
     }
 
