@@ -33,6 +33,8 @@ public class BoomFishScript : MonoBehaviour
 
 	PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions ();
 
+	bool HasBoomed;
+
 	void OnCollisionEnter (Collision Detektor)
 	{
 		if(Detektor.gameObject.tag != "Player")
@@ -145,8 +147,9 @@ public class BoomFishScript : MonoBehaviour
 			Amminator.Play(Stringers[0].Text);
 		}
 
-		if(Spritter.CurrentSprite.name == Stringers[1].Text)
+		if(!HasBoomed && Spritter.CurrentSprite.name == Stringers[1].Text)
 		{
+			HasBoomed = true;
 			transform.rotation = Quaternion.Euler(Vector3.zero);
 			Collider[] Collideres = Physics.OverlapSphere(transform.position, Values[2].ParamValue);
 			GameObject[] ColGO = new GameObject[Collideres.Length];
@@ -173,6 +176,7 @@ public class BoomFishScript : MonoBehaviour
 
 	void BoomDelgator (tk2dSpriteAnimator Minator, tk2dSpriteAnimationClip Clipper)
 	{
+		HasBoomed = false;
 		gameObject.SetActive (false);
 	}
 
