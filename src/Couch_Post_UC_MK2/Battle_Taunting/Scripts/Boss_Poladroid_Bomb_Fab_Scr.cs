@@ -338,7 +338,7 @@ public class PoladroidBombFabScr : MonoBehaviour
 			rigidbody.velocity = Vector3.zero;
 			rigidbody.angularVelocity = Vector3.zero;
 
-			Values[1].ParamValue = Values[2].ParamValue;
+			Values[1].ParamValue = Time.time;
 			Values[0].ParamValue = Values[1].ParamValue +
 				Random.Range(Values[7].ParamValue, Values[8].ParamValue);
 
