@@ -57,7 +57,9 @@ namespace UnityEngine
 			Routines.Resume(Wait.Frame);
 			Dispatch("LateUpdate");
 			GUI.BeginFrame();
+			Event.current = new Event { type = EventType.Repaint };
 			Dispatch("OnGUI");
+			Event.current = null;
 			Routines.Resume(Wait.EndOfFrame);
 			RunDestroys();
 			RunLevelLoad();

@@ -7,6 +7,14 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum EventType { Repaint = 7, Layout = 8 }
+
+	// the GUI event being handled: OnGUI runs once a frame here, as the repaint; outside OnGUI there is none
+	public class Event
+	{
+		public EventType type;
+		public static Event current;
+	}
 
 	public class Font : Object
 	{

@@ -207,7 +207,8 @@ public class StitchesFinalFightManager : MonoBehaviour {
 				GUI.depth = 0;
 				GUI.color = GuiColor;
 				GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), WhiterFilter);
-				DrawFilter = false;
+				if(Event.current.type == EventType.Repaint)
+					DrawFilter = false;
 			}						
 		}
 	}
