@@ -61,6 +61,7 @@ namespace UnityEngine
 
 		internal static DrawCall Add (string kind, Rect r, string text, Texture tex, GUIStyle style)
 		{
+			if (Event.current == null) throw new System.ArgumentException ("You can only call GUI functions from inside OnGUI.");
 			DrawCall d = new DrawCall { Kind = kind, Rect = r, Text = text, Texture = tex, Color = color, Depth = depth, Style = style };
 			DrawList.Add (d);
 			return d;

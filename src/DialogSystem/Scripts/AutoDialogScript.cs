@@ -140,10 +140,13 @@ public class AutoDialogScript : MonoBehaviour
         Rect NameRect = new Rect(BaseRect.x + Offsets[3].OffsetX, BaseRect.y + Offsets[3].OffsetY, 0, 0);
         Rect IconRect = new Rect(BaseRect.x + Offsets[4].OffsetX, BaseRect.y + Offsets[4].OffsetY, 0 + Iconner.IconSizeX, 0 + Iconner.IconSizeY);
         Rect BoxRect = new Rect(BaseRect.x + Offsets[5].OffsetX, BaseRect.y + Offsets[5].OffsetY, 0 + Iconner.IconSizeX, 0 + Iconner.IconSizeY);
-        GUI.Label(Line1Rect, FirstLine, LettersStyle);
-        GUI.Label(Line2Rect, SecondLine, LettersStyle);
-        GUI.Label(Line3Rect, ThirdLine, LettersStyle);
-        GUI.Label(NameRect, Name, NameStyle);
+        if (Event.current != null)
+        {
+            GUI.Label(Line1Rect, FirstLine, LettersStyle);
+            GUI.Label(Line2Rect, SecondLine, LettersStyle);
+            GUI.Label(Line3Rect, ThirdLine, LettersStyle);
+            GUI.Label(NameRect, Name, NameStyle);
+        }
         Iconner.IconPosX = IconRect.x;
         Iconner.IconPosY = IconRect.y;
         Boxer.BoxPosX = BoxRect.x;
