@@ -61,6 +61,7 @@ public class DialogCameraMoverScr : MonoBehaviour
 			}
 			case Typers.MultiUse:
 			{
+				foreach(DialogCameraNumberBldr n in Numberers) n.Switched = false;
 				CurrState = Staters.Inactive;
 				break;
 			}
