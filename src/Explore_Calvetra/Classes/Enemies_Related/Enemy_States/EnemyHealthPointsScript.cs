@@ -1074,7 +1074,7 @@ public partial class EnemyHealthPointsScript : MonoBehaviour
 					GetComponent<CapsuleCollider>().enabled=false;
 				
 				if ((transform.position.x<Player.transform.position.x-(0.02f) || transform.position.x>Player.transform.position.x+(0.01f))
-					&& (transform.position.y>Player.transform.position.y+(0.160f) || transform.position.y<Player.transform.position.y+(0.15f)))
+					|| (transform.position.y>Player.transform.position.y+(0.160f) || transform.position.y<Player.transform.position.y+(0.15f)))
 				{
 					
 					if (Player.GetComponent<Explore_Movement>().Over_State!=Explore_Movement.Player_States.Interacting)
