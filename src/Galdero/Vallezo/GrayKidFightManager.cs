@@ -295,6 +295,7 @@ public class GrayKidFightManager : MonoBehaviour {
                 PlayerPrefs.SetInt(PrefOnDefeat[PrefCount].PrefName, PrefOnDefeat[PrefCount].PrefValue);
             }
             CameraMan.IgnoreClampers = false;
+            CameraMan.MinY = NormalY;
             
         }
         
