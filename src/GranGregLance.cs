@@ -661,7 +661,7 @@ public class GranGregLance : MonoBehaviour {
 		}
 		else
 		{
-			IdlePosMod = Mathf.InverseLerp(Values[22].ParamValue * Values[24].ParamValue,Values[22].ParamValue,Values[23].ParamValue);
+			IdlePosMod = Mathf.InverseLerp(Mathf.Lerp(Values[21].ParamValue,Values[22].ParamValue,Values[24].ParamValue),Values[22].ParamValue,Values[23].ParamValue);
 		}
 
 		IdlePosMod *= Values[31].ParamValue;
