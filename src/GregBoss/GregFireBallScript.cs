@@ -29,6 +29,12 @@ public class GregFireBallScript : MonoBehaviour {
 	public Modes FireMode;
 	
 	private bool Bom;
+	private Modes StartMode;
+	
+	void Awake()
+	{
+		StartMode = FireMode;
+	}
 	
 	void OnTriggerEnter(Collider Detektor)
 	{
@@ -105,7 +111,12 @@ public class GregFireBallScript : MonoBehaviour {
 	
 	void OnEnable () {
 		Bom = false;
+		if (FireMode == Modes.Litting)
+		{
+			FireMode = StartMode;
+		}
 		FireColl.isTrigger = true;
+		FireColl.enabled = true;
 		HandyColl.enabled = false;
 		Vector3 UpVector;
 		float Speed = Random.Range(Speeds[0], Speeds[1]);
