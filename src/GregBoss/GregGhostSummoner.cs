@@ -31,17 +31,21 @@ public class GregGhostSummoner : MonoBehaviour {
 		if (Counter < MaxGhost)
 		{
 			int Chooser = Trackingtong.RandomizerMethod(2, 0, 200, 0);
-			GregFightGhostScript Ghost = GhostsFab.GetComponent<GregFightGhostScript>();
+			GregFightGhostScript Ghost;
 			switch (Chooser)
 			{
 			case 0:
+				Ghost = ObjectPool.Spawn<Component>(GhostsFab, new Vector3(transform.position.x - OffsetX, Random.Range(SpawnYs[0], SpawnYs[1]), -0.091f)).GetComponent<GregFightGhostScript>();
 				Ghost.TargetPos = new Vector3(transform.position.x + OffsetX, Random.Range(SpawnYs[0], SpawnYs[1]), 0.0f);
-				ObjectPool.Spawn<Component>(GhostsFab, new Vector3(transform.position.x - OffsetX, Random.Range(SpawnYs[0], SpawnYs[1]), -0.091f));
+				Ghost.enabled = false;
+				Ghost.enabled = true;
 				break;
 				
 			case 1:
+				Ghost = ObjectPool.Spawn<Component>(GhostsFab, new Vector3(transform.position.x + OffsetX, Random.Range(SpawnYs[0], SpawnYs[1]), -0.091f)).GetComponent<GregFightGhostScript>();
 				Ghost.TargetPos = new Vector3(transform.position.x - OffsetX, Random.Range(SpawnYs[0], SpawnYs[1]), 0.0f);
-				ObjectPool.Spawn<Component>(GhostsFab, new Vector3(transform.position.x + OffsetX, Random.Range(SpawnYs[0], SpawnYs[1]), -0.091f));
+				Ghost.enabled = false;
+				Ghost.enabled = true;
 				break;
 			}
 			Counter++;
