@@ -161,7 +161,7 @@ public class ThirdTutorialManagerScr : MonoBehaviour
 
 	void EnemyHurtingM()
 	{
-		Values[4].ParamValue = Time.time;
+		Values[4].ParamValue += Time.deltaTime;
 		if (Values[4].ParamValue > Values[3].ParamValue)
 		{
 			Dialogger.Dialogs = Dialogs[2].Dialogs;
@@ -194,9 +194,12 @@ public class ThirdTutorialManagerScr : MonoBehaviour
 
 	void SlingAttackingDelgator(tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper)
 	{
+		PlayerMinator.AnimationCompleted = null;
 		Explorer.SlingObjts.SetActive(false);
 
 		PlayerMinator.Play(Explorer.Anims[0].Text);
+
+		Values[4].ParamValue = 0;
 
 		CurrState = Staters.EnemyHurting;
 	}
