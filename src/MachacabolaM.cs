@@ -78,7 +78,7 @@ public class MachacabolaScr : MonoBehaviour
 						Pitfaller.UsePitfallScr();
 					}
 					else
-						if(ObjectPosition.y <= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y >= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x >= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Airborne){
+						if(ObjectPosition.y >= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y <= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x <= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Airborne){
 							PlayerExplorer.Jumped = true;
 							PlayerExplorer.MovementVector.y = -FallingSpeed;
 					}
@@ -136,7 +136,7 @@ public class MachacabolaScr : MonoBehaviour
 					Pitfaller.UsePitfallScr();
 				}
 				else
-					if(ObjectPosition.y <= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y >= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x >= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Airborne){
+					if(ObjectPosition.y >= MachacabollaPos.y+RightDustPos.y && ObjectPosition.y <= MachacabollaPos.y+LeftDustPos.y && ObjectPosition.x <= (MachacabollaPos.x+RightDustPos.x/2) && PlayerExplorer.Exp_State == Explore_Movement.Exploring_States.Airborne){
 						PlayerExplorer.Jumped = true;
 						PlayerExplorer.MovementVector.y = -FallingSpeed;
 					}
