@@ -310,6 +310,8 @@ public class ItzySpitFabScr : MonoBehaviour
 						else 
 						{
 							ShieldDamagingM(Damage);
+
+							return;
 						}
 						break;
 					case Typers.Web:
