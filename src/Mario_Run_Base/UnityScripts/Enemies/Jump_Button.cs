@@ -25,6 +25,7 @@ public class Jump_Button : MonoBehaviour
 	{
 		Boton.Play ("Button Down");
 		Jumping = true;
+		StopAllCoroutines();
 		StartCoroutine(No_Holding());
 	}
 	
@@ -52,6 +53,7 @@ public class Jump_Button : MonoBehaviour
 				{
 					Boton.Play ("Button Down");
 					Jumping = true;
+					StopAllCoroutines();
 					if (EXPploreScript.Exp_State == Explore_Movement.Exploring_States.Airborne) 
 					{
 						StartCoroutine(No_Holding());
