@@ -108,7 +108,7 @@ public class J39_GravityWindWavesTests : SceneTest {
 	}
 
 	[Fact]
-	public void WaterDragSlowsBodiesAlwaysOrOnlyOnGroundAndTheInverseGravityBlockFlipsItsVelocity () {
+	public void WaterDragSlowsBodiesAlwaysOrOnlyOnGroundAndTheInverseGravityBlockFallsUpward () {
 		Rig.Floor(y: 0);
 		Rigidbody[] bodies = new[] { (LerpSpeedToZeroScr.Typers.AllTimes, 10f), (LerpSpeedToZeroScr.Typers.Grounded, 10f), (LerpSpeedToZeroScr.Typers.Grounded, 0.5f) }
 			.Select(t => {
@@ -128,8 +128,8 @@ public class J39_GravityWindWavesTests : SceneTest {
 		Assert.Equal(4 * Mathf.Pow(0.5f, 4), bodies[0].velocity.x, 4);
 		Assert.Equal(4, bodies[1].velocity.x);	// in the air
 		Assert.Equal(4 * Mathf.Pow(0.5f, 4), bodies[2].velocity.x, 4);	// its bottom on the floor
-		Assert.Equal(1, block.rigidbody.velocity.y);	// flipped every fixed step: back and forth
-		Assert.InRange(block.transform.position.y, 19.97f, 20.03f);
+		Assert.Equal(1 - 4 * Physics.gravity.y * Time.fixedDeltaTime, block.rigidbody.velocity.y, 4);	// gravity pulls it up
+		Assert.True(block.transform.position.y > 20.03f);
 	}
 
 	[Fact]

@@ -4,7 +4,7 @@ public class InverseGravityScr : MonoBehaviour
 {
 	void FixedUpdate ()
 	{
-		rigidbody.velocity *= -1.0f;
+		rigidbody.AddForce((rigidbody.useGravity ? -2.0f : -1.0f) * Physics.gravity, ForceMode.Acceleration);
 		
 	}
 }
