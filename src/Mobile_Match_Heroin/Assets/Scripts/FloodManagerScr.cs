@@ -302,6 +302,12 @@ private PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions();
 
 				Trackingtong.MakeAnimPlay (TimsAmminator, "Tim Tim Idle");
 
+				if (Talker == "Timbolt") {
+
+					TheTims.transform.position = new Vector3 (TheTims.transform.position.x + TimMovingVal, TheTims.transform.position.y, TheTims.transform.position.z);
+
+				}
+
 				Talker = "Tim";
 
 			}
