@@ -182,6 +182,8 @@ public class PlayerHeatlhScript : MonoBehaviour
 				StatusBuilders[i].StatusParticles.SetActive(false);
 			}
 			
+			StopAllCoroutines();
+			
 			for(int i = 0; i < StatusBuilders.Count; i++)
 			{
 				if(ToSet == StatusBuilders[i].Status)
