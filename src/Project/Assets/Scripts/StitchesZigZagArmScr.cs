@@ -146,7 +146,7 @@ public class StitchesZigZagArmScr : MonoBehaviour
         switch (Direction)
         {
             case StitchesZigZagAnchorScr.Directions.ToLeft:
-                if (transform.localPosition.x >= StartingOffsetX)
+                if (transform.localPosition.x <= -StartingOffsetX)
                 {
                     CurrState = Staters.Done;
                     if (PreviousStrecht != null)
