@@ -70,7 +70,7 @@ public class ObjectLightOnSpritte : MonoBehaviour
         {
             if (Spritter.CurrentSprite.name == OffsetsX[i].ParamName)
             {
-                Tracker.transform.localPosition = new Vector3(OffsetsX[i].ParamValue, OffsetsY[i].ParamValue, Tracker.transform.position.z);
+                Tracker.transform.localPosition = new Vector3(OffsetsX[i].ParamValue, OffsetsY[i].ParamValue, Tracker.transform.localPosition.z);
                 switch (TrackingMode)
                 {
                     case (Modes.NormalTracking):
