@@ -569,7 +569,7 @@ public partial class Explore_Movement : MonoBehaviour {
 	{
 		if(CurrBattleState==PlayerBattleStates.Grounded)
 		{
-			if((Input.GetAxis("Combat X") < -0.5 && !CombatAxisLimiter && !LimitedPadD)||(Input.GetKeyDown(KeyCode.LeftArrow) && CanPotionUse))
+			if((Input.GetAxis("Combat X") < -0.5 && !CombatAxisLimiter && !LimitedPadD && CanPotionUse)||(Input.GetKeyDown(KeyCode.LeftArrow) && CanPotionUse))
 			{			
 				CombatAxisLimiter=true;
 				Battle_HUD_Select=Battle_HUD_Objects.Potion;
