@@ -186,17 +186,20 @@ public class CheckpointScript : MonoBehaviour
 	void TotemStarterM()
 	{
 		//Child Object Parent Release
-		Amminator.gameObject.transform.parent = null;
+		if(Amminator != null)
+			Amminator.gameObject.transform.parent = null;
 		
 		//Child Animation is Played
-		Amminator.Play(OnAnim);
+		if(Amminator != null)
+			Amminator.Play(OnAnim);
 		
 		//Sounds are Played
 		Trackingtong.PlayOneShotOnSecondary(ActivateSound);
 		Trackingtong.PlayLoopedOnSpecific(audio, WoomSound);
 		
 		//Visual Effect is Summoned Forth
-		ObjectPool.Spawn<Component>(VisualFab);
+		if(VisualFab != null)
+			ObjectPool.Spawn<Component>(VisualFab);
 		
 		//Lights are Turnt on
 		for(int i = 0; i < Lights.Length; i++)
