@@ -48,7 +48,7 @@ public class SalserissimoDropObjtScr : MonoBehaviour {
 			
 			if(Detektor.gameObject.GetComponent<LavaPlatBeahaviour>()){
 				platObjt = Detektor.gameObject;
-			}else{
+			}else if(platObjt != null){
 				transform.position = new Vector3(transform.position.x, platObjt.transform.position.y + 0.12f, transform.position.z);
 			}
 			CurrState = DropperStates.Fell;
