@@ -340,6 +340,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregLeftArmObj))
                     {
+                        DiffAttacked = true;
                         ArmPunchM(Pieces.GregLeftArmObj, Pieces.GregLeftArmScr);
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -403,6 +404,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregRightArmObj))
                     {
+                        DiffAttacked = true;
                         ArmPunchM(Pieces.GregRightArmObj, Pieces.GregRightArmScr);
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -451,6 +453,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregLeftLegObj))
                     {
+                        DiffAttacked = true;
                         LegSingleStompM(Pieces.GregLeftLegScr);
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -466,6 +469,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregRightLegObj))
                     {
+                        DiffAttacked = true;
                         LegSingleStompM(Pieces.GregRightLegScr);
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -491,6 +495,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregTorsoObj))
                     {
+                        DiffAttacked = true;
                         TorsoBodySlamM();
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -506,6 +511,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregLanceObj))
                     {
+                        DiffAttacked = true;
                         LanceStingerM();
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -559,6 +565,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregLeftArmObj))
                     {
+                        DiffAttacked = true;
                         ArmPunchM(Pieces.GregLeftArmObj, Pieces.GregLeftArmScr);
                         CurrIdle = IdleStates.Waiting;
                     }
@@ -574,6 +581,7 @@ public class GrandGregFightScript : MonoBehaviour
                 {
                     if (CheckLastPieceM(Pieces.GregRightArmObj))
                     {
+                        DiffAttacked = true;
                         ArmPunchM(Pieces.GregRightArmObj, Pieces.GregRightArmScr);
                         CurrIdle = IdleStates.Waiting;
                     }
