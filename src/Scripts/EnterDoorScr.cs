@@ -167,14 +167,14 @@ public class SalserisimoEnterDoorScr : MonoBehaviour {
 			break;
 			
 		case 2:
-			TargetPosition = TargetPositionsLevel2[Random.Range(0, TargetPositionsLevel2.Length - 1)];
+			TargetPosition = TargetPositionsLevel2[Random.Range(0, TargetPositionsLevel2.Length)];
 			ToLights = TransitionerLights.InsideDryLights;
 		Manager.CurrInsideState = SalserissimoManagerScr.InsidesStates.SecondIn;
 			Manager.PreInsideState = SalserissimoManagerScr.InsidesStates.SecondIn;
 			break;
 			
 		case 3:
-			TargetPosition = TargetPositionsLevel3[Random.Range(0, TargetPositionsLevel3.Length - 1)];
+			TargetPosition = TargetPositionsLevel3[Random.Range(0, TargetPositionsLevel3.Length)];
 			ToLights = TransitionerLights.InsideWetLights;
 			Manager.CurrInsideState = SalserissimoManagerScr.InsidesStates.ThirdIn;
 			Manager.PreInsideState = SalserissimoManagerScr.InsidesStates.ThirdIn;
@@ -458,7 +458,7 @@ public class SalserisimoEnterDoorScr : MonoBehaviour {
 	
 	void KillTheSmokeM(){
 		
-		if(Manager.BackSmokeManager.activeInHierarchy == false){
+		if(Manager.BackSmokeManager.activeInHierarchy == true){
 			Manager.BackSmokeManager.SetActive(false);
 			
 			GameObject[] Smokes = GameObject.FindGameObjectsWithTag("Silver Key");
