@@ -401,7 +401,7 @@ public partial class Character_Follow : MonoBehaviour
 						}
 						else if(TempHeigh - TempOfferY >= TempHeigh - ShakeOffset && TempHeigh + TempOfferY <= TempHeigh + ShakeOffset)
 						{
-							TempHeigh = TempHeigh + TempOfferY;
+							TempHeigh = Heigh_for_Explore + TempOfferY;
 						}
 					}
 					else
