@@ -278,6 +278,7 @@ public class FourthTutorialManagerScr : MonoBehaviour
 
 	void ParryHintingDelgator (tk2dSpriteAnimator Amminator, tk2dSpriteAnimationClip Clipper)
 	{
+		EnemMinator.AnimationCompleted = null;
 		EnemMinator.Play (EnemScr.Attacks [0].AttackAnimLeft);
 
 		Values [0].ParamValue = Time.timeScale;
@@ -299,7 +300,7 @@ public class FourthTutorialManagerScr : MonoBehaviour
 
 	void BlockAttackingM ()
 	{   
-		if (PlayerMinator.CurrentFrame >= EnemScr.Attacks[0].AnimDamageFrame && Limiter == false)
+		if (EnemMinator.CurrentFrame >= EnemScr.Attacks[0].AnimDamageFrame && Limiter == false)
 		{
 			PlayerShieldScr ShieldScr = Explorer.PlayerShield.GetComponent<PlayerShieldScr> ();
 
