@@ -599,6 +599,7 @@ public class GhostGregFightScript : MonoBehaviour
 		if (!Attacked)
 		{
 			Trackingtong.PlayOneShotOnSpecific (audio, AuClips [3].Clip);
+			Attacked = true;
 			
 			if (!GhostManager.activeInHierarchy)
 			{
