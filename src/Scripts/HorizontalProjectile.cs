@@ -45,7 +45,7 @@ public class HorizontalProjectile : MonoBehaviour {
 				DetPlayer.Over_State = Explore_Movement.Player_States.Tossed;
 				Detektor.gameObject.rigidbody.AddForce(PushVector * PushForce, ForceMode.Impulse);
 				
-				StartCoroutine(PlayerResetter(DetPlayer));
+				DetPlayer.StartCoroutine(PlayerResetter(DetPlayer));
 				
 				this.collider.enabled = false;
 				this.Hitted = true;
@@ -55,6 +55,7 @@ public class HorizontalProjectile : MonoBehaviour {
 	
 	void OnEnable(){
 		this.Hitted = false;
+		this.collider.enabled = true;
 		
 		StartCoroutine (RecicleTime ());
 	}
