@@ -74,6 +74,7 @@ public class MajorLazerSwitchScr : MonoBehaviour
                 ActiveM();
                 break;
             case Staters.Falling:
+                ActiveM();
                 MovingM(BasePos, Staters.Inactive);
                 break;
             case Staters.Inactive:
