@@ -5,6 +5,7 @@ public class LittleTimDialogsAnim : MonoBehaviour {
 
 	tk2dSpriteAnimator Animal;
 	bool StartedDialog;
+	bool StartedDisp;
 	public Vector3 TargetPosition;
 	public float Speed;
 	public AudioClip HitsSound;
@@ -19,6 +20,7 @@ public class LittleTimDialogsAnim : MonoBehaviour {
 		PlayerS.GetComponent<GuiCharacterElements3>().enabled = false;
 		Animal = GetComponent<tk2dSpriteAnimator>();
 		StartedDialog = false;
+		StartedDisp = false;
 		StartCoroutine(DialogStarter());
 	}
 
@@ -64,7 +66,10 @@ public class LittleTimDialogsAnim : MonoBehaviour {
 			if(!Animal.IsPlaying(FinalAnimation)) {
 				Animal.Play(FinalAnimation);
 			}
-			StartCoroutine(WaitToDisp());
+			if (!StartedDisp) {
+				StartedDisp = true;
+				StartCoroutine(WaitToDisp());
+			}
 			if (transform.position != TargetPosition) {
 				transform.Translate((TargetPosition - transform.position) * Speed * Time.deltaTime, Space.World);
 			}
