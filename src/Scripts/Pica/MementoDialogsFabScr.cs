@@ -46,6 +46,7 @@ public class MementoDialogsFabScr : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        UberM();
     }
 
     void UberM()
@@ -94,6 +95,10 @@ public class MementoDialogsFabScr : MonoBehaviour
             {
                 StartMeM();
             }
+        }
+        else
+        {
+            StartMeM();
         }
     }
     void StartMeM()
