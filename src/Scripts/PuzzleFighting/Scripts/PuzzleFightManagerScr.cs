@@ -486,6 +486,11 @@ public class PuzzleFightManagerScr : MonoBehaviour
 
 	private void TestingM ()
 	{
+		if (Debug.isDebugBuild == false)
+		{
+			return;
+		}
+
 		if (Input.GetKeyDown (KeyCode.K))
 		{
 			CurrMemory = 0f;
