@@ -46,7 +46,7 @@ public class ScreenGlitcherFab : MonoBehaviour {
 
 
 	void OnEnable(){		
-		Application.CaptureScreenshot ("Assets/Resources/GlitchShot.png");
+		StartCoroutine (CaptureGlitchShotM ());
 		ScreenFrame = Time.frameCount+2;
 		CurrState = Staters.Booting;
 	}
@@ -159,8 +159,15 @@ public class ScreenGlitcherFab : MonoBehaviour {
 	}
 
 
+	System.Collections.IEnumerator CaptureGlitchShotM(){
+		yield return new WaitForEndOfFrame ();
+		Texture2D Shot = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
+		Shot.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
+		Shot.Apply ();
+		ScreenImager = Shot;
+	}
+
 	void GlitchPrepM(){
-		ScreenImager = Resources.Load<Texture2D> ("GlitchShot");
 
 
 		GlitchColorHolder = new Color[Mathf.RoundToInt (Random.Range (Values [2].ParamValue, Values [3].ParamValue))];

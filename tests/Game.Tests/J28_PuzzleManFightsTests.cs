@@ -197,7 +197,8 @@ public class J28_PuzzleManFightsTests : SceneTest {
 		Assert.Equal(0, p.transform.position.x, 3);
 		Assert.Equal(12, cam.CameraVals[11].ParamValue);
 		Assert.True(EngineLoop.RunUntil(() => ends.MockState == TheEndsFightManagerScr.MockFightModes.FirstGlitching, 20));
-		Assert.Contains("Assets/Resources/GlitchShot.png", Application.Screenshots);
+		Texture2D firstShot = GameObject.Find("Screen Glitcher(Clone)").GetComponent<ScreenGlitcherFab>().ScreenImager;
+		Assert.Equal(Screen.width, firstShot.width);	// the screen read back, not a file
 		Assert.True(EngineLoop.RunUntil(() => ends.PuzzleMan.activeSelf, 20));
 		Assert.Contains(GUI.DrawList, d => d.Text != null && System.Text.RegularExpressions.Regex.IsMatch(d.Text, "^[01]{8}$"));
 		Assert.True(EngineLoop.RunUntil(() => talk.enabled, 20));
@@ -210,7 +211,7 @@ public class J28_PuzzleManFightsTests : SceneTest {
 		Assert.Contains(GUI.DrawList, d => d.Texture == beat.ScreenImager && d.Rect.width > Screen.width && d.Color.a < 1);
 		Assert.True(EngineLoop.RunUntil(() => ends.MockState == TheEndsFightManagerScr.MockFightModes.HeadGlitching, 100));
 		NoErrors();
-		Assert.Equal(4, Application.Screenshots.Count(s => s.EndsWith("GlitchShot.png")));	// the first glitch, two beats, the head's glitch
+		Assert.NotSame(firstShot, GameObject.Find("Screen Glitcher(Clone)").GetComponent<ScreenGlitcherFab>().ScreenImager);	// the head's glitch reads the screen again
 		Assert.True(EngineLoop.RunUntil(() => man.HeadObj.activeSelf, 20));
 		Assert.True(man.gameObject.activeSelf && !ends.PuzzleMan.activeSelf && !man.HatObjt.activeSelf);
 		Assert.True(EngineLoop.RunUntil(() => ends.MockState == TheEndsFightManagerScr.MockFightModes.EndManTalking, 200));
