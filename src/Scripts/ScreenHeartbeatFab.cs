@@ -30,7 +30,7 @@ public class ScreenHeartbeatFab : MonoBehaviour {
 
 
 	void OnEnable(){		
-		Application.CaptureScreenshot ("Assets/Resources/GlitchShot.png");
+		StartCoroutine (CaptureGlitchShotM ());
 		ScreenFrame = Time.frameCount+2;
 		CurrState = Staters.Booting;
 	}
@@ -96,8 +96,15 @@ public class ScreenHeartbeatFab : MonoBehaviour {
 		}
 	}
 
+	System.Collections.IEnumerator CaptureGlitchShotM(){
+		yield return new WaitForEndOfFrame ();
+		Texture2D Shot = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
+		Shot.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
+		Shot.Apply ();
+		ScreenImager = Shot;
+	}
+
 	void GlitchPrepM(){
-		ScreenImager = Resources.Load<Texture2D> ("GlitchShot");
 
 		GlitchColorHolder = GlitchScreenColors[Random.Range(0,GlitchScreenColors.Length-1)];
 

@@ -10,10 +10,9 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		// Stand-in only: the build's level list (names get an index on first load), the levels asked for, screenshots asked for.
+		// Stand-in only: the build's level list (names get an index on first load), the levels asked for.
 		public static readonly List<string> LevelNames = new List<string>();
 		public static readonly List<string> LoadedLevels = new List<string>();
-		public static readonly List<string> Screenshots = new List<string>();
 		public static bool QuitCalled;
 		internal static string pendingLevel;
 		internal static int pendingIndex;
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public static void LoadLevel (int index) { LoadLevel(index >= 0 && index < LevelNames.Count ? LevelNames[index] : index.ToString()); }
 
 		public static void Quit () { QuitCalled = true; PlayerPrefs.Save(); }
-		public static void CaptureScreenshot (string filename, int superSize = 0) { Screenshots.Add(filename); }
 		public static void OpenURL (string url) { }
 
 		internal static void ResetState ()
@@ -51,7 +49,6 @@ namespace UnityEngine
 			loadedLevel = 0;
 			pendingLevel = null;
 			LoadedLevels.Clear();
-			Screenshots.Clear();
 			QuitCalled = false;
 			targetFrameRate = -1;
 		}
