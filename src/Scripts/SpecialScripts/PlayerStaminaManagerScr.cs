@@ -221,7 +221,8 @@ public class PlayerStaminaManagerScr : MonoBehaviour
 					ObjectPool.Recycle(Sablers[V].transform);
 					
 					//Make the chunk consumable!
-					Chunks[Chunks.Count-1].CanConsume = true;
+					PlayerStaminaChinksBuilder Waiting = Chunks.Find(C => !C.CanConsume);
+					if (Waiting != null) Waiting.CanConsume = true;
 					SoundChunkFeedingM();
 					break;
 				}
