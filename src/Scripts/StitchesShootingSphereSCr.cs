@@ -137,7 +137,8 @@ public class StitchesShootingSphereSCr : MonoBehaviour
     private void SpawnProjectileM(ref Component[] FabsArray)
     {
         int Baranjil = Trackingtong.RandomizerMethod(FabsArray.Length, 0, FabsArray.Length * 1000, 0);
-        StitchesShootingAnchorScr Puriyal = FabsArray[Baranjil].GetComponent<StitchesShootingAnchorScr>();
+        Component Spawned = ObjectPool.Spawn(FabsArray[Baranjil], transform.position);
+        StitchesShootingAnchorScr Puriyal = Spawned.GetComponent<StitchesShootingAnchorScr>();
 
         Puriyal.CenterHeigh = TargetProjectileHeigh;
         if (!MrSpritter.FlipX)
@@ -148,7 +149,6 @@ public class StitchesShootingSphereSCr : MonoBehaviour
         {
             Puriyal.Direction = StitchesShootingAnchorScr.Directions.GoingLeft;
         }
-        ObjectPool.Spawn(FabsArray[Baranjil], transform.position);
     }
     private void GrowingM()
     {
