@@ -20,7 +20,7 @@ public class TimeManagerObjtScr : MonoBehaviour
 
 	void Update()
 	{
-		Values[1].ParamValue = Time.time;
+		Values[1].ParamValue = Time.unscaledTime;
 
 		switch (CurrState)
 		{
