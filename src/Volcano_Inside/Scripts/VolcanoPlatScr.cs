@@ -107,7 +107,10 @@ public class VolcanoPlatScr : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		rigidbody.velocity = new Vector3(0f, Speed, 0f);
+		if(CurrState == States.Floating)
+		{
+			rigidbody.velocity = new Vector3(0f, Speed, 0f);
+		}
 	}
 
 	void FloaterM()
