@@ -995,6 +995,14 @@ public class MrStitchesSackFigthScr : MonoBehaviour
 		CurrAttackNumber				= 0;
 		CurrAttackState					= AttackStaters.AttackPrepping;
 		
+		LowKick.Hitted					= false;
+		HighKick.Hitted					= false;
+		Hook.Hitted						= false;
+		HighPunch.Hitted				= false;
+		GrabHook.Hitted					= false;
+		LeftPunchCombo.Hitted			= false;
+		RightPunchCombo.Hitted			= false;
+		
 		int		Selector				= Trackingtong.RandomizerMethod(3, 0, 9000);
 		
 		switch (Phase)
@@ -1212,6 +1220,7 @@ public class MrStitchesSackFigthScr : MonoBehaviour
 			LeftZigZagAnchor.activeInHierarchy == false &&
 			RightZigZagAnchor.activeInHierarchy == false)
 		{
+			StartedDisablingToCombat	= false;
 			MakeCombatIdleM(true);
 		}
 		else
