@@ -24,6 +24,21 @@ public class J01_ExplorationTests : SceneTest {
 		Assert.Equal(floor, m.transform.position.y, 1);
 	}
 
+	[Fact]
+	public void HeldSpaceKeepsTheJumpGoingWhileTheGroundRayStillReachesTheFloor () {
+		Explore_Movement m = Rig.Player();
+		m.GroundDiff = 1.2f;	// a little past the feet
+		Run(5);
+		Assert.Equal(Exp.Grounded, m.Exp_State);
+		float floor = m.transform.position.y;
+		Input.SetKey(KeyCode.Space, true);
+		Run(10);
+		Assert.Equal(Exp.Airborne, m.Exp_State);
+		Assert.True(m.transform.position.y > floor + 1);
+		Input.SetKey(KeyCode.Space, false);
+		Assert.True(EngineLoop.RunUntil(() => m.Exp_State == Exp.Grounded, 100));
+	}
+
 	[Theory]
 	[InlineData(typeof(PlayerOnIceTrigger))]
 	[InlineData(typeof(RampTriggerScript))]
