@@ -36,6 +36,22 @@ public class J02_CameraTests : SceneTest {
 	}
 
 	[Fact]
+	public void CameraZoneOfTheDistanceTheCameraAlreadyHasLeavesItAsItWasOutside () {
+		Explore_Movement m = Rig.Player();
+		Character_Follow cam = GameObject.FindWithTag("MainCamera").GetComponent<Character_Follow>();
+		GameObject zone = Obj("Zone", y: 1);
+		Box(zone, 2, trigger: true);
+		zone.AddComponent<AreaCameraModderScr>().ExpSize = 1;
+		zone.SetActive(true);
+		Run(40);
+		Press(KeyCode.RightArrow, 40);
+		NoErrors();
+		Assert.Equal(1, cam.Explore_Distance);
+		Run(40);
+		Assert.Equal(1, cam.camera.orthographicSize, 2);
+	}
+
+	[Fact]
 	public void PastTheMirrorHandlerTheRightCameraIsOnAndBeforeItTheLeft () {
 		Rig.Player();
 		MirrorCamerasHandler mirror = Rig.Fill(Add<MirrorCamerasHandler>(Obj("Mirrors", x: 2)));
