@@ -85,6 +85,27 @@ public class J34_RhythmTests : SceneTest {
 	}
 
 	[Fact]
+	public void ASecondSongIsGradedOnItsOwnBeatsOnly () {
+		Rig.Player();
+		ButtonsSequenceManager seq = IceRink();
+		Assert.True(EngineLoop.RunUntil(() => seq.CurrState == Seq.Playing, 300));
+		while (seq.CurrState == Seq.Playing && Time.time < 20) {
+			foreach (KeyCode k in PromptKeys)
+				Input.SetKey(k, Object.FindObjectsOfType<ButtomPrompScript>().Any(p => p.CurrState == ButtomPrompScript.ButtomPrompStates.Going
+					&& PromptKeys[(int)p.AllocatedKey] == k && Mathf.Abs(p.transform.position.y - 4) <= 0.1f));
+			Run(1);
+		}
+		Assert.True(EngineLoop.RunUntil(() => seq.CurrState == Seq.Done, 600));
+		Assert.True(seq.Scorers[0].ValueHolder > 2);
+		seq.enabled = false;	// the booth ends the song and readies the next
+		seq.enabled = true;
+		Assert.True(EngineLoop.RunUntil(() => seq.CurrState == Seq.Done, 1500));	// no prompt hit
+		NoErrors();
+		foreach (ScoresBuilder s in seq.Scorers)
+			Assert.Equal(1, s.ValueHolder);
+	}
+
+	[Fact]
 	public void AWallBumpTurnsTheSkaterAroundAndCostsBeats () {
 		Explore_Movement m = Rig.Player();
 		GameObject holder = Obj("Ice Manager");
