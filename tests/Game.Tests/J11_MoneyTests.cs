@@ -168,6 +168,32 @@ public class J11_MoneyTests : SceneTest {
 		Assert.Same(store.AuClips[sold ? 3 : 4].Clip, store.audio.LastOneShot);
 	}
 
+	// With the first shield level owned, the shield upgrade (10 a level) sells the second level and sets the shield to its durability.
+	[Fact]
+	public void StoreSellsTheNextShieldLevelWithItsDurability () {
+		Explore_Movement player = Rig.Player();
+		foreach (Type hud in new[] { typeof(GuiCharacterElements2), typeof(GuiCharacterElements3) })
+			((Behaviour)player.gameObject.AddComponent(hud)).enabled = false;
+		player.GetComponent<PlayerPurseScript>().PlayerMoney = 25;
+		PlayerPrefs.SetInt("CanUseShield1", 1);
+		PlayerShieldScr shield = player.PlayerShield.GetComponent<PlayerShieldScr>();
+		for (int i = 0; i < 4; i++)
+			shield.ShieldLevelsDarability[i].ParamValue = 10 * (i + 1);
+		EvilStoreManagerScript store = Store();
+		store.Color2Setting.BasePrice = 10;
+		Run(3);
+		Press(KeyCode.Return);
+		Press(KeyCode.RightArrow);
+		Press(KeyCode.UpArrow);
+		Assert.Equal(EvilStoreManagerScript.ObjectSelections.Color2, store.CurrSelection);
+		Press(KeyCode.Return);
+		NoErrors();
+		Assert.Equal(15, player.GetComponent<PlayerPurseScript>().PlayerMoney);
+		Assert.Equal(1, PlayerPrefs.GetInt("CanUseShield2"));
+		Assert.Equal(20, shield.ShieldMaxDura);
+		Assert.Equal(20, PlayerPrefs.GetInt("TempShieldDurability"));
+	}
+
 	// The player with 10 coins, bribe coins to throw and the bribe GUI (shown when "CanUseBribe" is 1), and the camera's fight effects.
 	static Explore_Movement Briber () {
 		Explore_Movement player = Rig.Player();
