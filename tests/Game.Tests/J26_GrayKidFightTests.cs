@@ -103,6 +103,21 @@ public class J26_GrayKidFightTests : SceneTest {
 		Assert.False(fight.AuxFloor.collider.enabled);
 	}
 
+	// Speed-ups add a half to its pogo count (1.5): after the pogo thrusts it lands on the floor and moves on.
+	[Fact]
+	public void APogoCountSpedUpToAHalfStillEndsThePogoOnTheFloor () {
+		Rig.Player(-10);
+		GrayKidFightScript kid = Kid(0, 1.5f);
+		kid.Values[17].ParamValue = 1.5f;
+		kid.Values[5].ParamValue = 4;
+		kid.CurrMode = GrayKidFightScript.AttackModes.Inactive;
+		kid.gameObject.SetActive(true);
+		Run(2);
+		kid.CurrMode = GrayKidFightScript.AttackModes.PogoJump;
+		Assert.True(EngineLoop.RunUntil(() => kid.CurrMode == GrayKidFightScript.AttackModes.Moving, 200));
+		NoErrors();
+	}
+
 	[Fact]
 	public void TrullaComesTheBossFightEndsAndItsDefeatPrefsAreWritten () {
 		Explore_Movement p = Rig.Player();
