@@ -217,6 +217,21 @@ public class J24_MothQueenTests : SceneTest {
 	}
 
 	[Fact]
+	public void AShortBlastThatTossesThePlayerHidesOnceHeIsBack () {
+		Explore_Movement m = Rig.Player();
+		GameObject b = Obj("Blast", "Untagged", 1.5f, 1);
+		Clips(Add<tk2dSpriteAnimator>(b), ("Boom", 2));
+		Add<AnimExplosionOnEnable>(b, c => { c.ExplosionAnim = "Boom"; c.ExplosionRadius = 1; c.ExplosionForce = 3; c.Damage = 2; c.Tosses = true; });
+		Run(2);
+		b.SetActive(true);
+		Run(1);
+		Assert.Equal(Explore_Movement.Player_States.Tossed, m.Over_State);
+		Run(30);
+		Assert.Equal(Explore_Movement.Player_States.Exploring, m.Over_State);
+		Assert.False(b.activeSelf);
+	}
+
+	[Fact]
 	public void TheScreechPlaysOnceTheSlideParticlesFollowTheChargeAndElizabethsTalksFollowTheFight () {
 		MoothQueenFightManager fight = Fight(out Explore_Movement m);
 		GameObject s = Obj("Screech");
