@@ -57,6 +57,31 @@ public class J10_ItemsTests : SceneTest {
 	}
 
 	[Fact]
+	public void ASilverKeyTouchedWithAFullInventoryStaysLyingUntilASlotIsFree () {
+		Explore_Movement player = Rig.Player();
+		PlayerInventory bag = Bag(player);
+		Potions(player);
+		Item(1, "Silver Key", ItemAspects.ItemType.KeyItem);
+		ItemAspects stone = Item(3, "Forest Stone", ItemAspects.ItemType.Consumable);
+		for (int i = 0; i < bag.MaxItemsPosible; i++)
+			bag.Inventory.Add(stone);
+		GameObject key = Obj("Silver Key", "Silver Key", x: 0.3f, y: 1);
+		Box(key, 0.3f);
+		Add<Rigidbody>(key).useGravity = false;
+		key.SetActive(true);
+		Run(3);
+		Assert.True(key.activeSelf);
+		Assert.False(bag.CheckIfInventoryContains(1));
+		bag.RemoveItem(3);
+		player.transform.position = new Vector3(-5, 1, 0);
+		Run(2);
+		player.transform.position = new Vector3(0, 1, 0);
+		Run(3);
+		Assert.False(key.activeSelf);
+		Assert.True(bag.CheckIfInventoryContains(1));
+	}
+
+	[Fact]
 	public void MagicAnvilUsedFromTheInventoryMendsTheShieldForGood () {
 		Explore_Movement player = Rig.Player();
 		PlayerInventory bag = Bag(player);
