@@ -320,6 +320,22 @@ public class J04_HazardsTests : SceneTest {
 	}
 
 	[Fact]
+	public void SteppingOffAndBackOnAContinuousHazardStillHurtsOnlyOnceEveryWaitTime () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Hazard<ContinousDamageHazard>(0.8f, 1, 1, false, c => { c.Damage = 2; c.WaitTime = 0.5f; });
+		Run(1);
+		Assert.Equal(life.MaxHealth - 2, life.CurrentHealth);
+		m.transform.position = new Vector3(-5, 1, 0);
+		Run(5);
+		m.transform.position = new Vector3(0, 1, 0);
+		Run(1);
+		Assert.Equal(life.MaxHealth - 4, life.CurrentHealth);
+		Run(35);
+		Assert.Equal(life.MaxHealth - 6, life.CurrentHealth);
+	}
+
+	[Fact]
 	public void VineSpikesHurtOnlyOnTheirSideAndLetAClimberThroughTheirBlock () {
 		Explore_Movement m = Rig.Player(-5, 1);
 		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
