@@ -225,6 +225,37 @@ public class J25_TBurFightTests : SceneTest {
 		Assert.Equal(Explore_Movement.Player_States.Exploring, p.Over_State);
 	}
 
+	[Fact]
+	public void TheFirstLazerSweepOverTheFallenTBurOnlyTakesHimToTheNextPhase () {
+		Explore_Movement p = Rig.Player();
+		TBurFightManager man = Fight(new PrefsBuilderScript("FactoryLabOpen", 2));
+		man.WaterManager = Water();
+		man.MajorLazer = Lazer();
+		man.Values[1].ParamValue = 100;	// the player's drop after the opening talk
+		man.Values[12].ParamValue = 5;	// T-Bur stays down
+		man.Tbur.transform.position = new Vector3(12, 4, 0);
+		TburFightScr tbur = man.Tbur.GetComponent<TburFightScr>();
+		tbur.Values[7].ParamValue = 0.1f;
+		DialogScript talk = man.DialogObjt.GetComponent<DialogScript>();
+		man.gameObject.SetActive(true);
+		Run(3);
+		BossRig.End(talk);
+		Assert.Equal(TBurFightManager.DamageLevels.FirstPhase1, man.CurrDamageLevel);	// the fight's first hit:
+		man.CurrState = TBurFightManager.Staters.Falling;	// T-Bur hurt by a switch, falling
+		tbur.CurrState = TburFightScr.Staters.Falling;
+		p.Over_State = Explore_Movement.Player_States.Exploring;
+		LazerSwitch(man, man.MajorLazer).gameObject.SetActive(true);
+		Assert.True(EngineLoop.RunUntil(() => man.CurrState == TBurFightManager.Staters.Grounded, 100));
+		p.transform.position = new Vector3(6, 3, 0);	// the player stomps the lazer switch
+		Assert.True(EngineLoop.RunUntil(() => man.CurrDamageLevel != TBurFightManager.DamageLevels.FirstPhase1, 120));
+		Run(30);
+		NoErrors();
+		Assert.Equal(TBurFightManager.DamageLevels.FirstPhase2, man.CurrDamageLevel);
+		Assert.NotEqual(TBurFightManager.Staters.ThirdTalk, man.CurrState);
+		Assert.NotEqual(TburFightScr.Staters.Inactive, tbur.CurrState);
+		Assert.Equal(0, PlayerPrefs.GetInt("TBurDefeated"));
+	}
+
 	// a turret holder as the arena has them: its turret a child (anchor box, shot prefab), at (x, y), turned by angle
 	static GameObject TurretHolder (string name, float x, float y, float angle = 0) {
 		GameObject h = Obj(name, "Untagged", x, y);
