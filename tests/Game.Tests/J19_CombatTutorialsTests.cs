@@ -183,6 +183,41 @@ public class J19_CombatTutorialsTests : SceneTest {
 		Assert.True(m.BurstInputObjt.activeSelf && talk.enabled);
 	}
 
+	[Fact]
+	public void TheBurstLessonOnceTaughtLeavesThePlayersLaterAnimationsAlone () {
+		DialogScript talk;
+		SixthTutorialManagerScr lesson = Lesson<SixthTutorialManagerScr>("Burst", 3, out talk);
+		Explore_Movement m = GameObject.FindWithTag("Player").GetComponent<Explore_Movement>();
+		Idles(m.GetComponent<tk2dSpriteAnimator>(), m.Anims[1].Text, m.Anims[85].Text);
+		lesson.Values[7].ParamValue = 0.5f;	// Q and E together
+		Run(5);
+		TalkThrough(talk);
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == SixthTutorialManagerScr.Staters.BurstTalking2, 200));
+		TalkThrough(talk);
+		Run(1);
+		Input.SetKey(KeyCode.Q, true);
+		Input.SetKey(KeyCode.E, true);
+		Run(1);
+		Input.SetKey(KeyCode.Q, false);
+		Input.SetKey(KeyCode.E, false);
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == SixthTutorialManagerScr.Staters.InBurstTalk1, 100));
+		TalkThrough(talk);
+		Run(1);
+		Press(KeyCode.A);	// the burst slash
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == SixthTutorialManagerScr.Staters.InBurstTalk2, 100));
+		TalkThrough(talk);
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == SixthTutorialManagerScr.Staters.FinalTalk, 200));
+		TalkThrough(talk);
+		Run(2);
+		Assert.False(lesson.gameObject.activeSelf);
+		m.Fight_States = Explore_Movement.Fighting_States.Hurting;	// hit later in the fight
+		m.CurrBattleState = Explore_Movement.PlayerBattleStates.Damaged;
+		Run(100);
+		NoErrors();
+		Assert.NotEqual(Explore_Movement.PlayerBattleStates.ManualControl, m.CurrBattleState);
+		Assert.False(talk.enabled);
+	}
+
 	// idle clips that loop, as the scenes' libraries hold them
 	static void Idles (tk2dSpriteAnimator a, params string[] names) {
 		a.Library = a.Library ?? new tk2dSpriteAnimation();
