@@ -95,6 +95,32 @@ public class J20_FieldEnemiesTests : SceneTest {
 	}
 
 	[Fact]
+	public void AnAntRoverBiteHurtsTheStandingPlayerOnceThoughItsDamageFrameLastsSeveralUpdates () {
+		Explore_Movement m = Fighter();
+		GameObject rover = Obj("Ant Rover", "Enemy", x: 2, y: 1);
+		EnemyHealthPointsScript foe = J21_ArenaTests.Foe(rover);
+		foe.TypeOfEnemy = EnemyHealthPointsScript.TypesOfEnemies.AntRovers;
+		foe.HP = 20;
+		EnemyAttacksBuilder bite = foe.Attacks[0];
+		bite.Damage = 4;
+		bite.AnimDamageFrame = 1;
+		bite.AreasOfHit = new[] { Battle.Grounded };
+		rover.GetComponent<tk2dSpriteAnimator>().Library = new tk2dSpriteAnimation { clips = new[] { bite.AttackAnimLeft, bite.AttackAnimRight }.Select(n =>
+			new tk2dSpriteAnimationClip { name = n, frames = new tk2dSpriteAnimationFrame[3], fps = 5, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once }).ToArray() };	// 10 updates a frame
+		rover.SetActive(true);
+		Run(2);
+		foe.InCombat = true;
+		PlayerHeatlhScript hp = m.GetComponent<PlayerHeatlhScript>();
+		int life = hp.CurrentHealth;
+		m.CurrBattleState = Battle.Grounded;
+		foe.CurrCombatState = EnemyHealthPointsScript.CombatStates.Hinting;
+		Assert.True(EngineLoop.RunUntil(() => foe.CurrCombatState == EnemyHealthPointsScript.CombatStates.Attacking, 50));
+		Assert.True(EngineLoop.RunUntil(() => foe.CurrCombatState != EnemyHealthPointsScript.CombatStates.Attacking, 100));
+		NoErrors();
+		Assert.Equal(life - 4, hp.CurrentHealth);
+	}
+
+	[Fact]
 	public void OneItzyEngagedMakesEverySpiderOfTheNestFight () {
 		Explore_Movement m = Fighter();
 		Rig.Fill(m.gameObject.AddComponent<PlayerExperienceTracker>()).RequiredEXP = 1000;
