@@ -239,6 +239,30 @@ public class J20_FieldEnemiesTests : SceneTest {
 	}
 
 	[Fact]
+	public void ABoomFishBlastHurtsThePlayerOnceThoughItsBlastFrameShowsForMoreThanOneFrame () {
+		Explore_Movement m = Rig.Player();
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		Run(2);
+		GameObject go = Obj("Boom Fish", "Enemy", 0.8f, 1.5f);
+		tk2dSprite body = Add<tk2dSprite>(go);
+		Add<tk2dSpriteAnimator>(go).Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "Blast", fps = 10,
+			wrapMode = tk2dSpriteAnimationClip.WrapMode.Once, frames = new[] { new tk2dSpriteAnimationFrame { spriteCollection = body.Collection, spriteId = body.Collection.FindOrAddSprite("Boom") } } } } };
+		Add<AudioSource>(go);
+		Add<Rigidbody>(go).useGravity = false;
+		Add<SphereCollider>(go).radius = 0.4f;
+		BoomFishScript fish = Rig.Fill(Add<BoomFishScript>(go));
+		fish.CurrState = BoomFishScript.FishStates.Idle;
+		fish.Stringers[0].Text = "Blast";	// one frame at 10 fps, "Boom", shown for five frames of the game
+		fish.Stringers[1].Text = "Boom";
+		fish.Values[2].ParamValue = 2;
+		fish.Values[4].ParamValue = 9;
+		go.SetActive(true);
+		Assert.True(EngineLoop.RunUntil(() => !go.activeSelf, 150));
+		NoErrors();
+		Assert.Equal(life.MaxHealth - 9, life.CurrentHealth);
+	}
+
+	[Fact]
 	public void AStoneKnocksAPartyGhostsHatOffAndThePickUpGhostBringsItBackOnTop () {
 		Explore_Movement m = Rig.Player();
 		GameObject ghost = Obj("Party Ghost", "Enemy", 8, 1);
