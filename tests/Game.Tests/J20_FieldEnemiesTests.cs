@@ -436,6 +436,26 @@ public class J20_FieldEnemiesTests : SceneTest {
 	}
 
 	[Fact]
+	public void AnEnemyShieldWhoseEnemyIsGoneBreaksBackToThePool () {
+		Explore_Movement m = Fighter();
+		EnemyHealthPointsScript foe = Engaged(m, "Aminowana", EnemyHealthPointsScript.TypesOfEnemies.Aminowanas);
+		foe.HP = 20;
+		foe.enabled = true;
+		ShieldScript fab = Projectile<ShieldScript>("Enemy Shield", sh => {
+			sh.MaxHp = 9;
+			foreach (int[] v in new[] { new[] { 3, 2 }, new[] { 4, 2 }, new[] { 5, 10 }, new[] { 6, 10 }, new[] { 7, 10 }, new[] { 8, 10 }, new[] { 13, 5 }, new[] { 15, 1 }, new[] { 16, 1 } })
+				sh.Values[v[0]].ParamValue = v[1] / 10f;
+		});
+		fab.Player = fab.Enemy = null;
+		ShieldScript shield = ObjectPool.Spawn(fab, new Vector3(3, 1.5f, 0));
+		Assert.True(EngineLoop.RunUntil(() => shield.CurrState == ShieldScript.Staters.Floating, 30));
+		UnityEngine.Object.Destroy(foe.gameObject);
+		Assert.True(EngineLoop.RunUntil(() => !shield.gameObject.activeSelf, 100));
+		NoErrors();
+		Assert.Equal(ShieldScript.Staters.Dead, shield.CurrState);
+	}
+
+	[Fact]
 	public void BlowieSucksStaminaPiecesOffThePlayerUntilItsBarIsFullThenPrepsItsAttack () {
 		Explore_Movement m = Fighter();
 		EnemyHealthPointsScript blowie = Engaged(m, "David Blowie", EnemyHealthPointsScript.TypesOfEnemies.DavidBlowie);
