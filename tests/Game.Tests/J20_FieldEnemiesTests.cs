@@ -668,6 +668,20 @@ public class J20_FieldEnemiesTests : SceneTest {
 		Assert.Equal(2, seen.Count);
 	}
 
+	[Fact]
+	public void AFastDuritoStopsBesideThePlayerThoughItsStepIsWiderThanItsStopWindow () {
+		Fighter();
+		DuritoScr fab = Projectile<DuritoScr>("Durito", d => {
+			d.RayMask = Physics.DefaultRaycastLayers;
+			foreach (float[] v in new float[][] { new[] { 3, 1f }, new[] { 6, 1.3f }, new[] { 7, 1.3f }, new[] { 10, 0.1f }, new[] { 11, 0.1f }, new[] { 12, 2f } })
+				d.Values[(int)v[0]].ParamValue = v[1];
+		});
+		DuritoScr durito = ObjectPool.Spawn(fab, new Vector3(2.5f, 0.5f, 0));	// 0.026 a frame to x 2
+		Assert.True(EngineLoop.RunUntil(() => durito.CurrState == DuritoScr.Staters.AtOffset, 100));
+		NoErrors();
+		Assert.Equal(2, durito.transform.position.x, 2);
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
