@@ -275,6 +275,26 @@ public class J22_VonGregTests : SceneTest {
 		NoErrors();
 	}
 
+	[Fact]
+	public void AFireballThatBurstComesBackFromItsPoolAndBurnsThePlayerAgain () {
+		Explore_Movement m = Rig.Player(0, 1);
+		PlayerHeatlhScript hp = m.GetComponent<PlayerHeatlhScript>();
+		Run(3);
+		GregFireBallScript fab = FireBall(-0.2f, 4, -1);
+		EngineLoop.MakeAsset(fab.gameObject);
+		GregFireBallScript ball = ObjectPool.Spawn(fab, new Vector3(-0.2f, 4, 0));
+		int life = hp.CurrentHealth;
+		Assert.True(EngineLoop.RunUntil(() => hp.CurrentHealth < life, 100));
+		Assert.True(EngineLoop.RunUntil(() => !ball.gameObject.activeSelf, 100));
+		Assert.True(EngineLoop.RunUntil(() => m.Over_State == Explore_Movement.Player_States.Exploring, 40));
+		NoErrors();
+		life = hp.CurrentHealth;
+		Assert.Same(ball, ObjectPool.Spawn(fab, new Vector3(-0.2f, 4, 0)));
+		Assert.True(EngineLoop.RunUntil(() => hp.CurrentHealth < life, 100));
+		NoErrors();
+		Assert.Equal(life - 4, hp.CurrentHealth);
+	}
+
 	static List<FloatsBuilder> Vals (params float[] v) {
 		return new List<FloatsBuilder>(Array.ConvertAll(v, f => new FloatsBuilder { ParamValue = f }));
 	}
