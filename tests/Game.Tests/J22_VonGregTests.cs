@@ -200,6 +200,35 @@ public class J22_VonGregTests : SceneTest {
 		Assert.InRange(Clones("Fist").Length, 2, 4);
 	}
 
+	[Fact]
+	public void AGhostSummonedAgainFromItsPoolCrossesToItsNewFarSide () {
+		GameObject g = Obj("Ghost Greg");
+		GhostGregFightScript greg = Add<GhostGregFightScript>(g, s => s.CurrFade = GhostGregFightScript.GhostMovingStates.Unfading);
+		GameObject ghost = Obj("Ghost", "Ghost");
+		Add<tk2dSprite>(ghost);
+		Add<tk2dSpriteAnimator>(ghost);
+		Add<Rigidbody>(ghost).useGravity = false;
+		Add<GregFightGhostScript>(ghost, s => { s.FistFab = Fab("Fist"); s.MovingAnim = "Ghost Fly"; s.ShootingAnim = "Ghost Punch"; s.Speed = 6; });
+		ghost.SetActive(true);
+		EngineLoop.MakeAsset(ghost);
+		GameObject call = Obj("Ghost Summoner", x: 0, y: 1);
+		Add<GregGhostSummoner>(call, s => { s.GhostsFab = ghost.GetComponent<GregFightGhostScript>(); s.MaxGhost = 1; s.OffsetX = 3; s.SpawnYs = new[] { 2f, 2f }; s.GhostTime = 0.1f; s.Greg = greg; });
+		UnityEngine.Random.InitState(7);
+		List<float> starts = new List<float>();
+		for (int i = 0; i < 6; i++) {
+			call.SetActive(true);
+			Assert.True(EngineLoop.RunUntil(() => Clones("Ghost").Length > 0, 10));
+			GameObject sent = Clones("Ghost")[0];
+			starts.Add(sent.transform.position.x);
+			Assert.True(EngineLoop.RunUntil(() => !sent.activeSelf, 200));
+			NoErrors();
+			Assert.Equal(-starts[i], sent.transform.position.x, 0);	// it crossed to the other side
+			Assert.True(EngineLoop.RunUntil(() => !call.activeSelf, 20));
+		}
+		Assert.Contains(3f, starts);
+		Assert.Contains(-3f, starts);
+	}
+
 	// a falling fireball as Ghost Greg's rain drops it: its small fire sphere, the larger one Mr Handy lights from, its light
 	static GregFireBallScript FireBall (float x, float y, float chance) {
 		GameObject go = Obj("Fire Ball", x: x, y: y);
