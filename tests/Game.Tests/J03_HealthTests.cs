@@ -26,6 +26,29 @@ public class J03_HealthTests : SceneTest {
 	}
 
 	[Fact]
+	public void BurnTakingOverFromPoisonStopsThePoisonDamage () {
+		PlayerHeatlhScript life = Life();
+		StatusesBuilder poison = life.StatusBuilders[1];
+		poison.Status = PlayerHeatlhScript.Statuses.Poisoned;
+		poison.StatusDamage = 3;
+		poison.StatusWaitTime = 0.5f;
+		StatusesBuilder burn = life.StatusBuilders[2];
+		burn.Status = PlayerHeatlhScript.Statuses.Burnt;
+		burn.StatusDamage = 2;
+		burn.StatusWaitTime = 0.5f;
+		Run(2);
+		life.CurrStatus = PlayerHeatlhScript.Statuses.Poisoned;
+		EngineLoop.RunSeconds(0.6f);
+		Assert.Equal(life.MaxHealth - 3, life.CurrentHealth);
+		life.CurrStatus = PlayerHeatlhScript.Statuses.Burnt;
+		EngineLoop.RunSeconds(1.1f);
+		NoErrors();
+		Assert.Equal(life.MaxHealth - 3 - 4, life.CurrentHealth);
+		Assert.True(burn.StatusParticles.activeSelf);
+		Assert.False(poison.StatusParticles.activeSelf);
+	}
+
+	[Fact]
 	public void LowHealthTurnsTheWarningOnAndHealingTurnsItOff () {
 		PlayerHeatlhScript life = Life();
 		Run(2);
