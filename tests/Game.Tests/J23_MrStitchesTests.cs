@@ -119,6 +119,27 @@ public class J23_MrStitchesTests : SceneTest {
 		Assert.Equal(StitchesZigZagArmScr.Staters.Growing, down.ArmScrs[1].CurrState);
 	}
 
+	[Fact]
+	public void FacingLeftHisZigZagArmsDrawBackWhenThePlayerRunsIntoHim () {
+		Rig.Player();
+		GameObject go = Obj("Mr Stitches");
+		MrStitchesSackFigthScr mr = Stitches(go, 3);
+		go.transform.position = new Vector3(3, 1.5f, 0);
+		StitchesZigZagAnchorScr[] zigs = { ZigZag(mr.LeftZigZagAnchor), ZigZag(mr.RightZigZagAnchor) };
+		go.SetActive(true);
+		Run(2);
+		go.GetComponent<tk2dSprite>().FlipX = true;
+		mr.MakeZigZaggingM();
+		Run(30);
+		Input.SetKey(KeyCode.RightArrow, true);
+		Assert.True(EngineLoop.RunUntil(() => mr.CurrState != Sack.ZigZagging, 200));
+		Input.SetKey(KeyCode.RightArrow, false);
+		Assert.Equal(Sack.CombatPrepping, mr.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => !zigs[0].gameObject.activeSelf && !zigs[1].gameObject.activeSelf, 200));
+		NoErrors();
+		Assert.All(zigs, z => Assert.Equal(StitchesZigZagAnchorScr.Directions.ToLeft, z.Direction));
+	}
+
 	// the final fight, paused at its scripted start (StartWaiting), with the masked kids waiting off screen at x = 5
 	// and El Salserissimo off, his script holding Mr Stitches
 	static StitchesFinalFightManager FinalFight (out DialogScript talk, out GameObject[] kids) {
