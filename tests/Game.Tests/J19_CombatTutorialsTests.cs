@@ -171,6 +171,45 @@ public class J19_CombatTutorialsTests : SceneTest {
 	}
 
 	[Fact]
+	public void TheShieldLessonsBlockHitsTheShieldOnTheEnemysFrameAndItsParryGivesTheSpeedBackForGood () {
+		PlayerPrefs.SetInt("UnbrokenShield", 1);
+		PlayerPrefs.SetInt("TempShieldDurability", 12);
+		PlayerPrefs.SetInt("Shield Lv 0", 1);
+		DialogScript talk;
+		FourthTutorialManagerScr lesson = Lesson<FourthTutorialManagerScr>("Shield", -3, out talk);
+		lesson.Values[1].ParamValue = 0.5f;	// the parry's slow motion
+		Explore_Movement m = GameObject.FindWithTag("Player").GetComponent<Explore_Movement>();
+		Rig.Fill(m.gameObject.AddComponent<PlayerStaminaManagerScr>());
+		PlayerShieldScr shield = m.PlayerShield.GetComponent<PlayerShieldScr>();	// wired as in J17
+		shield.Explorer = m;
+		shield.ShieldLevelPref = Enumerable.Range(0, 4).Select(i => new StringsBuilder { Text = "Shield Lv " + i }).ToList();
+		shield.ShieldLevelsDarability = Enumerable.Range(1, 4).Select(i => new FloatsBuilder { ParamValue = 6 * i }).ToList();
+		shield.ShieldHudScr = Rig.Hold(new GameObject("Shield Button"), true, typeof(BattleHudButtonManagerScr)).GetComponent<BattleHudButtonManagerScr>();
+		Rig.Hold(shield.BlockEffects, true, typeof(Light), typeof(ParticleSystem));
+		Rig.Hold(shield.CounterEffects, true, typeof(Light), typeof(ParticleSystem));
+		Rig.Hold(shield.CoverSpriteObjt, false, typeof(tk2dSprite));
+		EnemyHealthPointsScript en = lesson.TutorialEnemy.GetComponent<EnemyHealthPointsScript>();
+		en.Attacks[0].AnimDamageFrame = 2;	// of its four-frame hit
+		en.GetComponent<tk2dSpriteAnimator>().Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "Hit L",
+			frames = Enumerable.Range(0, 4).Select(f => new tk2dSpriteAnimationFrame()).ToArray(), wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } } };
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == FourthTutorialManagerScr.Staters.BlockTalking, 100));
+		TalkThrough(talk);
+		Run(1);
+		Press(KeyCode.LeftShift);
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == FourthTutorialManagerScr.Staters.ParryTalking, 100));
+		NoErrors();
+		Assert.Equal(12 - 5, shield.ShieldDuability);
+		TalkThrough(talk);
+		Assert.True(EngineLoop.RunUntil(() => lesson.CurrState == FourthTutorialManagerScr.Staters.ParryInputting, 100));
+		Run(1);
+		Assert.Equal(0.5f, Time.timeScale);
+		Press(KeyCode.LeftShift);
+		Run(30);
+		Assert.Equal(1, Time.timeScale);
+		Assert.NotEqual(FourthTutorialManagerScr.Staters.ParryInputting, lesson.CurrState);
+	}
+
+	[Fact]
 	public void TheBurstLessonWritesCanUseBurstAfterItsFirstLinesAndShowsTheBurstInput () {
 		DialogScript talk;
 		SixthTutorialManagerScr lesson = Lesson<SixthTutorialManagerScr>("Burst", 3, out talk);
