@@ -379,4 +379,34 @@ public class J31_SwitchPuzzlesTests : SceneTest {
 		Assert.True(talk.GetComponent<DialogScript>().enabled);
 		Assert.Equal("2 missing", talk.GetComponent<DialogScript>().Dialogs[0].Line1);
 	}
+
+	[Fact]
+	public void TheMementoTalkOnEnableWithThePlayerInTheAirStartsOnceHeLandsAndIsGoneAfterIt () {
+		Explore_Movement m = Rig.Player(x: 2);
+		Run(5);
+		GameObject talk = Rig.Hold(new GameObject("Memento Dialog"), false, typeof(DialogIconScript), typeof(DialogBoxScript), typeof(DialogScript));
+		talk.GetComponent<DialogScript>().enabled = false;
+		talk.SetActive(true);
+		GameObject fab = Obj("Memento Dialogs");
+		DialogPrefChooserScript lines = new DialogPrefChooserScript { Dialogs = { new DialogBuilder { Name = "Portrait", Line1 = "All missing", Line2 = "", Line3 = "" } } };
+		MementoDialogsFabScr f = Add<MementoDialogsFabScr>(fab, s => {
+			s.Mode = MementoDialogsFabScr.ACtivatingModes.OnEnable;
+			s.DialogObjt = talk;
+			s.HelmetPref = "HelmetPlaced"; s.RingPref = "RingPlaced"; s.HiltPref = "HiltPlaced"; s.AmuletPref = "AmuletPlaced";
+			s.FourthDialog = lines;
+		});
+		m.transform.position = new Vector3(2, 4, 0);
+		Run(1);
+		Assert.False(m.GroundBelow);
+		fab.SetActive(true);
+		Assert.Equal(MementoDialogsFabScr.Staters.Idle, f.CurrState);
+		Assert.True(EngineLoop.RunUntil(() => f.CurrState == MementoDialogsFabScr.Staters.Active, 100));
+		NoErrors();
+		Assert.True(talk.GetComponent<DialogScript>().enabled);
+		Assert.Equal("All missing", talk.GetComponent<DialogScript>().Dialogs[0].Line1);
+		talk.GetComponent<DialogScript>().enabled = false;
+		Run(2);
+		Assert.Equal(MementoDialogsFabScr.Staters.Done, f.CurrState);
+		Assert.False(fab.activeSelf);
+	}
 }
