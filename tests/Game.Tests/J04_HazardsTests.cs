@@ -81,6 +81,34 @@ public class J04_HazardsTests : SceneTest {
 	}
 
 	[Fact]
+	public void APooledProjectileRecycledJustAfterItsHitLetsThePlayerGoAndHitsAgainWhenSpawnedAgain () {
+		Explore_Movement m = Rig.Player();
+		m.FailSafeTime = 2;
+		PlayerHeatlhScript life = m.GetComponent<PlayerHeatlhScript>();
+		GameObject go = Obj("Projectile");
+		Box(go, 1, true);
+		Add<Rigidbody>(go).useGravity = false;
+		HorizontalProjectile fab = Rig.Fill(Add<HorizontalProjectile>(go, h => {
+			h.Directon = HorizontalProjectile.Directions.Left;
+			h.Speed = 5;
+			h.Damage = 4;
+			h.LifeTime = 0.3f;
+		}));
+		EngineLoop.MakeAsset(go);
+		HorizontalProjectile shot = ObjectPool.Spawn(fab, new Vector3(1.2f, 1, 0));
+		Assert.True(EngineLoop.RunUntil(() => shot.Hitted, 10));
+		Assert.Equal(States.Tossed, m.Over_State);
+		Assert.True(EngineLoop.RunUntil(() => !shot.gameObject.activeSelf, 20));
+		Run(30);
+		Assert.Equal(States.Exploring, m.Over_State);
+		m.transform.position = new Vector3(0, 1, 0);
+		Run(10);
+		Assert.Same(shot, ObjectPool.Spawn(fab, new Vector3(1.2f, 1, 0)));
+		Assert.True(EngineLoop.RunUntil(() => shot.Hitted, 10));
+		Assert.Equal(life.MaxHealth - 8, life.CurrentHealth);
+	}
+
+	[Fact]
 	public void TouchingTheOutOfBoundsWallPutsThePlayerAtResetPos () {
 		Explore_Movement m = Rig.Player();
 		Hazard<OutOfBoundsRepositionerScr>(3, 1, 1, false, o => o.ResetPos = new Vector3(-5, 2, 0));
