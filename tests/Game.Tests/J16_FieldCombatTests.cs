@@ -293,6 +293,19 @@ public class J16_FieldCombatTests : SceneTest {
 		Assert.Equal(150, xp.RequiredEXP);
 	}
 
+	[Fact]
+	public void ASpasmThatStopsTimeGivesTheTimeScaleBackAfterItsLength () {
+		Rig.Player();
+		TimeManagerObjtScr clock = Rig.Wired("Time Manager", "Untagged", typeof(TimeManagerObjtScr)).GetComponent<TimeManagerObjtScr>();
+		Set(clock.Values, 3, 0.1f, 4, 0);
+		Run(2);
+		new PlayerTrackingFunctions().MakeCombatSpasmM();
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(EngineLoop.RunUntil(() => Time.timeScale == 1, 30));
+		NoErrors();
+		Assert.Equal(TimeManagerObjtScr.Staters.Idle, clock.CurrState);
+	}
+
 	static void Set (List<FloatsBuilder> v, params float[] pairs) {
 		for (int i = 0; i < pairs.Length; i += 2)
 			v[(int)pairs[i]].ParamValue = pairs[i + 1];
