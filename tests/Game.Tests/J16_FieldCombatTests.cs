@@ -633,6 +633,34 @@ public class J16_FieldCombatTests : SceneTest {
 		Assert.True(m.CurrStamina >= 60);
 	}
 
+	[Fact]
+	public void ThreeDodgesInARowFillTheBarWithAllThreeChunks () {
+		Explore_Movement m = Fighter();
+		PlayerStaminaManagerScr stamina = Rig.Fill(m.gameObject.AddComponent<PlayerStaminaManagerScr>(), typeof(StaminaBarAnimScr));
+		stamina.AddSpeed = 1;
+		stamina.LetterFabs = new Component[] { EngineLoop.MakeAsset(new GameObject("Letter")).transform };
+		Obj("Stamina Bar", "Stamina Bar", -3, 4).SetActive(true);
+		GameObject go = Obj("Flashy", "Stamina Counter");
+		go.AddComponent<Light>();
+		FlashyStaminaFabScr fab = Rig.Fill(Add<FlashyStaminaFabScr>(go));
+		Set(fab.Values, 2, 0.1f, 3, 0.2f, 4, 0.5f, 5, 1, 6, 0.2f, 7, 0.3f, 8, 0.05f, 9, 2);
+		GameObject piece = Obj("Piece");
+		piece.transform.parent = go.transform;
+		piece.AddComponent<tk2dSprite>();
+		Rig.Fill(piece.AddComponent<FlashyStaminaFabPieceScr>());
+		fab.Pieces = new[] { piece };
+		stamina.FlashyFab = EngineLoop.MakeAsset(go).transform;
+		EnemyHealthPointsScript en = Enemy(3, 50);
+		Engage(en);
+		Assert.True(EngineLoop.RunUntil(() => m.Fight_States == Explore_Movement.Fighting_States.Selecting, 60));
+		m.CurrStamina = 50;
+		for (int i = 0; i < 3; i++)
+			stamina.MakeChunkAddingM(10);
+		Assert.True(EngineLoop.RunUntil(() => stamina.Chunks.Count == 0, 200));
+		NoErrors();
+		Assert.Equal(80, m.CurrStamina);
+	}
+
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
