@@ -97,6 +97,31 @@ public class J23_MrStitchesTests : SceneTest {
 		return zig;
 	}
 
+	// His kicks and punches land on a grounded player; after a round that hit him, a round he dodges fails, so Mr Stitches can fall.
+	[Fact]
+	public void AfterARoundThatHitThePlayerARoundHeDodgesFails () {
+		Explore_Movement m = Rig.Player(-4, 1);
+		GameObject go = Obj("Mr Stitches");
+		MrStitchesSackFigthScr mr = Stitches(go, 3);
+		StitchesAttacksBuilder[] blows = { mr.LowKick, mr.HighKick, mr.Hook, mr.HighPunch, mr.GrabHook, mr.LeftPunchCombo, mr.RightPunchCombo };
+		for (int i = 0; i < blows.Length; i++) {
+			blows[i].TypeOfAttack = i < 4 ? StitchesAttacksBuilder.TypesOfAttack.VulnerabilityAttack : i == 4 ? StitchesAttacksBuilder.TypesOfAttack.ExpulsionAttack : StitchesAttacksBuilder.TypesOfAttack.ComboAttack;
+			blows[i].AttackPrepAnim = "Blow Prep " + i; blows[i].AttackAnim = "Blow " + i; blows[i].AttackSuccessAnim = "Blow Hit " + i;
+			blows[i].AttackFailAnims = "Blow Miss " + i; blows[i].AttackRecoveryAnim = "Blow Back " + i;
+			blows[i].AreasOfHit = new[] { Explore_Movement.PlayerBattleStates.Grounded };
+		}
+		foreach (int[] v in new[] { new[] { 1, 100000 }, new[] { 7, 0 }, new[] { 8, 0 }, new[] { 12, -100 }, new[] { 14, 2 }, new[] { 15, 2 }, new[] { 16, 0 }, new[] { 17, 2 }, new[] { 18, 2 } })
+			mr.Values[v[0]].ParamValue = v[1];
+		go.SetActive(true);
+		Run(2);
+		mr.CurrState = Sack.CombatIdle;
+		Assert.True(EngineLoop.RunUntil(() => mr.HighKick.Hitted && mr.HighPunch.Hitted, 1000));
+		Assert.True(EngineLoop.RunUntil(() => mr.CurrState == Sack.CombatIdle, 100));
+		m.CurrBattleState = Explore_Movement.PlayerBattleStates.Ducking;
+		Assert.True(EngineLoop.RunUntil(() => mr.CurrAttackState == MrStitchesSackFigthScr.AttackStaters.Failed, 1000));
+		NoErrors();
+	}
+
 	[Fact]
 	public void ZigZagArmsGrowUntilTheFistHitsTheFloorThenTheNextStretchGoesOn () {
 		Rig.Player();
