@@ -136,18 +136,18 @@ public class StitchesShootingSphereSCr : MonoBehaviour
     }
     private void SpawnProjectileM(ref Component[] FabsArray)
     {
-        int Baranjil = Trackingtong.RandomizerMethod(FabsArray.Length, 0, FabsArray.Length * 1000, 0);
-        Component Spawned = ObjectPool.Spawn(FabsArray[Baranjil], transform.position);
-        StitchesShootingAnchorScr Puriyal = Spawned.GetComponent<StitchesShootingAnchorScr>();
+        int FabNumber = Trackingtong.RandomizerMethod(FabsArray.Length, 0, FabsArray.Length * 1000, 0);
+        Component Spawned = ObjectPool.Spawn(FabsArray[FabNumber], transform.position);
+        StitchesShootingAnchorScr Anchor = Spawned.GetComponent<StitchesShootingAnchorScr>();
 
-        Puriyal.CenterHeigh = TargetProjectileHeigh;
+        Anchor.CenterHeigh = TargetProjectileHeigh;
         if (!MrSpritter.FlipX)
         {
-            Puriyal.Direction = StitchesShootingAnchorScr.Directions.GoingRight;
+            Anchor.Direction = StitchesShootingAnchorScr.Directions.GoingRight;
         }
         else
         {
-            Puriyal.Direction = StitchesShootingAnchorScr.Directions.GoingLeft;
+            Anchor.Direction = StitchesShootingAnchorScr.Directions.GoingLeft;
         }
     }
     private void GrowingM()

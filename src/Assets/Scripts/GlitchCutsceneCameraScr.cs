@@ -80,10 +80,10 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 			
 		case LookingAtStates.FollowedForward:
 			
-			Vector3 PosPosPos = PosFinderForForwardM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue);
+			Vector3 ForwardTargetPos = PosFinderForForwardM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue);
 			
-			if (CheckIfNotInBounds(PosPosPos) == false) {
-				transform.position = Vector3.Lerp(transform.position, PosPosPos, Values[0].ParamValue);
+			if (CheckIfNotInBounds(ForwardTargetPos) == false) {
+				transform.position = Vector3.Lerp(transform.position, ForwardTargetPos, Values[0].ParamValue);
 			}
 			
 			ForwardLookAtM(OtherObjt, Values[7].ParamValue);
@@ -92,7 +92,7 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 			
 		case LookingAtStates.Controlled:
 			
-			Vector3 PosPosPosPosPos = transform.position;
+			Vector3 ControlledTargetPos = transform.position;
 			
 			switch (LookingDir) {
 				
@@ -100,28 +100,28 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 				break;
 				
 			case LookArDirs.Forward:
-				PosPosPosPosPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.back);
+				ControlledTargetPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.back);
 				break;
 				
 			case LookArDirs.Right:
-				PosPosPosPosPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.left);
+				ControlledTargetPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.left);
 				break;
 				
 			case LookArDirs.Left:
-				PosPosPosPosPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.right);
+				ControlledTargetPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.right);
 				break;
 				
 			case LookArDirs.Backward:
-				PosPosPosPosPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.forward);
+				ControlledTargetPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, Vector3.forward);
 				break;
 				
 			case LookArDirs.Custom:
-				PosPosPosPosPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, CustomLookAtVect);
+				ControlledTargetPos = PosFinderForSpecifiedM(OtherObjt, Values[8].ParamValue, Values[6].ParamValue, CustomLookAtVect);
 				break;
 				
 			}
-			if (CheckIfNotInBounds(PosPosPosPosPos) == false) {
-				transform.position = Vector3.Lerp(transform.position, PosPosPosPosPos, Values[0].ParamValue);
+			if (CheckIfNotInBounds(ControlledTargetPos) == false) {
+				transform.position = Vector3.Lerp(transform.position, ControlledTargetPos, Values[0].ParamValue);
 			}
 			
 			ForwardLookAtM(OtherObjt, Values[7].ParamValue);
@@ -136,10 +136,10 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 
 		case LookingAtStates.FollowedForward:
 
-			Vector3 PosPosPos = PosFinderForForwardM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue);
+			Vector3 ForwardTargetPos = PosFinderForForwardM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue);
 
-			if (CheckIfNotInBounds(PosPosPos) == false) {
-				transform.position = Vector3.Lerp(transform.position, PosPosPos, Values[0].ParamValue);
+			if (CheckIfNotInBounds(ForwardTargetPos) == false) {
+				transform.position = Vector3.Lerp(transform.position, ForwardTargetPos, Values[0].ParamValue);
 			}
 
 			ForwardLookAtM(PlayerObjt, Values[3].ParamValue);
@@ -148,7 +148,7 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 			
 		case LookingAtStates.Controlled:
 			
-			Vector3 PosPosPosPosPos = transform.position;
+			Vector3 ControlledTargetPos = transform.position;
 			
 			switch (LookingDir) {
 				
@@ -156,28 +156,28 @@ public class GlitchCutsceneCameraScr : MonoBehaviour {
 				break;
 				
 			case LookArDirs.Forward:
-				PosPosPosPosPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.back);
+				ControlledTargetPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.back);
 				break;
 				
 			case LookArDirs.Right:
-				PosPosPosPosPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.left);
+				ControlledTargetPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.left);
 				break;
 				
 			case LookArDirs.Left:
-				PosPosPosPosPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.right);
+				ControlledTargetPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.right);
 				break;
 				
 			case LookArDirs.Backward:
-				PosPosPosPosPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.forward);
+				ControlledTargetPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, Vector3.forward);
 				break;
 				
 			case LookArDirs.Custom:
-				PosPosPosPosPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, CustomLookAtVect);
+				ControlledTargetPos = PosFinderForSpecifiedM(PlayerObjt, Values[4].ParamValue, Values[5].ParamValue, CustomLookAtVect);
 				break;
 				
 			}
-				if (CheckIfNotInBounds(PosPosPosPosPos) == false) {
-				transform.position = Vector3.Lerp(transform.position, PosPosPosPosPos, Values[0].ParamValue);
+				if (CheckIfNotInBounds(ControlledTargetPos) == false) {
+				transform.position = Vector3.Lerp(transform.position, ControlledTargetPos, Values[0].ParamValue);
 			}
 			
 			ForwardLookAtM(PlayerObjt, Values[3].ParamValue);
