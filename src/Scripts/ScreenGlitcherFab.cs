@@ -34,6 +34,7 @@ public class ScreenGlitcherFab : MonoBehaviour {
 
 
 	public List<FloatsBuilder> Values = new List<FloatsBuilder> ();
+	PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions ();
 
 
 	public enum Staters{
@@ -46,7 +47,7 @@ public class ScreenGlitcherFab : MonoBehaviour {
 
 
 	void OnEnable(){		
-		StartCoroutine (CaptureGlitchShotM ());
+		StartCoroutine (Trackingtong.ScreenShotM (Shot => ScreenImager = Shot));
 		ScreenFrame = Time.frameCount+2;
 		CurrState = Staters.Booting;
 	}
@@ -158,14 +159,6 @@ public class ScreenGlitcherFab : MonoBehaviour {
 		}
 	}
 
-
-	System.Collections.IEnumerator CaptureGlitchShotM(){
-		yield return new WaitForEndOfFrame ();
-		Texture2D Shot = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
-		Shot.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
-		Shot.Apply ();
-		ScreenImager = Shot;
-	}
 
 	void GlitchPrepM(){
 

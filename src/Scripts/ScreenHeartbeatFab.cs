@@ -19,6 +19,7 @@ public class ScreenHeartbeatFab : MonoBehaviour {
 
 
 	public List<FloatsBuilder> Values = new List<FloatsBuilder> ();
+	PlayerTrackingFunctions Trackingtong = new PlayerTrackingFunctions ();
 
 
 	public enum Staters{
@@ -30,7 +31,7 @@ public class ScreenHeartbeatFab : MonoBehaviour {
 
 
 	void OnEnable(){		
-		StartCoroutine (CaptureGlitchShotM ());
+		StartCoroutine (Trackingtong.ScreenShotM (Shot => ScreenImager = Shot));
 		ScreenFrame = Time.frameCount+2;
 		CurrState = Staters.Booting;
 	}
@@ -94,14 +95,6 @@ public class ScreenHeartbeatFab : MonoBehaviour {
 		if (Time.frameCount > ScreenFrame) {
 			GlitchPrepM ();
 		}
-	}
-
-	System.Collections.IEnumerator CaptureGlitchShotM(){
-		yield return new WaitForEndOfFrame ();
-		Texture2D Shot = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
-		Shot.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
-		Shot.Apply ();
-		ScreenImager = Shot;
 	}
 
 	void GlitchPrepM(){

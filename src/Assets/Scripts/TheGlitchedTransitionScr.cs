@@ -24,6 +24,7 @@ public class TheGlitchedTransitionScr : MonoBehaviour
 	Camera CameraMan;
 	GlitchCutsceneCameraScr CameraScr;
 	Character_Follow OrtoMan;
+	PlayerTrackingFunctions Trackingtong=new PlayerTrackingFunctions();
 	public GameObject SecondCamera;
 	public GameObject ThirdCamera;
 	public GameObject AnchorObjt;
@@ -574,17 +575,9 @@ public class TheGlitchedTransitionScr : MonoBehaviour
 	}
 	void TakeScreenshotM()
 	{
-		StartCoroutine(CaptureGlitchShotM());
+		StartCoroutine(Trackingtong.ScreenShotM(Shot=>ScreenImager=Shot));
 		ScreenFrame=Time.frameCount;
 		CurrState=Staters.FrameState;
-	}
-	System.Collections.IEnumerator CaptureGlitchShotM()
-	{
-		yield return new WaitForEndOfFrame();
-		Texture2D Shot=new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
-		Shot.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0);
-		Shot.Apply();
-		ScreenImager=Shot;
 	}
 	void NormalWorldHoldingM()
 	{

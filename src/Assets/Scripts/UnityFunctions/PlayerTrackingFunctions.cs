@@ -5,6 +5,14 @@ public class PlayerTrackingFunctions{
 	GameObject Player;
 	string CharacterObjectName = "Main Character(Clone)";
 	
+	public System.Collections.IEnumerator ScreenShotM( System.Action<Texture2D> Taker ){	//Reads the screen into a texture once the frame is drawn.
+		yield return new WaitForEndOfFrame();
+		Texture2D Shot = new Texture2D( Screen.width, Screen.height, TextureFormat.RGB24, false );
+		Shot.ReadPixels( new Rect( 0, 0, Screen.width, Screen.height ), 0, 0 );
+		Shot.Apply();
+		Taker( Shot );
+	}
+
 	public Rect CenteredRectTurnerM( Rect BaseRect ){
 		return new Rect( BaseRect.x/2 - BaseRect.width/2, BaseRect.y/2 - BaseRect.height/2, BaseRect.width, BaseRect.height );
 	}
