@@ -1,5 +1,6 @@
 // Plain stand-in for Unity's colliders, written for this project (not Unity's code).
 // A collider's world bounds are an axis-aligned box from its shape, the transform's position and its scale; rotation is ignored.
+// A disabled collider's bounds are empty, at the origin.
 using System;
 
 namespace UnityEngine
@@ -12,6 +13,8 @@ namespace UnityEngine
 
 		public Bounds bounds {
 			get {
+				if (!enabled)
+					return new Bounds(Vector3.zero, Vector3.zero);	// as in Unity: a disabled collider's bounds are empty
 				Vector3 min, max;
 				WorldBoxM(out min, out max);
 				return new Bounds((min + max) * 0.5f, max - min);

@@ -179,7 +179,7 @@ namespace UnityEngine
 			Vector3 sMin, sMax, oMin, oMax;
 			self.WorldBoxM(out sMin, out sMax);
 			other.WorldBoxM(out oMin, out oMax);
-			Bounds sb = self.bounds;
+			Bounds sb = new Bounds((sMin + sMax) * 0.5f, sMax - sMin);
 			Vector3 mid = new Vector3(Math.Max(sMin.x, oMin.x) + Math.Min(sMax.x, oMax.x), Math.Max(sMin.y, oMin.y) + Math.Min(sMax.y, oMax.y), Math.Max(sMin.z, oMin.z) + Math.Min(sMax.z, oMax.z)) * 0.5f;
 			float depthX = Math.Min(sMax.x, oMax.x) - Math.Max(sMin.x, oMin.x);
 			float depthY = Math.Min(sMax.y, oMax.y) - Math.Max(sMin.y, oMin.y);

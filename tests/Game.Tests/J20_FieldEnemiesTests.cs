@@ -585,6 +585,20 @@ public class J20_FieldEnemiesTests : SceneTest {
 		Assert.True(Array.TrueForAll(up, w => !w.gameObject.activeSelf));
 	}
 	[Fact]
+	public void ABrokenWallDropsItsRocksAlongItsHeight () {
+		Explore_Movement m = Fighter();
+		Engaged(m, "El Duro", EnemyHealthPointsScript.TypesOfEnemies.ElDuro);
+		ElDuroWallsManagerFabScr walls = ObjectPool.Spawn(DuroWalls());
+		Assert.True(EngineLoop.RunUntil(() => walls.CurrState == ElDuroWallsManagerFabScr.Staters.HoldingWalls, 100));
+		DuroWallScr w = new[] { walls.LeftWall, walls.RightWall }.First(g => g.activeSelf).GetComponent<DuroWallScr>();
+		Bounds box = w.collider.bounds;
+		w.DestroyTheWallM();
+		NoErrors();
+		foreach (Component rock in new[] { w.RockFabs1, w.RockFabs2, w.RockFabs3 })
+			Assert.InRange(GameObject.Find(rock.name + "(Clone)").transform.position.y, box.min.y, box.max.y);
+	}
+
+	[Fact]
 	public void APolaDroidBombFallsRollsToThePlayerFiresItsLasersThatHurtHimThenBlowsUpAndLetsThePolaDroidCharge () {
 		Explore_Movement m = Fighter();
 		PlayerHeatlhScript hp = m.GetComponent<PlayerHeatlhScript>();

@@ -178,11 +178,10 @@ public class DuroWallScr : MonoBehaviour {
 
 	public void DestroyTheWallM()//Destroyed walls are recycled, spawning rocks
     {
-		collider.enabled = false;
-		
 		ObjectPool.Spawn(RockFabs1, new Vector3(transform.position.x, Random.Range(collider.bounds.min.y, collider.bounds.max.y), transform.position.z));
 		ObjectPool.Spawn(RockFabs2, new Vector3(transform.position.x, Random.Range(collider.bounds.min.y, collider.bounds.max.y), transform.position.z));
 		ObjectPool.Spawn(RockFabs3, new Vector3(transform.position.x, Random.Range(collider.bounds.min.y, collider.bounds.max.y), transform.position.z));
+		collider.enabled = false;
 
 		gameObject.SetActive(false);	
 	}
