@@ -622,6 +622,7 @@ public class J16_FieldCombatTests : SceneTest {
 		Assert.True(flash.Pieces.All(p => p.activeSelf && p.transform.parent == flash.transform));
 		Run(3);
 		Assert.True(flash.Pieces.All(p => p.transform.localScale.x > 0 && p.transform.localScale.x <= 0.4f));
+		Assert.Equal(3, flash.Pieces.Select(p => p.GetComponent<FlashyStaminaFabPieceScr>().Values[0].ParamValue).Distinct().Count());	// each piece keeps its own times
 		bar.transform.position = new Vector3(-4, 5, 0);
 		Assert.True(EngineLoop.RunUntil(() => stamina.CurrState == PlayerStaminaManagerScr.Staters.AddingStamina, 100));
 		NoErrors();

@@ -67,7 +67,7 @@ public class FlashyStaminaFabScr : MonoBehaviour {
             TargetPieceScr = Pieces[i].GetComponent<FlashyStaminaFabPieceScr>();
             TargetPieceScr.TargetPos = TargetGamePos;
             if (!TargetPieceScr.Initialized) {
-                TargetPieceScr.Values = this.Values;
+                TargetPieceScr.Values = this.Values.ConvertAll(V => new FloatsBuilder { ParamName = V.ParamName, ParamValue = V.ParamValue });
                 TargetPieceScr.MinScale = this.MinScale;
                 TargetPieceScr.MaxScale = this.MaxScale;
                 TargetPieceScr.Initialized = true;
