@@ -121,6 +121,28 @@ public class J28_PuzzleManFightsTests : SceneTest {
 	}
 
 	[Fact]
+	public void TheHatBombingOnItsPrePositionsTakesTheOneNearestThePlayer () {
+		Explore_Movement p = Rig.Player();
+		PuzzleFightManagerScr man = EndsMan(out DialogScript talk);
+		man.gameObject.SetActive(true);
+		man.HatObjt.SetActive(true);
+		Run(2);
+		PuzzleHatFightScr hat = man.HatObjt.GetComponent<PuzzleHatFightScr>();
+		foreach (int i in new[] { 7, 17, 18, 19, 20 })
+			hat.Values[i].ParamValue = 1000;	// one tracking mode, a long bombing and no bomb yet
+		hat.Values[0].ParamValue = 2;
+		hat.MakeBombingM();
+		hat.TrackMode = PuzzleHatFightScr.TrackingModes.PrePoosers;
+		p.transform.position = new Vector3(man.PosHandler.MaxX - 0.5f, 1, man.PosHandler.MiddleZ);
+		Run(1);
+		NoErrors();
+		Vector3 spot = hat.CurrPos;
+		Assert.Equal(man.PosHandler.MiddleX + man.PosHandler.MaxX, spot.x, 3);
+		Assert.Equal(man.PosHandler.MiddleZ, spot.z, 3);
+		Assert.Equal(p.transform.position.y + 2, spot.y, 3);
+	}
+
+	[Fact]
 	public void AShotFliesAtThePlayerHurtsHimOnceThenShrinksAndGoesBackToThePool () {
 		PlayerHeatlhScript life = Rig.Player().GetComponent<PlayerHeatlhScript>();
 		GameObject fab = Obj("Puzzle Shot");

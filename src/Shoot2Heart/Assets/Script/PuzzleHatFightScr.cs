@@ -245,6 +245,7 @@ public class PuzzleHatFightScr : MonoBehaviour {
                 } else if (Basse2.x <= Posser.MiddleX - BackThing) {
                     PredictPos = new Vector3(Posser.MiddleX - (BackThing * 1.5f), PredictPos.y, PredictPos.z);
                 } 
+                CurrPos = new Vector3(PredictPos.x, Basse2.y, PredictPos.z);
                 break;
         }
     }
